@@ -1,0 +1,12 @@
+namespace jalvoLia
+{
+    /// <summary>
+    /// Adds no behaviour to AdAction.
+    /// </summary>
+    public class AdBannerAction : AdAction
+    {
+        public AdBannerAction()
+        {
+        }
+    }
+}

@@ -1,0 +1,228 @@
+using PureMVC.Patterns;
+using System;
+using UnityEngine;
+
+namespace jalvoLia
+{
+    public class MainProxy : Proxy
+    {
+        private UpGradeEffect _upGradeEff;
+        public MainProxy(string NAME) : base(NAME)
+        {
+            _upGradeEff = new UpGradeEffect();
+        }
+
+        /// <summary>
+        /// Upgrade paid for by a rewarded video: no coins are spent and the cost is reported as 0.
+        /// </summary>
+        public void UpGradeByFree(object type)
+        {
+            Property property = (Property)type;
+            Action<int> action = null;
+            string typeName = string.Empty;
+            string lvId = string.Empty;
+            string failedTimes = string.Empty;
+            string cost = string.Empty;
+            string curGold = string.Empty;
+            string freeName = string.Empty;
+            Action<int> upGradeCount = null;
+            switch (property)
+            {
+                case Property.FireSpeed:
+                    action = GameGlobalData.SetFireSpeed;
+                    typeName = "type@射速";
+                    lvId = "lvId@{0}";
+                    failedTimes = "failedTimes@{0}";
+                    cost = "cost@{0}";
+                    curGold = "curGold@{0}";
+                    freeName = "type@射速升级";
+                    upGradeCount = GameGlobalData.SetUpGradeFireSpeedCount;
+                    break;
+                case Property.FirePower:
+                    action = GameGlobalData.SetFirePower;
+                    typeName = "type@火力";
+                    lvId = "lvId@{0}";
+                    failedTimes = "failedTimes@{0}";
+                    cost = "cost@{0}";
+                    curGold = "curGold@{0}";
+                    freeName = "type@火力升级";
+                    upGradeCount = GameGlobalData.SetUpGradeFirePowerCount;
+                    break;
+                case Property.Heart:
+                    action = GameGlobalData.SetHeart;
+                    // For hearts the upgrade also raises the current heart count by the same
+                    // amount.
+                    action += value => { GameGlobalData.SetCurHeartCount(GameGlobalData.CurHeart + value); };
+                    typeName = "type@生命";
+                    lvId = "lvId@{0}";
+                    failedTimes = "failedTimes@{0}";
+                    cost = "cost@{0}";
+                    curGold = "curGold@{0}";
+                    freeName = "type@生命+1";
+                    break;
+                case Property.Offline:
+                    action = GameGlobalData.SetOfflinePower;
+                    typeName = "type@离线";
+                    lvId = "lvId@{0}";
+                    failedTimes = "failedTimes@{0}";
+                    cost = "cost@{0}";
+                    curGold = "curGold@{0}";
+                    freeName = "type@离线升级";
+                    upGradeCount = GameGlobalData.SetUpGradeOfflineCount;
+                    break;
+                default:
+                    break;
+            }
+            // Both analytics events are sent before the upgrade is applied.
+            System.Collections.Generic.List<string> ll = UmConfig.SetCommonParam();
+            ll.Add(typeName);
+            ll.Add(string.Format(cost, 0));
+            Singleton<AnalyzeSdk>.Instance.OnEventByArgs("Grownup", ll.ToArray());
+            System.Collections.Generic.List<string> la = UmConfig.SetCommonParam();
+            la.Add(freeName);
+            Singleton<AnalyzeSdk>.Instance.OnEventByArgs("ADSVideoReward", la.ToArray());
+
+            // Hearts have no upgrade counter, so it stays null and is skipped; the free path
+            // resets the counter with 0.
+            if (upGradeCount != null)
+            {
+                upGradeCount.Invoke(0);
+            }
+            // Any Property outside the four cases leaves action null and this call throws.
+            action.Invoke(1);
+            UrlController.Instance.Upgrade(
+                    GameGlobalData.FailCount.ToString(),
+                    GameGlobalData.CurLevel.ToString(),
+                    GameGlobalData.CurCoin.ToString(),
+                    GameGlobalData.FireSpeedLevel.ToString(),
+                    GameGlobalData.FirePowerLevel.ToString(),
+                    1.ToString(),
+                    property.ToString(),
+                    Singleton<PlayerManager>.Instance.GetOutputFire().ToString()
+              );
+            UrlController.Instance.ShowVedio(
+                GameGlobalData.FailCount.ToString(),
+                    GameGlobalData.CurLevel.ToString(),
+                    GameGlobalData.CurCoin.ToString(),
+                    GameGlobalData.FireSpeedLevel.ToString(),
+                    GameGlobalData.FirePowerLevel.ToString(),
+                    1.ToString(),
+                    "levelup",
+                    Singleton<PlayerManager>.Instance.GetOutputFire().ToString()
+                );
+            // The effect is offset from the upgrade button position: 0.2 left and 0.5 up.
+            _upGradeEff.Spawn(GameGlobalData.UpdateGradeBtnPos - new Vector2(0.2f, -0.5f), false);
+        }
+        /// <summary>
+        /// Upgrade paid with coins; the price comes from the next-level data of the chosen
+        /// property.
+        /// </summary>
+        public void Upgrade(object type)
+        {
+            // An unmatched property keeps coin at 0, which passes the coin check and then throws
+            // on the null action.
+            int coin = 0;
+            Action<int> action = null;
+            Action<int> upGradeCount = null;
+            string typeName = string.Empty;
+            string lvId = string.Empty;
+            string failedTimes = string.Empty;
+            string cost = string.Empty;
+            string curGold = string.Empty;
+            bool isHeart = false;
+            switch ((Property)type)
+            {
+                case Property.FireSpeed:
+                    FireSpeedStruct fireSpeedStruct = GameGlobalData.GetNextFireSpeedData();
+                    action = GameGlobalData.SetFireSpeed;
+                    coin = fireSpeedStruct.Cost;
+
+                    typeName = "type@射速";
+                    lvId = "lvId@{0}";
+                    failedTimes = "failedTimes@{0}";
+                    cost = "cost@{0}";
+                    curGold = "curGold@{0}";
+                    upGradeCount = GameGlobalData.AddUpGradeFireSpeedCount;
+                    break;
+                case Property.FirePower:
+                    FirePowerStruct firePowerStruct = GameGlobalData.GetNextFirePowerData();
+                    action = GameGlobalData.SetFirePower;
+                    coin = firePowerStruct.Cost;
+
+                    typeName = "type@火力";
+                    lvId = "lvId@{0}";
+                    failedTimes = "failedTimes@{0}";
+                    cost = "cost@{0}";
+                    curGold = "curGold@{0}";
+                    upGradeCount = GameGlobalData.AddUpGradeFirePowerCount;
+                    break;
+                case Property.Heart:
+                    action = GameGlobalData.SetHeart;
+                    action += value => { GameGlobalData.SetCurHeartCount(GameGlobalData.CurHeart + value); };
+                    coin = GameGlobalData.GetNextHeartData().Cost;
+                    isHeart = true;
+
+                    typeName = "type@生命";
+                    lvId = "lvId@{0}";
+                    failedTimes = "failedTimes@{0}";
+                    cost = "cost@{0}";
+                    curGold = "curGold@{0}";
+                    break;
+                case Property.Offline:
+                    OfflinePowerStruct offlinePowerStruct = GameGlobalData.GetNextOfflinePowerData();
+                    action = GameGlobalData.SetOfflinePower;
+                    coin = offlinePowerStruct.Cost;
+
+                    typeName = "type@离线";
+                    lvId = "lvId@{0}";
+                    failedTimes = "failedTimes@{0}";
+                    cost = "cost@{0}";
+                    curGold = "curGold@{0}";
+                    upGradeCount = GameGlobalData.AddUpGradeOfflineCount;
+                    break;
+                default:
+                    break;
+            }
+
+            // Exactly enough coins is allowed; for a cost of 100, a balance of 100 buys the
+            // upgrade and leaves 0.
+            if (GameGlobalData.CurCoin >= coin)
+            {
+                System.Collections.Generic.List<string> l = UmConfig.SetCommonParam();
+                l.Add(typeName);
+                l.Add(string.Format(cost, coin));
+                Singleton<AnalyzeSdk>.Instance.OnEventByArgs("Grownup", l.ToArray());
+                // Paid upgrades add 1 to the counter, while the free path resets it to 0.
+                if (upGradeCount != null) { upGradeCount(1); }//升级计算
+                // For hearts, the current level is stored before coins are taken.
+                if (isHeart) { GameGlobalData.SetFirstAddLevel(GameGlobalData.CurLevel); }//此处记录一个值
+                // Coins are deducted before action runs, so the reported CurCoin below is the
+                // balance after purchase.
+                GameGlobalData.AddCurCoin(-coin);
+                action(1);
+                _upGradeEff.Spawn(GameGlobalData.UpdateGradeBtnPos - new Vector2(0.2f, -0.5f), false);
+                Singleton<AudioManager>.Instance.PlaySound("levelGrade", true);
+                UrlController.Instance.Upgrade(
+                    GameGlobalData.FailCount.ToString(),
+                    GameGlobalData.CurLevel.ToString(),
+                    GameGlobalData.CurCoin.ToString(),
+                    GameGlobalData.FireSpeedLevel.ToString(),
+                    GameGlobalData.FirePowerLevel.ToString(),
+                    0.ToString(),
+                    ((Property)type).ToString(),
+                    Singleton<PlayerManager>.Instance.GetOutputFire().ToString()
+              );
+            }
+            else
+            {
+                // Not enough coins: only a tip bubble is shown, and no state or analytics change.
+                Singleton<BubbleManager>.Instance.Bubbling(
+                    BubbleManager.Type.Tip,
+                    "Coin Not Enough",
+                    new Vector2(0f, -6f)
+                );
+            }
+        }
+
+    }
+}
