@@ -6,5 +6,6 @@ public enum GameState
     Main,
     Gaming,
     Pass,
-    Result
+    Result,
+    Defeat
 }

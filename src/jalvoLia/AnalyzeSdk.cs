@@ -78,7 +78,7 @@ namespace jalvoLia
         /// </summary>
         /// <param name="eventID">事件ID</param>
         /// <param name="args">标签及数值之间用splitChar字符级联eg"key@value"</param>
-        public void OnEventByArgs(string eventID, string[] args)
+        public void OnEventByArgs(string eventID, params string[] args)
         {
             if (IsTestUm == false)
             {

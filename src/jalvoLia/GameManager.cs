@@ -79,7 +79,7 @@ namespace jalvoLia
       /*使用平台Code*/
       UrlController.Instance.LoginStart(GameGlobalData.PlayerType.ToString(), null);
       AnalyzeSdk.Instance.Init();
-      UIViewManager.Instance.ShowView("BACKGROUND_VIEW", null);
+      UIViewManager.Instance.ShowView("BACKGROUND_VIEW", (System.Action)null);
 
       ApplicationFacade.Instance.SendNotification("BG_INIT");
 

@@ -200,8 +200,8 @@ namespace jalvoLia
                     // Entry j of the split matches coinJson[j], because GetCoinCost returns one
                     // count per coinJson entry.
                     data.Cost = coinJson[j].Cost;
-                    data.DisappearSpeed = coinJson[j].DisappearSpeed;
-                    data.RotateSpeed = coinJson[j].RotateSpeed;
+                    data.DisappearSpeed = (float)coinJson[j].DisappearSpeed;
+                    data.RotateSpeed = (float)coinJson[j].RotateSpeed;
                     data.Count = eachForkCost[j];
                     data.ItemType = coinJson[j].ItemType;
                     datas.Add(data);

@@ -113,22 +113,22 @@ namespace jalvoLia
                 data.ShowBound = level.ShowBound;
                 // A ball falls from 4 units out, moved inward by half its first scale. For
                 // example, Dir 1 with scale 2 gives FallX 3.
-                data.FallX = 4 * data.Dir + barrierJson[data.BallID - 1].Scales[0] * data.Dir * -0.5f;
-                data.Atk = firepowerData.Power;
+                data.FallX = 4 * data.Dir + (float)barrierJson[data.BallID - 1].Scales[0] * data.Dir * -0.5f;
+                data.Atk = (float)firepowerData.Power;
                 int index = Random.Range(0, level.InitPos.Length);
                 GameGlobalData.CurBallOffsetZ = 2 * i;
                 // Balls start at x = ±6 on their side, and each one sits 2 units deeper in z than
                 // the one before.
-                data.InitPos = new Vector3(6 * data.Dir, level.InitPos[index], GameGlobalData.CurBallOffsetZ);
+                data.InitPos = new Vector3(6 * data.Dir, (float)level.InitPos[index], GameGlobalData.CurBallOffsetZ);
                 if (barrierJson.Length >= data.BallID)
                 {
                     BarrierConfigStruct _struct = barrierJson[data.BallID - 1];
-                    data.SideForce = _struct.SideForce;
+                    data.SideForce = (float)_struct.SideForce;
                     data.DivideCount = _struct.DivideCount;
                     data.Scales = new float[_struct.Scales.Length];
                     for (int j = 0; j < _struct.Scales.Length; j++)
                     {
-                        data.Scales[j] = _struct.Scales[j];
+                        data.Scales[j] = (float)_struct.Scales[j];
                     }
 
 
@@ -143,16 +143,16 @@ namespace jalvoLia
                     {
                         int id = divideIDs[j] - 1;
                         var subBarrierJson = barrierJson[id];
-                        data.Force[j] = subBarrierJson.Force;
-                        data.GravityScale[j] = subBarrierJson.GravityScale;
-                        data.HitEffect[j] = subBarrierJson.HitEffect;
-                        data.Shake[j] = subBarrierJson.HitRate;
+                        data.Force[j] = (float)subBarrierJson.Force;
+                        data.GravityScale[j] = (float)subBarrierJson.GravityScale;
+                        data.HitEffect[j] = (float)subBarrierJson.HitEffect;
+                        data.Shake[j] = (float)subBarrierJson.HitRate;
                         data.ShowValues[j] = subBarrierJson.ShowValue;
                     }
-                    data.DivideUpForce = _struct.DivideUpForce;
-                    data.ShowSpeed = _struct.DOMoveSpeed;
-                    data.DivideSideForce = _struct.DivideSideForce;
-                    data.RatateSpeed = _struct.RotateSpeed;
+                    data.DivideUpForce = (float)_struct.DivideUpForce;
+                    data.ShowSpeed = (float)_struct.DOMoveSpeed;
+                    data.DivideSideForce = (float)_struct.DivideSideForce;
+                    data.RatateSpeed = (float)_struct.RotateSpeed;
                     data.CurDivideCount = 0;
                     data.DivideValue = 0;
                     // The level's coin total adds up every ball's coins as the data is built.

@@ -85,22 +85,22 @@ namespace jalvoLia
                 data = new BallVO();
                 data.BallID = combine.BallID[i];
                 data.HitCount = combine.HitCont[i];
-                data.Atk = firepowerData.Power;
+                data.Atk = (float)firepowerData.Power;
                 int index = Random.Range(0, initPosLen);
                 GameGlobalData.CurBallOffsetZ = 2 * i;
                 // Only values 51 to 99 give the right side, so that is 49 out of 100 rolls.
                 var dir = Random.Range(0, 100) > 50 ? 1 : -1;
                 // Here InitPos supplies x instead of y, and crates start high at y = 11.
-                data.InitPos = new Vector3(level.InitPos[index] * dir, 11, GameGlobalData.CurBallOffsetZ);
+                data.InitPos = new Vector3((float)level.InitPos[index] * dir, 11, GameGlobalData.CurBallOffsetZ);
 
                 ParachuteBoxVO vo;
                 vo = new ParachuteBoxVO();
                 var _struct = boxJson[data.BallID - 1];
-                vo.BoxAngle = _struct.BoxAngle;
-                vo.BoxSpeed = _struct.BoxSpeed;
-                vo.ParachuteAngle = _struct.ParachuteAngle;
-                vo.ParachuteSpeed = _struct.ParachuteSpeed;
-                vo.FlashTime = _struct.FlashTime;
+                vo.BoxAngle = (float)_struct.BoxAngle;
+                vo.BoxSpeed = (float)_struct.BoxSpeed;
+                vo.ParachuteAngle = (float)_struct.ParachuteAngle;
+                vo.ParachuteSpeed = (float)_struct.ParachuteSpeed;
+                vo.FlashTime = (float)_struct.FlashTime;
                 data.ParachuteBox = vo;
                 data.ShowValues = new int[] { _struct.ShowValue };
                 // Crates fall with a fixed gravity scale of 0.2.

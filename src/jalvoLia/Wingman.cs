@@ -57,7 +57,7 @@ namespace jalvoLia
         public void SetShooting(bool isPlay) {
             if (isPlay) {
                 // No firing starts after a level is passed or failed.
-                if (GameGlobalData.GameState != GameState.Pass && GameGlobalData.GameState != GameState.Fail ) {
+                if (GameGlobalData.GameState != GameState.Pass && GameGlobalData.GameState != GameState.Defeat ) {
                     _objFire.SetActive(true);
                     // A repeat call without stopping first would run a second loop and double the
                     // fire rate.

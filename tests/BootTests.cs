@@ -1,0 +1,24 @@
+using System.IO;
+using Xunit;
+
+public class BootTests
+{
+    [Fact]
+    public void BootShowsTheMainScreenAndKeepsSavedCoinsAndLevel()
+    {
+        string prefs = HostRun.NewPrefs();
+        string output = HostRun.Run("wait 3;screen;quit", prefs);
+        Assert.Contains("HippoRewardedVideoAd(YOUR_VIDEO_ID).load -> onAdLoaded()", output);
+        Assert.Contains("MainView/TranCoin/TxtCoin: 0", output);
+        Assert.Contains("MainView/TranHeart/TxtHeart: 1", output);
+        Assert.Contains("MainView/TranTip/TxtContent: SWIPE TO SHOOT", output);
+        Assert.Contains("MainView/TranTitle/ImgBg/TxtTopScore: 0", output);
+        Assert.Contains("PropertyView/TranProperty/TxtPropertyTitle: Fire Speed:", output);
+        Assert.Contains("PropertyView/TranProperty/TxtPropertyValue: Lv 1", output);
+
+        File.WriteAllText(prefs, "CurCoin=150\nCurLevel=1\n");
+        output = HostRun.Run("wait 2;screen;list TranBg1;quit", prefs);
+        Assert.Contains("MainView/TranCoin/TxtCoin: 150", output);
+        Assert.Contains("BackgroundView/TranBg1 (0, 0)", output);
+    }
+}

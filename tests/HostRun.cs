@@ -1,0 +1,37 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+
+// Runs the host (the start) in a child process with its own prefs file and seed, feeding it a
+// script of typed commands, and returns what it printed.
+public static class HostRun
+{
+    public static string NewPrefs()
+    {
+        return Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".txt");
+    }
+
+    public static string Run(string script, string prefs = null, int seed = 1, string args = "")
+    {
+        string file = Path.GetTempFileName();
+        File.WriteAllText(file, script.Replace(";", "\n"));
+        ProcessStartInfo info = new ProcessStartInfo("dotnet", "\"" + typeof(Program).Assembly.Location + "\" " + args + " \"" + file + "\"")
+        {
+            RedirectStandardOutput = true,
+            RedirectStandardError = true,
+            UseShellExecute = false,
+            WorkingDirectory = Path.GetDirectoryName(typeof(Program).Assembly.Location)
+        };
+        info.Environment["GAME_PREFS"] = prefs ?? NewPrefs();
+        info.Environment["GAME_SEED"] = seed.ToString();
+        info.Environment.Remove("HTTP_PROXY");
+        using (Process p = Process.Start(info))
+        {
+            var error = p.StandardError.ReadToEndAsync();
+            string output = p.StandardOutput.ReadToEnd();
+            p.WaitForExit();
+            File.Delete(file);
+            return output + error.Result;
+        }
+    }
+}
