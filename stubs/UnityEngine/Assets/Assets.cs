@@ -12,8 +12,6 @@ namespace UnityEngine
         }
 
         public string text => _text;
-
-        public override string ToString() => _text;
     }
 
     public sealed class AudioClip : Object

@@ -5,17 +5,12 @@ namespace UnityEngine
 {
     public struct AnimatorStateInfo
     {
-        private readonly string _name;
-
-        internal AnimatorStateInfo(string name, float normalizedTime)
+        internal AnimatorStateInfo(float normalizedTime)
         {
-            _name = name;
             this.normalizedTime = normalizedTime;
         }
 
         public float normalizedTime { get; }
-
-        public bool IsName(string name) => name == _name;
     }
 
     public class Animator : Behaviour
@@ -39,9 +34,9 @@ namespace UnityEngine
             if (layerIndex != 0)
             {
                 Debug.LogError("Invalid Layer Index '" + layerIndex + "'");
-                return new AnimatorStateInfo(string.Empty, 0f);
+                return new AnimatorStateInfo(0f);
             }
-            return new AnimatorStateInfo(_state, _time);
+            return new AnimatorStateInfo(_time);
         }
 
         // An object made active again starts its state over.
@@ -67,8 +62,6 @@ namespace UnityEngine
         public float time { get; set; }
 
         public bool isPlaying => _playing && !_paused;
-
-        public bool isPaused => _paused;
 
         public void Play(bool withChildren)
         {

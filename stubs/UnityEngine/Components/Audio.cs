@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine's AudioSource (clip, volume, loop; Play makes it play for the clip's
-// length in real time, or until stopped when looping; nothing is heard) and AudioListener.
+// length in real time, or until stopped when looping; nothing is heard, Play prints the clip and volume)
+// and AudioListener.
 namespace UnityEngine
 {
     public class AudioSource : Behaviour
@@ -32,6 +33,7 @@ namespace UnityEngine
         {
             _playing = clip != null;
             _startedAt = Time.unscaledTime;
+            if (_playing) System.Console.WriteLine("[Audio] play " + clip.name + " volume " + volume);
         }
 
         internal override void OnActivatedStandIn()

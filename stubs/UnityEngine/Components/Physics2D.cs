@@ -25,28 +25,19 @@ namespace UnityEngine
 
         public RigidbodyConstraints2D constraints { get; set; }
 
-        public float mass { get; set; } = 1f;
-
-        // A force over one physics step of 0.02 s changes the velocity by force / mass * 0.02.
+        // The engine applies a force in its next physics step, not at the call; with no physics step
+        // here it leaves the velocity as it is.
         public void AddForce(Vector2 force)
         {
-            if (!isKinematic && mass > 0f)
-            {
-                velocity += force * (0.02f / mass);
-            }
         }
     }
 
     public class Collider2D : Behaviour
     {
-        public bool isTrigger { get; set; }
     }
 
     public class BoxCollider2D : Collider2D
     {
-        public Vector2 size { get; set; } = Vector2.one;
-
-        public Vector2 offset { get; set; }
     }
 
     public class Collision2D

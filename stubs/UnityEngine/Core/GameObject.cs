@@ -11,16 +11,12 @@ namespace UnityEngine
     public sealed class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
-        private readonly Transform _transform;
+        private Transform _transform;
         private bool _activeSelf = true;
         private string _tag = "Untagged";
 
         // True for objects of the scene (not prefab templates).
         internal bool inScene;
-
-        public GameObject() : this("New Game Object")
-        {
-        }
 
         public GameObject(string name) : this(name, false, true)
         {
@@ -166,6 +162,10 @@ namespace UnityEngine
         public Component AddComponent(Type type)
         {
             Component c = CreateComponent(type);
+            if ((typeof(Canvas).IsAssignableFrom(type) || typeof(UI.Graphic).IsAssignableFrom(type)) && !(_transform is RectTransform))
+            {
+                UseRectTransform();
+            }
             AttachRaw(c);
             c.OnAttachedStandIn();
             Lifecycle.ComponentAdded(c);
@@ -187,6 +187,30 @@ namespace UnityEngine
                 ExceptionDispatchInfo.Capture(e.InnerException).Throw();
                 throw;
             }
+        }
+
+        // UI components need a RectTransform: the plain Transform is replaced, keeping its place.
+        private void UseRectTransform()
+        {
+            Transform old = _transform;
+            RectTransform rect = new RectTransform();
+            rect.go = this;
+            rect.CopyLocalsFrom(old);
+            Transform parent = old.parent;
+            int index = parent != null ? parent.children.IndexOf(old) : -1;
+            foreach (Transform child in old.children.ToArray())
+            {
+                child.AttachRaw(rect);
+            }
+            old.AttachRaw(null);
+            if (parent != null)
+            {
+                parent.children.Insert(index, rect);
+                rect.SetParentField(parent);
+            }
+            components[components.IndexOf(old)] = rect;
+            old.destroyed = true;
+            _transform = rect;
         }
 
         internal void AttachRaw(Component c)

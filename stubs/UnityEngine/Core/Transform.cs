@@ -70,15 +70,15 @@ namespace UnityEngine
         }
 
         // World scale, ignoring the skew that rotated parents with uneven scale would add.
-        public Vector3 lossyScale => _parent == null ? _localScale : Vector3.Scale(_parent.lossyScale, _localScale);
+        internal Vector3 lossyScale => _parent == null ? _localScale : Vector3.Scale(_parent.lossyScale, _localScale);
 
-        public Vector3 TransformPoint(Vector3 point)
+        internal Vector3 TransformPoint(Vector3 point)
         {
             Vector3 p = _localRotation * Vector3.Scale(_localScale, point) + _localPosition;
             return _parent == null ? p : _parent.TransformPoint(p);
         }
 
-        public Vector3 InverseTransformPoint(Vector3 point)
+        internal Vector3 InverseTransformPoint(Vector3 point)
         {
             Vector3 p = _parent == null ? point : _parent.InverseTransformPoint(point);
             p = Quaternion.Inverse(_localRotation) * (p - _localPosition);
@@ -156,6 +156,11 @@ namespace UnityEngine
                 current = next;
             }
             return current;
+        }
+
+        internal void SetParentField(Transform parent)
+        {
+            _parent = parent;
         }
 
         internal virtual void CopyLocalsFrom(Transform source)

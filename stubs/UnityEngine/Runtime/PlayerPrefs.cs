@@ -53,8 +53,6 @@ namespace UnityEngine
             return defaultValue;
         }
 
-        public static int GetInt(string key) => GetInt(key, 0);
-
         public static void SetInt(string key, int value)
         {
             Values[key] = value.ToString(CultureInfo.InvariantCulture);

@@ -37,12 +37,6 @@ namespace UnityEngine
             return Rng.Next(minInclusive, maxExclusive);
         }
 
-        // A float between min and max, both included.
-        public static float Range(float minInclusive, float maxInclusive)
-        {
-            return minInclusive + (float)Rng.NextDouble() * (maxInclusive - minInclusive);
-        }
-
         public static float value => (float)Rng.NextDouble();
     }
 }

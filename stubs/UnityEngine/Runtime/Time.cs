@@ -22,7 +22,7 @@ namespace UnityEngine
 
         public static float unscaledDeltaTime => EngineLoop.Step;
 
-        public static float unscaledTime => (float)s_unscaledTime;
+        internal static float unscaledTime => (float)s_unscaledTime;
 
         internal static double timeExact => s_time;
 
