@@ -300,14 +300,11 @@ public static class GameGlobalData
 
     public static bool IsTutorial()
     {
-        // PlayerType is set to 1 before the comparison, so this branch returns false; the method
-        // never returns true, and its only lasting effect is marking the player as past the first
-        // run.
         if (PlayerType == NO)
         {
             PlayerType = 1;
             PlayerPrefs.SetInt("PlayerType", PlayerType);
-            return PlayerType == NO;
+            return true;
         }
 
         return false;

@@ -8,7 +8,7 @@ public class BootTests
     {
         string prefs = HostRun.NewPrefs();
         string output = HostRun.Run("wait 3;screen;quit", prefs);
-        Assert.Contains("HippoRewardedVideoAd(YOUR_VIDEO_ID).load -> onAdLoaded()", output);
+        Assert.Contains("HippoRewardedVideoAd(YOUR_REWARDED_AD_UNIT_ID).load -> onAdLoaded()", output);
         Assert.Contains("MainView/TranCoin/TxtCoin: 0", output);
         Assert.Contains("MainView/TranHeart/TxtHeart: 1", output);
         Assert.Contains("MainView/TranTip/TxtContent: SWIPE TO SHOOT", output);

@@ -11,7 +11,7 @@ public static class HostRun
         return Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".txt");
     }
 
-    public static string Run(string script, string prefs = null, int seed = 1, string args = "")
+    public static string Run(string script, string prefs = null, int seed = 1, string args = "", string proxy = null)
     {
         string file = Path.GetTempFileName();
         File.WriteAllText(file, script.Replace(";", "\n"));
@@ -25,6 +25,10 @@ public static class HostRun
         info.Environment["GAME_PREFS"] = prefs ?? NewPrefs();
         info.Environment["GAME_SEED"] = seed.ToString();
         info.Environment.Remove("HTTP_PROXY");
+        if (proxy != null)
+        {
+            info.Environment["HTTP_PROXY"] = proxy;
+        }
         using (Process p = Process.Start(info))
         {
             var error = p.StandardError.ReadToEndAsync();

@@ -35,7 +35,7 @@ namespace jalvoLia
                 _onComplete();
             }
 
-            Singleton<AdManager>.Instance.LoadInterstitial("YOUR_INTERSTITIAL_AD_UNIT_ID");
+            Singleton<AdManager>.Instance.LoadInterstitial(GameGlobalData.AD_INTER);
         }
 
 
@@ -51,7 +51,7 @@ namespace jalvoLia
         IEnumerator ReloadInter()
         {
             yield return new WaitForSeconds(_reloadTime);
-            Singleton<AdManager>.Instance.LoadInterstitial("YOUR_INTERSTITIAL_AD_UNIT_ID");
+            Singleton<AdManager>.Instance.LoadInterstitial(GameGlobalData.AD_INTER);
         }
     }
 }

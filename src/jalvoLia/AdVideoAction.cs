@@ -40,7 +40,7 @@ namespace jalvoLia
 
             // Cleared on every close so a reward cannot carry over to the next video.
             _isReward = false;
-            Singleton<AdManager>.Instance.LoadVideo("YOUR_VIDEO_AD_UNIT_ID");
+            Singleton<AdManager>.Instance.LoadVideo(GameGlobalData.AD_VEDIO);
         }
 
 
@@ -62,7 +62,7 @@ namespace jalvoLia
         IEnumerator Reload()
         {
             yield return new WaitForSeconds(_reloadTime);
-            Singleton<AdManager>.Instance.LoadVideo("YOUR_VIDEO_AD_UNIT_ID");
+            Singleton<AdManager>.Instance.LoadVideo(GameGlobalData.AD_VEDIO);
         }
     }
 }

@@ -230,7 +230,7 @@ namespace jalvoLia
             }else
             {
                 Singleton<UIViewManager>.Instance.ShowView("RESULT_VIEW", (System.Action)null);
-                bool isLoad = Singleton<AdManager>.Instance.IsLoad("YOUR_VIDEO_AD_PLACEMENT_ID");
+                bool isLoad = Singleton<AdManager>.Instance.IsLoad(GameGlobalData.AD_VEDIO);
                 int hitCount = Singleton<BallManger>.Instance.GetProgress();
                 // Continue is offered only when a video ad is loaded and progress has reached at
                 // least 4. Otherwise the plain result flow runs.
@@ -250,7 +250,7 @@ namespace jalvoLia
 
         void SetAdUpgrade(object type)
         {
-            Singleton<AdManager>.Instance.ShowVideo("YOUR_VIDEO_AD_PLACEMENT_ID", () =>
+            Singleton<AdManager>.Instance.ShowVideo(GameGlobalData.AD_VEDIO, () =>
             {
                 MainProxy mainProxy = Facade.RetrieveProxy("MAIN") as MainProxy;
                 // The free upgrade is granted only from the video-completion callback. The sound
@@ -267,7 +267,7 @@ namespace jalvoLia
             // The pass counter goes up even when no interstitial ad is loaded. A missing ad is
             // only reported to analytics.
             GameGlobalData.AddPassLevelCount(1);
-            bool isLoad = Singleton<AdManager>.Instance.IsLoad("YOUR_INTERSTITIAL_AD_PLACEMENT_ID");
+            bool isLoad = Singleton<AdManager>.Instance.IsLoad(GameGlobalData.AD_INTER);
             if (!isLoad)
             {
                 Singleton<AnalyzeSdk>.Instance.OnEventByArgs("GetADSFailed", "type@2");
@@ -280,7 +280,7 @@ namespace jalvoLia
         void SetAdFailLevel()
         {
             GameGlobalData.AddAdFailCount(1);
-            bool isLoad = Singleton<AdManager>.Instance.IsLoad("YOUR_INTERSTITIAL_AD_PLACEMENT_ID");
+            bool isLoad = Singleton<AdManager>.Instance.IsLoad(GameGlobalData.AD_INTER);
             if (!isLoad)
             {
                 Singleton<AnalyzeSdk>.Instance.OnEventByArgs("GetADSFailed", "type@2");
@@ -291,7 +291,7 @@ namespace jalvoLia
             if (isLoad && isScreenAD)
             {
                 GameGlobalData.SetAdFailCount(0);
-                Singleton<AdManager>.Instance.ShowInterstitial("YOUR_INTERSTITIAL_AD_PLACEMENT_ID", () =>
+                Singleton<AdManager>.Instance.ShowInterstitial(GameGlobalData.AD_INTER, () =>
                 {
                     List<string> param = UmConfig.SetCommonParam();
                     param.Add("type@关卡失败后");

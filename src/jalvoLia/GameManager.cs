@@ -35,13 +35,13 @@ namespace jalvoLia
       {
         adManager.InitSdk("YOUR_AD_APP_ID", "YOUR_AD_APP_KEY", "releaseAndoird", string.Empty);
         /*插页式*/
-        adManager.InitInterstitial<AdInterAction>(new string[] { "YOUR_INTERSTITIAL_ID" });
+        adManager.InitInterstitial<AdInterAction>(new string[] { GameGlobalData.AD_INTER });
         /*视频*/
-        adManager.InitVideo<AdVideoAction>(new string[] { "YOUR_VIDEO_ID" });
+        adManager.InitVideo<AdVideoAction>(new string[] { GameGlobalData.AD_VEDIO });
 
         adManager.CreateSDK(GdtSdkConstDefine.SdkType.TencentGDT);
-        adManager.LoadInterstitial("YOUR_INTERSTITIAL_ID");
-        adManager.LoadVideo("YOUR_VIDEO_ID");
+        adManager.LoadInterstitial(GameGlobalData.AD_INTER);
+        adManager.LoadVideo(GameGlobalData.AD_VEDIO);
       }
 
       UIViewManager ui = UIViewManager.Instance;

@@ -190,7 +190,7 @@ namespace jalvoLia
         {
             // A missing rewarded ad is reported to analytics every time the tab content is
             // refreshed.
-            bool isLoad = AdManager.Instance.IsLoad("YOUR_REWARDED_AD_UNIT_ID");
+            bool isLoad = AdManager.Instance.IsLoad(GameGlobalData.AD_VEDIO);
 			if (!isLoad)
             {
                 AnalyzeSdk.Instance.OnEventByArgs("GetADSFailed", new string[] { "type@1" });

@@ -78,14 +78,14 @@ namespace jalvoLia
             // shows the next-level button, which stays hidden while the animation plays.
             this.View.AnimWidget.SetCallback(() =>
             {
-                bool isLoad = Singleton<AdManager>.Instance.IsLoad("YOUR_INTERSTITIAL_AD_UNIT_ID");
+                bool isLoad = Singleton<AdManager>.Instance.IsLoad(GameGlobalData.AD_INTER);
                 bool canShow = GameGlobalData.CanShowADSScreen();
                 if (isLoad && canShow)
                 {
                     // Resets the passed-level count only when an interstitial is actually going to
                     // show.
                     GameGlobalData.SetPassLevelCount(0); 
-                    Singleton<AdManager>.Instance.ShowInterstitial("YOUR_INTERSTITIAL_AD_UNIT_ID", () =>
+                    Singleton<AdManager>.Instance.ShowInterstitial(GameGlobalData.AD_INTER, () =>
                     {
                         List<string> comParam = UmConfig.SetCommonParam();
                         comParam.Add(UmConfig.ADSVIDEOSCREEN_SUCCESS);
@@ -295,7 +295,7 @@ namespace jalvoLia
             SetTranActive(Type.Result);
             // The reward button appears only when a video is loaded and some coins were earned, so
             // zero coins means there is nothing to double.
-            bool isLoad = Singleton<AdManager>.Instance.IsLoad("YOUR_VIDEO_AD_UNIT_ID");
+            bool isLoad = Singleton<AdManager>.Instance.IsLoad(GameGlobalData.AD_VEDIO);
             // Counted as a replay click on every entry to the result panel, including entry after
             // the countdown runs out.
             Singleton<AnalyzeSdk>.Instance.OnEventByArgs(UmConfig.CLICK, new string[] { UmConfig.CLICK_AGAIN });
@@ -424,7 +424,7 @@ namespace jalvoLia
             UrlController.Instance.ShowVedio(GameGlobalData.FailCount.ToString(), GameGlobalData.CurLevel.ToString(),
                 GameGlobalData.CurCoin.ToString(), GameGlobalData.FireSpeedLevel.ToString(), GameGlobalData.FirePowerLevel.ToString(),
                 1.ToString(), DataAnalysisConfig.VEDIO_TYPE_GETGOLD, Singleton<PlayerManager>.Instance.GetOutputFire().ToString());
-            Singleton<AdManager>.Instance.ShowVideo("YOUR_VIDEO_AD_UNIT_ID", () =>
+            Singleton<AdManager>.Instance.ShowVideo(GameGlobalData.AD_VEDIO, () =>
             {
                 List<string> comParam = UmConfig.SetCommonParam();
                 comParam.Add(UmConfig.ADSVIDEOREWARD_RESULT);
@@ -447,7 +447,7 @@ namespace jalvoLia
             // panel while the ad plays.
             _timer.Cancel();
             Singleton<AudioManager>.Instance.PlaySound("btnClick", true);
-            Singleton<AdManager>.Instance.ShowVideo("YOUR_VIDEO_AD_UNIT_ID", () =>
+            Singleton<AdManager>.Instance.ShowVideo(GameGlobalData.AD_VEDIO, () =>
             {
                 List<string> comParam = UmConfig.SetCommonParam();
                 comParam.Add(UmConfig.ADSVIDEOREWARD_CONTINUE);

@@ -57,6 +57,7 @@ public static class Program
                 Console.WriteLine("[Host] " + e.Message);
             }
         }
+        WWW.WaitForPending(10000);
         return 0;
     }
 
