@@ -167,9 +167,7 @@ namespace jalvoLia
                 }
                 else
                 {
-                    // Any remainder under 10 gives "1k" whatever the thousands part is, so 2005
-                    // also gives "1k".
-                    return "1k";
+                    return surplus.ToString("f0") + "k";
                 }
             }
             else

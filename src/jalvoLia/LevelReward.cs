@@ -85,6 +85,7 @@ namespace jalvoLia
                 data = new BallVO();
                 data.BallID = combine.BallID[i];
                 data.HitCount = combine.HitCont[i];
+                data.ShowBound = level.ShowBound;
                 data.Atk = (float)firepowerData.Power;
                 int index = Random.Range(0, initPosLen);
                 GameGlobalData.CurBallOffsetZ = 2 * i;
