@@ -40,11 +40,11 @@ namespace jalvoLia
                         GameGlobalData.CurTotalCoin = 0;
                         GameGlobalData.IsDie = false;
                         GameGlobalData.IsHurt = false;
+                        Singleton<GameItemManager>.Instance.Clean("SBULLETITEM");
                         GameGlobalData.IsIce = false;
                         GameGlobalData.IsProtect = false;
                         GameGlobalData.SetCurHeartCount(1);
                         Singleton<GameItemManager>.Instance.Clean("Coin");
-                        Singleton<GameItemManager>.Instance.Clean("SBULLETITEM");
                         Singleton<PlayerManager>.Instance.Reset(true);
                         Singleton<BallManger>.Instance.Clean();
                         Singleton<UIViewManager>.Instance.HideView("BATTLE_VIEW", ()=> {

@@ -287,6 +287,7 @@ namespace jalvoLia
                 {
                     SetActive(false);
                     SetShadowActive(false);
+                    _isDirty = true;
                 });
 
             }
