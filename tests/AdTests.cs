@@ -4,13 +4,6 @@ using jalvoLia;
 using UnityEngine;
 using Xunit;
 
-// The in-process tests drive the engine stand-in and the Android bridge, which are static: run alone.
-[CollectionDefinition("EngineInProcess", DisableParallelization = true)]
-public class EngineInProcess
-{
-}
-
-[Collection("EngineInProcess")]
 public class AdTests
 {
     // J18: the property panel's ad button shows the preloaded video; its completion comes on the next frame.

@@ -1,6 +1,11 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using Xunit;
+
+// Tests that call the game in-process share its static state (singletons, the engine stand-in, the
+// Android bridge), so no two tests run at once.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 // Runs the host (the start) in a child process with its own prefs file and seed, feeding it a
 // script of typed commands, and returns what it printed.

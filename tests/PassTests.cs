@@ -35,7 +35,7 @@ public class PassTests
         Assert.Contains("LayerUI_40/Lihua (0, 0)", celebration);
         // The next-level button waits for the end of the animation.
         Assert.DoesNotContain("BtnNextLevel", celebration.Substring(0, celebration.IndexOf("> wait 1.2", StringComparison.Ordinal)));
-        Assert.Contains("BattleView/TranProgress (0, 15)", celebration);
+        Assert.Contains("BattleView/TranProgress (0, 24.6)", celebration);
         Assert.Contains("ResultView/TranWomman/TxtTitle: PASSING", celebration);
         Assert.Contains("ResultView/TranWomman/TxtLevel: LEVEL  1", celebration);
         Assert.Contains("ResultView/TranWomman/TranCoin/TxtCoin: 5", celebration);

@@ -139,14 +139,14 @@ namespace jalvoLia
                 {
                     leftBallVO.InitPos = new Vector3(pos.x, pos.y, GameGlobalData.CurBallOffsetZ);
                     Ball ball = _curLevel.GetBall<Ball>();
-                    // -2*i+1 gives +1 for i = 0 and -1 for i = 1, the direction for each piece.
-                    ball.Divide(i, leftBallVO, -2 * i + 1);
+                    // 2*i-1 gives -1 (left) for i = 0 and +1 (right) for i = 1, the direction for each piece.
+                    ball.Divide(i, leftBallVO, 2 * i - 1);
                 }
                 else
                 {
                     rightBallVO.InitPos = new Vector3(pos.x, pos.y, GameGlobalData.CurBallOffsetZ);
                     Ball ball = _curLevel.GetBall<Ball>();
-                    ball.Divide(i, rightBallVO, -2 * i + 1);
+                    ball.Divide(i, rightBallVO, 2 * i - 1);
                 }
             }
         }

@@ -1,6 +1,7 @@
-// Stand-in for the engine's prefab assets: reads the stand-in's own plain prefab format (see the
-// shared contract) into a GameObject template that is not in the scene.
-//   Node line:      Name [active=false] [tag=T] [pos=x,y,z] [scale=x,y,z] [rot=x,y,z] [rect]
+// Stand-in for the engine's prefab assets: reads the stand-in's own plain prefab format into a
+// GameObject template that is not in the scene. '#' starts a comment line; two spaces indent a child.
+//   Node line:      Name [active=false] [tag=T] [pos=x,y,z] [scale=x,y,z] [rot=x,y,z] [rect] [anchor=x,y]
+//                   (rect: a UI node; anchor: the point in the parent its anchored position counts from)
 //   Component line: + TypeName field=value ...   (one level deeper than its node)
 // Values: numbers, true/false, enum names, strings (bare or "quoted"), x,y[,z] vectors, r,g,b[,a] or
 // #RRGGBB[AA] colours, @path node references (@. is the root), sprite:NAME:WxH blank sprites,
@@ -171,6 +172,9 @@ namespace UnityEngine
                         break;
                     case "scale":
                         go.transform.localScale = ParseVector3(value);
+                        break;
+                    case "anchor":
+                        ((RectTransform)go.transform).anchorPoint = ParseVector3(value);
                         break;
                     case "rot":
                         go.transform.localRotation = Quaternion.Euler(ParseVector3(value));

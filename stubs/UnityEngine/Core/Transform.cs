@@ -177,16 +177,20 @@ namespace UnityEngine
         {
         }
 
+        // Where the anchors put the element in its parent (the prefab's anchor key; the parent's
+        // centre by default): the anchored position is measured from there.
+        internal Vector2 anchorPoint;
+
         public Vector2 anchoredPosition
         {
             get
             {
                 Vector3 p = localPosition;
-                return new Vector2(p.x, p.y);
+                return new Vector2(p.x - anchorPoint.x, p.y - anchorPoint.y);
             }
             set
             {
-                localPosition = new Vector3(value.x, value.y, localPosition.z);
+                localPosition = new Vector3(anchorPoint.x + value.x, anchorPoint.y + value.y, localPosition.z);
             }
         }
 
@@ -199,6 +203,7 @@ namespace UnityEngine
             base.CopyLocalsFrom(source);
             if (source is RectTransform rect)
             {
+                anchorPoint = rect.anchorPoint;
                 offsetMin = rect.offsetMin;
                 offsetMax = rect.offsetMax;
             }
