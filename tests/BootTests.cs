@@ -7,8 +7,11 @@ public class BootTests
     public void BootShowsTheMainScreenAndKeepsSavedCoinsAndLevel()
     {
         string prefs = HostRun.NewPrefs();
-        string output = HostRun.Run("wait 3;screen;quit", prefs);
+        string output = HostRun.Run("wait 2;list Player;wait 0.5;list Player;wait 0.5;screen;quit", prefs);
         Assert.Contains("HippoRewardedVideoAd(YOUR_REWARDED_AD_UNIT_ID).load -> onAdLoaded()", output);
+        // The hint hand walks the player along the floor.
+        Assert.Contains("LayerUI_40/Player (2.81, -4.7)", output);
+        Assert.Contains("LayerUI_40/Player (0.87, -4.7)", output);
         Assert.Contains("MainView/TranCoin/TxtCoin: 0", output);
         Assert.Contains("MainView/TranHeart/TxtHeart: 1", output);
         Assert.Contains("MainView/TranTip/TxtContent: SWIPE TO SHOOT", output);
