@@ -14,8 +14,7 @@ public class AnalyticsTests
     [Fact]
     public void GameEventsLevelsAndAppStatesReachTheAnalyticsStandIn()
     {
-        string prefs = HostRun.NewPrefs();
-        File.WriteAllText(prefs, "CurCoin=500\n");
+        string prefs = HostRun.NewPrefs("CurCoin=500\n");
         string output = HostRun.Run("wait 2;click PropertyView/TranProperty/BtnUpgrade;down MainView/BtnStart;wait 2;trigger Ball Player;pause;resume;quit", prefs);
         Assert.Contains("[Umeng] Start", output);
         Assert.Contains("[Umeng] Event id=GameBaseLoadTime attributes={type=新手第一次加载} value=0", output);
@@ -33,8 +32,7 @@ public class AnalyticsTests
         StringWriter text = new StringWriter();
         TextWriter stats = TextWriter.Synchronized(text);
         new Thread(() => StatsServer.Serve(listener, stats)) { IsBackground = true }.Start();
-        string prefs = HostRun.NewPrefs();
-        File.WriteAllText(prefs, "CurCoin=20\n");
+        string prefs = HostRun.NewPrefs("CurCoin=20\n");
         HostRun.Run("wait 2;click PropertyView/TranProperty/BtnUpgrade;wait 1;click PropertyView/TranProperty/BtnAd;down MainView/BtnStart;wait 2;trigger Ball Player;wait 1;quit",
             prefs, proxy: "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port);
         listener.Stop();

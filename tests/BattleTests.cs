@@ -27,13 +27,6 @@ public class BattleTests
         return (to < 0 ? rest : rest.Substring(0, to)).TrimEnd('\n');
     }
 
-    static string Prefs(string text)
-    {
-        string prefs = HostRun.NewPrefs();
-        File.WriteAllText(prefs, text);
-        return prefs;
-    }
-
     // A copy of the resources whose combine table is the given one.
     static string WithCombine(string json)
     {
@@ -52,7 +45,7 @@ public class BattleTests
     [Fact]
     public void StartShowsTheBattleHudAndBallsSlideInOneByOne()
     {
-        string o = HostRun.Run(Start + "wait 1;screen;list TranBg0;list Ball;wait 1.5;list Ball;wait 0.5;list Ball;wait 8;list Ball;quit", Prefs("CurCoin=150\n"));
+        string o = HostRun.Run(Start + "wait 1;screen;list TranBg0;list Ball;wait 1.5;list Ball;wait 0.5;list Ball;wait 8;list Ball;quit", HostRun.NewPrefs("CurCoin=150\n"));
         string screen = Out(o, "screen");
         Assert.DoesNotContain("MainView/", screen);
         Assert.Contains("BattleView/TranProgress/TranProgress/TxtScore: 0", screen);
@@ -69,7 +62,7 @@ public class BattleTests
         Assert.Contains("LayerUI_40/Ball (-5.9, 6)", Out(o, "list Ball", 2));
         Assert.Equal("  LayerUI_40/Ball (3.5, 5)\n  LayerUI_40/Ball (-3.25, 6)\n  LayerUI_40/Ball (3.5, 6)", Out(o, "list Ball", 3));
 
-        o = HostRun.Run(Start + "wait 1;screen;quit", Prefs("CurLevel=2\n"));
+        o = HostRun.Run(Start + "wait 1;screen;quit", HostRun.NewPrefs("CurLevel=2\n"));
         Assert.Contains("BattleView/TranProgress/TxtTime:", o);
         Assert.DoesNotContain("TxtScore", o);
     }
@@ -108,7 +101,7 @@ public class BattleTests
     {
         string o = HostRun.Run(Play + Hits("Ball#0", 1) + "frames 1;screen;list effect_hit;" + Hits("Ball#0", 4)
             + "frames 1;screen;list Ball;list Coin;list Explosion3;wait 2.5;" + Hits("Ball#0", 9) + "frames 1;screen;list Ball;"
-            + "collide Ball#0 WallButtom;frames 3;list LayerUI_1;wait 1;list LayerUI_1;quit", Prefs("FirePowerLevel=1\n"));
+            + "collide Ball#0 WallButtom;frames 3;list LayerUI_1;wait 1;list LayerUI_1;quit", HostRun.NewPrefs("FirePowerLevel=1\n"));
         // Attack 1.2: 6 shows 5 after one hit and bursts on the fifth.
         Assert.Contains("LayerUI_40/Ball/Num: 5", Out(o, "screen"));
         Assert.Contains("TxtScore: 1", Out(o, "screen"));
@@ -131,7 +124,7 @@ public class BattleTests
     {
         // Level 2's first ball (10) bursts into a 1-coin and a 5-coin.
         string o = HostRun.Run(Play + Hits("Ball#0", 10) + "frames 1;list Coin;stay Coin#0 WallButtom;list Coin/Shadow;"
-            + "trigger Coin#1 Player;frames 1;screen;wait 2.5;list Coin;wait 8;list Coin;quit", Prefs("CurLevel=1\n"));
+            + "trigger Coin#1 Player;frames 1;screen;wait 2.5;list Coin;wait 8;list Coin;quit", HostRun.NewPrefs("CurLevel=1\n"));
         string at = Out(o, "list Coin").Split('\n')[0];
         Assert.Contains("LayerUI_40/Coin/Shadow", Out(o, "list Coin/Shadow"));
         Assert.Contains("[Audio] play coin", o);
@@ -182,7 +175,7 @@ public class BattleTests
     [InlineData(4, 4, "40", "-3")]
     public void LevelDataLowersHpAfterFailuresFromLevel5AndSetsTheFallX(int level, int fails, string hp, string fallX)
     {
-        string o = HostRun.Run(Start + "wait 1;screen;wait 2.5;list Ball;quit", Prefs("CurLevel=" + level + "\nFailCount=" + fails + "\n"));
+        string o = HostRun.Run(Start + "wait 1;screen;wait 2.5;list Ball;quit", HostRun.NewPrefs("CurLevel=" + level + "\nFailCount=" + fails + "\n"));
         Assert.Contains("LayerUI_40/Ball/Num: " + hp + "\n", Out(o, "screen"));
         Assert.StartsWith("  LayerUI_40/Ball (" + fallX + ", ", Out(o, "list Ball"));
     }

@@ -22,15 +22,8 @@ public class FailResultTests
 
     static string Run(string prefs, string script, out string file, int seed = 1)
     {
-        file = HostRun.NewPrefs();
-        File.WriteAllText(file, prefs);
+        file = HostRun.NewPrefs(prefs);
         return HostRun.Run(script + ";quit", file, seed);
-    }
-
-    // What the host printed after "echo name", up to the next echo.
-    static string Part(string output, string name)
-    {
-        return output.Split("> echo ").First(p => p.StartsWith(name + "\n"));
     }
 
     static int Count(string output, string text)
@@ -44,19 +37,19 @@ public class FailResultTests
         string o = Run("FirstDie=1\nCurCoin=100\nCurHeart=2\n", Hits(6) + "wait 2;trigger Coin Player;wait 2;"
             + "trigger Ball Player;echo hurt;screen;trigger Ball#1 Player;wait 7;trigger Ball Player;echo flashing;"
             + "wait 0.5;trigger Ball Player;echo failed;screen;wait 3;echo next;screen", out string prefs);
-        string hurt = Part(o, "hurt");
+        string hurt = HostRun.Part(o, "hurt");
         Assert.Contains("BattleFailed attributes={lvId=0, failedTimes=1, curGold=100, speedLv=0, fireLv=0, totalFireValue=8, life=2", o);
         Assert.Contains("BattleView/TranHeart/TxtHeart: 1", hurt);
         Assert.Contains("BattleView/TranCoin/TxtCoin: 105", hurt);
         // Neither the second ball at once nor a ball 3.85 s (scaled) later counts: the flash lasts 4 s.
         Assert.DoesNotContain("[Vibrate]", hurt);
-        Assert.Contains("[Vibrate]\n[Umeng] FailLevel level=1\n", Part(o, "flashing"));
-        string failed = Part(o, "failed");
+        Assert.Contains("[Vibrate]\n[Umeng] FailLevel level=1\n", HostRun.Part(o, "flashing"));
+        string failed = HostRun.Part(o, "failed");
         Assert.Contains("failedTimes=2, curGold=100, speedLv=0, fireLv=0, totalFireValue=8, life=1, progress=4}", o);
         Assert.Contains("BattleView/TranHeart/TxtHeart: 0", failed);
         Assert.Equal(1, Count(o, "[Audio] play die"));
         Assert.DoesNotContain("HippoInterstitialAd(YOUR_INTERSTITIAL_AD_UNIT_ID).show", o);
-        Assert.Contains("ResultView/TranContinue/BtnContinue/TxtTime: ", Part(o, "next"));
+        Assert.Contains("ResultView/TranContinue/BtnContinue/TxtTime: ", HostRun.Part(o, "next"));
         string saved = File.ReadAllText(prefs);
         Assert.Contains("CurCoin=105", saved);
         Assert.Contains("CurHeart=0", saved);
@@ -66,9 +59,9 @@ public class FailResultTests
     public void TheFirstDeathEverOpensTheItemTutorialWhichDropsAShotAndContinues()
     {
         string o = Run("", Start + "trigger Ball Player;wait 2;echo tutorial;screen;click ItemTutorialView/TranTip/BtnConfirm;wait 1;echo confirmed;screen;list SBULLETITEM", out string prefs);
-        Assert.Contains("ItemTutorialView/TranTip/BtnConfirm", Part(o, "tutorial"));
-        Assert.DoesNotContain("ResultView/", Part(o, "tutorial"));
-        string confirmed = Part(o, "confirmed");
+        Assert.Contains("ItemTutorialView/TranTip/BtnConfirm", HostRun.Part(o, "tutorial"));
+        Assert.DoesNotContain("ResultView/", HostRun.Part(o, "tutorial"));
+        string confirmed = HostRun.Part(o, "confirmed");
         Assert.Contains("BattleRetry attributes={lvId=0, failedTimes=1, curGold=0, speedLv=0, fireLv=0, totalFireValue=8, life=0, progress=2, useItem=1}", o);
         Assert.Contains("BattleView/TranHeart/TxtHeart: 1", confirmed);
         Assert.DoesNotContain("ItemTutorialView", confirmed);
@@ -86,10 +79,10 @@ public class FailResultTests
         string o = Run("FirstDie=1\n", Hits(6) + "wait 4;trigger Ball Player;wait 1.9;echo offer;screen;click TranContinue/BtnAgain;"
             + "wait 1;echo seven;screen;echo continued;click TranContinue/BtnContinue;wait 1;screen;trigger Ball Player;wait 9;screen", out _);
         Assert.Contains("progress=4}", o);
-        Assert.Contains("ResultView/TranContinue/BtnContinue/TxtTime: 8", Part(o, "offer"));
-        Assert.Contains("[Host] no active button at TranContinue/BtnAgain", Part(o, "offer"));
-        Assert.Contains("ResultView/TranContinue/BtnContinue/TxtTime: 7", Part(o, "seven"));
-        string continued = Part(o, "continued");
+        Assert.Contains("ResultView/TranContinue/BtnContinue/TxtTime: 8", HostRun.Part(o, "offer"));
+        Assert.Contains("[Host] no active button at TranContinue/BtnAgain", HostRun.Part(o, "offer"));
+        Assert.Contains("ResultView/TranContinue/BtnContinue/TxtTime: 7", HostRun.Part(o, "seven"));
+        string continued = HostRun.Part(o, "continued");
         Assert.Contains("HippoRewardedVideoAd(YOUR_REWARDED_AD_UNIT_ID).show -> true", continued);
         Assert.Contains("BattleRetry attributes={lvId=0, failedTimes=1, curGold=0, speedLv=0, fireLv=0, totalFireValue=8, life=0, progress=4, useItem=0}", continued);
         Assert.Contains("BattleView/TranHeart/TxtHeart: 1", continued);
@@ -105,24 +98,24 @@ public class FailResultTests
             + "echo doubled;click TranResult/BtnAdReward;click TranResult/BtnExit;wait 1.5;screen;echo main;click TranResult/BtnExit;wait 2;screen;list Ball;"
             + "echo again;down MainView/BtnStart;wait 4;trigger Ball Player;wait 3;screen", out string prefs);
         Assert.Contains("progress=3}", o);
-        string result = Part(o, "result");
+        string result = HostRun.Part(o, "result");
         Assert.DoesNotContain("TranContinue", result);
         Assert.Contains("ResultView/TranResult/TxtScore: 5\n  ResultView/TranResult/TxtTopScore: BEST: 5\n"
             + "  ResultView/TranResult/ImgProgressBg/ImgCurLevel/TxtCurLevel: 1\n  ResultView/TranResult/ImgProgressBg/ImgNextLevel/TxtNextLevel: 2\n"
             + "  ResultView/TranResult/TranCoin/TxtCoin: 100\n  ResultView/TranResult/BtnAdReward/TxtReward: +29\n  ResultView/TranResult/BtnExit/TxtCotent: CONTINUE", result);
-        string doubled = Part(o, "doubled");
+        string doubled = HostRun.Part(o, "doubled");
         // Exit is ignored while the coins fly; the sequence adds the round's 29 coins again.
         Assert.DoesNotContain("btnClick", doubled);
         Assert.Contains("HippoRewardedVideoAd(YOUR_REWARDED_AD_UNIT_ID).show -> true", doubled);
         Assert.Contains("ResultView/TranResult/TranCoin/TxtCoin: 129", doubled);
         Assert.DoesNotContain("ResultView/TranResult/BtnAdReward/TxtReward", doubled);
-        string main = Part(o, "main");
+        string main = HostRun.Part(o, "main");
         Assert.Contains("MainView/TranHeart/TxtHeart: 1", main);
         Assert.Contains("MainView/TranCoin/TxtCoin: 129", main);
         Assert.DoesNotContain("ResultView/", main);
         Assert.DoesNotContain("BattleView/", main);
         Assert.EndsWith("> list Ball\n", main);
-        string again = Part(o, "again");
+        string again = HostRun.Part(o, "again");
         Assert.Contains("ResultView/TranResult/TxtScore: 0", again);
         Assert.Contains("ResultView/TranResult/BtnAdReward/TxtReward: +29", again);
         Assert.Contains("CurCoin=129", File.ReadAllText(prefs));
@@ -133,10 +126,10 @@ public class FailResultTests
     {
         string o = Run(RatePrefs, RateFail + "click TranContinue/BtnAgain;echo rate;screen;echo closed;click GradeView/BtnStar4;click GradeView/BtnConfirm;wait 1;screen", out string prefs);
         Assert.Contains("lvId=3, failedTimes=1, curGold=0, speedLv=0, fireLv=5, totalFireValue=20, life=1, progress=4}", o);
-        Assert.Contains("ResultView/TranResult/ImgProgressBg/ImgCurLevel/TxtCurLevel: 4", Part(o, "rate"));
-        Assert.Contains("GradeView/BtnConfirm/TxtContent: CONFIRM", Part(o, "rate"));
-        Assert.Contains("[OpenURL] https://play.google.com/store/apps/details?id=com.example.app", Part(o, "closed"));
-        Assert.DoesNotContain("GradeView/BtnConfirm/TxtContent", Part(o, "closed"));
+        Assert.Contains("ResultView/TranResult/ImgProgressBg/ImgCurLevel/TxtCurLevel: 4", HostRun.Part(o, "rate"));
+        Assert.Contains("GradeView/BtnConfirm/TxtContent: CONFIRM", HostRun.Part(o, "rate"));
+        Assert.Contains("[OpenURL] https://play.google.com/store/apps/details?id=com.example.app", HostRun.Part(o, "closed"));
+        Assert.DoesNotContain("GradeView/BtnConfirm/TxtContent", HostRun.Part(o, "closed"));
         Assert.Contains("GradeState=1", File.ReadAllText(prefs));
     }
 
@@ -146,14 +139,14 @@ public class FailResultTests
         // Seed 4 and ten fails make the first burst drop a Protect power-up.
         string o = Run("FirstDie=1\nFailCount=10\nCurHeart=3\n", Hits(6) + "wait 1;echo protected;trigger SBULLETITEM Player;list Protect;trigger Ball Player;"
             + "wait 23;echo hurt;list Protect;trigger Ball Player;screen;wait 8;trigger Ball Player;wait 8;echo failed;trigger Ball Player;trigger Ball#1 Player;screen", out _, 4);
-        Assert.Contains("LayerUI_40/Player/Protect", Part(o, "protected"));
-        Assert.DoesNotContain("[Vibrate]", Part(o, "protected"));
-        string hurt = Part(o, "hurt");
+        Assert.Contains("LayerUI_40/Player/Protect", HostRun.Part(o, "protected"));
+        Assert.DoesNotContain("[Vibrate]", HostRun.Part(o, "protected"));
+        string hurt = HostRun.Part(o, "hurt");
         Assert.DoesNotContain("LayerUI_40/Player/Protect", hurt);
         Assert.Contains("BattleView/TranHeart/TxtHeart: 2", hurt);
         Assert.DoesNotContain("play die", hurt);
         // Two hurts (3 to 2 to 1), then the fail, which ignores a second ball.
-        Assert.Contains("BattleView/TranHeart/TxtHeart: 0", Part(o, "failed"));
+        Assert.Contains("BattleView/TranHeart/TxtHeart: 0", HostRun.Part(o, "failed"));
         Assert.Equal(3, Count(o, "[Vibrate]"));
         Assert.Equal(1, Count(o, "[Audio] play die"));
     }
@@ -181,13 +174,13 @@ public class FailResultTests
         string o = Run(prefs == "" ? "FirstDie=1\n" : prefs, (prefs == "" ? Hits(6) + "wait 4;trigger Ball Player;" : RateFail) + script, out _);
         if (prefs == "")
         {
-            Assert.Contains("BtnContinue/TxtTime: 8", Part(o, "at8"));
-            Assert.Contains("BtnContinue/TxtTime: 0", Part(o, "at0"));
-            Assert.DoesNotContain("TranResult", Part(o, "at0"));
+            Assert.Contains("BtnContinue/TxtTime: 8", HostRun.Part(o, "at8"));
+            Assert.Contains("BtnContinue/TxtTime: 0", HostRun.Part(o, "at0"));
+            Assert.DoesNotContain("TranResult", HostRun.Part(o, "at0"));
         }
-        Assert.Contains("ResultView/TranResult/BtnExit", Part(o, "over"));
-        Assert.DoesNotContain("TranContinue", Part(o, "over"));
-        Assert.Equal(rate, Part(o, "over").Contains("GradeView/BtnConfirm"));
+        Assert.Contains("ResultView/TranResult/BtnExit", HostRun.Part(o, "over"));
+        Assert.DoesNotContain("TranContinue", HostRun.Part(o, "over"));
+        Assert.Equal(rate, HostRun.Part(o, "over").Contains("GradeView/BtnConfirm"));
     }
 
     [Theory]
@@ -198,7 +191,7 @@ public class FailResultTests
     {
         string o = Run(RatePrefs, RateFail + "click TranContinue/BtnAgain;click GradeView/" + clicks.Replace(";", ";click GradeView/") + ";wait 1;echo closed;screen", out string prefs);
         Assert.Equal(store, o.Contains("[OpenURL]"));
-        Assert.DoesNotContain("GradeView/", Part(o, "closed"));
+        Assert.DoesNotContain("GradeView/", HostRun.Part(o, "closed"));
         Assert.Contains("GradeState=1", File.ReadAllText(prefs));
     }
 }

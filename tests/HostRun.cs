@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using Xunit;
 
 // Tests that call the game in-process share its static state (singletons, the engine stand-in, the
@@ -11,9 +12,18 @@ using Xunit;
 // script of typed commands, and returns what it printed.
 public static class HostRun
 {
-    public static string NewPrefs()
+    // A fresh prefs file, holding the given saved values ("key=value" lines) if any.
+    public static string NewPrefs(string content = "")
     {
-        return Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".txt");
+        string prefs = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".txt");
+        File.WriteAllText(prefs, content);
+        return prefs;
+    }
+
+    // What the host printed after "echo name", up to the next echo.
+    public static string Part(string output, string name)
+    {
+        return output.Split("> echo ").First(p => p.StartsWith(name + "\n"));
     }
 
     public static string Run(string script, string prefs = null, int seed = 1, string args = "", string proxy = null)

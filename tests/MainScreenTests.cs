@@ -6,13 +6,6 @@ using Xunit;
 
 public class MainScreenTests
 {
-    static string Prefs(string content)
-    {
-        string prefs = HostRun.NewPrefs();
-        File.WriteAllText(prefs, content);
-        return prefs;
-    }
-
     [Fact]
     public void SoundSwitchIsSavedInvertedAndMutesTheNextStart()
     {
@@ -30,7 +23,7 @@ public class MainScreenTests
     [Fact]
     public void UpgradesWithCoinsShowTabsAndSurviveARestart()
     {
-        string prefs = Prefs("CurCoin=500\n");
+        string prefs = HostRun.NewPrefs("CurCoin=500\n");
         string output = HostRun.Run("wait 1;screen;click BtnUpgrade;list HitEffect_B;list ImgTip1;click BtnProperty1;screen;"
             + "click BtnProperty2;click BtnUpgrade;screen;click BtnProperty3;screen;quit", prefs);
         Assert.Contains("TxtPropertyValue: Lv 1\n  PropertyView/TranProperty/BtnUpgrade/TxtCoin: 20", output);
@@ -52,7 +45,7 @@ public class MainScreenTests
     [Fact]
     public void VideoUpgradesForFreeWhenCoinsAreShort()
     {
-        string prefs = Prefs("CurCoin=5\nUpGradeFireSpeedCount=3\n");
+        string prefs = HostRun.NewPrefs("CurCoin=5\nUpGradeFireSpeedCount=3\n");
         string output = HostRun.Run("wait 1;click BtnAd;wait 1;screen;quit", prefs);
         Assert.Contains("show -> true -> onAdShow(), onVideoStart(), onRewarded(), onAdClosed()", output);
         Assert.Contains("type=射速, cost=0}", output);
@@ -65,11 +58,11 @@ public class MainScreenTests
     [Fact]
     public void NextLevelPriceClampsAtTheLastRowAndAHeartCanBeBoughtAgainInANewLevel()
     {
-        string output = HostRun.Run("wait 1;screen;click BtnProperty1;screen;quit", Prefs("CurCoin=1000\nFireSpeedLevel=5\nFirePowerLevel=9\n"));
+        string output = HostRun.Run("wait 1;screen;click BtnProperty1;screen;quit", HostRun.NewPrefs("CurCoin=1000\nFireSpeedLevel=5\nFirePowerLevel=9\n"));
         Assert.Contains("TxtPropertyValue: Lv 5\n  PropertyView/TranProperty/BtnUpgrade/TxtCoin: 320", output);
         Assert.Contains("TxtPropertyValue: 250%\n  PropertyView/TranProperty/BtnUpgrade/TxtCoin: 480", output);
 
-        string prefs = Prefs("CurCoin=100\nCurLevel=1\nFirstAddLevel=0\n");
+        string prefs = HostRun.NewPrefs("CurCoin=100\nCurLevel=1\nFirstAddLevel=0\n");
         output = HostRun.Run("wait 1;click BtnProperty2;screen;click BtnUpgrade;quit", prefs);
         Assert.Contains("TxtPropertyValue: 1\n  PropertyView/TranProperty/BtnUpgrade/TxtCoin: 30", output);
         Assert.Contains("HeartLevel=1", File.ReadAllText(prefs));

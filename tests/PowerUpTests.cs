@@ -16,15 +16,7 @@ public class PowerUpTests
     // FailCount=4 makes the drop certain; the seed picks its kind: 1 Wingman, 2 Ice, 3 Protect, 4 Shot, 5 Super.
     static string Run(int seed, string script, string prefs = "FailCount=4\n")
     {
-        string file = HostRun.NewPrefs();
-        File.WriteAllText(file, prefs);
-        return HostRun.Run(Burst + script + ";quit", file, seed);
-    }
-
-    // What the host printed after "echo name", up to the next echo.
-    static string Part(string output, string name)
-    {
-        return output.Split("> echo ").First(p => p.StartsWith(name + "\n"));
+        return HostRun.Run(Burst + script + ";quit", HostRun.NewPrefs(prefs), seed);
     }
 
     // Bullets still in flight (below y 10) whose x passes the filter.
@@ -41,9 +33,9 @@ public class PowerUpTests
             + "touch 800 500;wait 2;echo A;list Wingman;wait 9.8;echo B;list Wingman;wait 0.4;echo C;list Wingman");
         Assert.Contains("> list SBULLETITEM\n  LayerUI_40/SBULLETITEM (3.5, 5)\n> list Coin\n> collide", output);
         Assert.Contains("LayerUI_40/SBULLETITEM (2000, 2000)", output);
-        Assert.Contains("LayerUI_40/Wingman (2.59, -4.7)", Part(output, "A"));
-        Assert.Contains("LayerUI_40/Wingman", Part(output, "B"));
-        Assert.DoesNotContain("LayerUI_40/Wingman", Part(output, "C"));
+        Assert.Contains("LayerUI_40/Wingman (2.59, -4.7)", HostRun.Part(output, "A"));
+        Assert.Contains("LayerUI_40/Wingman", HostRun.Part(output, "B"));
+        Assert.DoesNotContain("LayerUI_40/Wingman", HostRun.Part(output, "C"));
     }
 
     [Fact]
@@ -85,28 +77,28 @@ public class PowerUpTests
         // Super: many more bullets a shot; fire still held at the timeout goes on with the plain weapon.
         string output = Run(5, "trigger SBULLETITEM Player;frames 2;list HitEffect_B;wait 1;echo A;list Bullet;wait 12.5;echo B;list Bullet");
         Assert.Contains("LayerUI_40/HitEffect_B (0.5, -4.7)", output);
-        int super = Flying(Part(output, "A")), plain = Flying(Part(output, "B"));
+        int super = Flying(HostRun.Part(output, "A")), plain = Flying(HostRun.Part(output, "B"));
         Assert.True(super > 2 * plain && plain > 0, super + " against " + plain);
 
         // Shot: two angled bullets beside each volley; picked up with the finger lifted (time at 0.55), it
         // fires without a touch and stops at the timeout.
         output = Run(4, "release;wait 1;trigger SBULLETITEM Player;wait 1;echo A;list Bullet;wait 24;echo B;list Bullet");
-        Assert.True(Flying(Part(output, "A"), x => Math.Abs(x) > 1) >= 4);
-        Assert.Equal(0, Flying(Part(output, "B")));
+        Assert.True(Flying(HostRun.Part(output, "A"), x => Math.Abs(x) > 1) >= 4);
+        Assert.Equal(0, Flying(HostRun.Part(output, "B")));
 
         // Ice: HUD overlay and snowflake burst at once, falling snow after 1 s; all gone at 12 s.
         output = Run(2, "trigger SBULLETITEM Player;frames 2;echo A;list ImgIce;list xuhuafashe;wait 1.2;list piaoxue;wait 11;echo B;list ImgIce;list piaoxue");
-        Assert.Contains("BattleView/ImgIce (0, 0)", Part(output, "A"));
-        Assert.Contains("LayerUI_40/xuhuafashe (0, -4.7)", Part(output, "A"));
-        Assert.Contains("LayerUI_40/piaoxue", Part(output, "A"));
-        Assert.DoesNotContain(" (", Part(output, "B"));
+        Assert.Contains("BattleView/ImgIce (0, 0)", HostRun.Part(output, "A"));
+        Assert.Contains("LayerUI_40/xuhuafashe (0, -4.7)", HostRun.Part(output, "A"));
+        Assert.Contains("LayerUI_40/piaoxue", HostRun.Part(output, "A"));
+        Assert.DoesNotContain(" (", HostRun.Part(output, "B"));
 
         // Protect: the shield is shown and a ball on the player does not hurt; after 12 s it does.
         output = Run(3, "trigger SBULLETITEM Player;frames 2;echo A;list Protect;trigger Ball Player;wait 12.2;echo B;list Protect;trigger Ball Player");
-        Assert.Contains("LayerUI_40/Player/Protect (0, -4.7)", Part(output, "A"));
-        Assert.DoesNotContain("FailLevel", Part(output, "A"));
-        Assert.DoesNotContain("Protect (", Part(output, "B"));
-        Assert.Contains("[Umeng] FailLevel level=1", Part(output, "B"));
+        Assert.Contains("LayerUI_40/Player/Protect (0, -4.7)", HostRun.Part(output, "A"));
+        Assert.DoesNotContain("FailLevel", HostRun.Part(output, "A"));
+        Assert.DoesNotContain("Protect (", HostRun.Part(output, "B"));
+        Assert.Contains("[Umeng] FailLevel level=1", HostRun.Part(output, "B"));
     }
 
     [Fact]
@@ -117,16 +109,16 @@ public class PowerUpTests
             + "trigger Ball Player;wait 5;click ItemTutorialView/TranTip/BtnConfirm;wait 7.5;echo A;list Wingman;wait 1;echo B;list Wingman");
         Assert.Contains("\nPause\n", output);
         Assert.Contains("\nContinueTimer\n", output);
-        Assert.Contains("LayerUI_40/Wingman", Part(output, "A"));
-        Assert.DoesNotContain("LayerUI_40/Wingman", Part(output, "B"));
+        Assert.Contains("LayerUI_40/Wingman", HostRun.Part(output, "A"));
+        Assert.DoesNotContain("LayerUI_40/Wingman", HostRun.Part(output, "B"));
     }
 
     [Fact]
     public void ALandedItemLeftAloneVanishesAfter7Point5SecondsAndIsNoRunningEffect()
     {
         string output = Run(1, "collide SBULLETITEM WallButtom;wait 7.3;echo A;list SBULLETITEM;wait 0.4;echo B;list SBULLETITEM;trigger Ball Player;wait 1");
-        Assert.Contains("SBULLETITEM (3.5, 5)", Part(output, "A"));
-        Assert.Contains("SBULLETITEM (2000, 2000)", Part(output, "B"));
+        Assert.Contains("SBULLETITEM (3.5, 5)", HostRun.Part(output, "A"));
+        Assert.Contains("SBULLETITEM (2000, 2000)", HostRun.Part(output, "B"));
         // The fail that follows does not take the vanished Wingman item for a running effect to pause.
         Assert.DoesNotContain("Exception", output);
         Assert.Contains("[Audio] play die", output);
@@ -138,12 +130,12 @@ public class PowerUpTests
         string hits = string.Concat(Enumerable.Repeat("trigger Ball Bullet;", 8)) + "wait 0.5;";
         string output = Run(1, "trigger SBULLETITEM Player;" + string.Concat(Enumerable.Repeat(hits, 12)) + "echo A;list Wingman");
         Assert.Contains("[Umeng] FinishLevel level=1", output);
-        Assert.DoesNotContain("LayerUI_40/Wingman", Part(output, "A"));
+        Assert.DoesNotContain("LayerUI_40/Wingman", HostRun.Part(output, "A"));
 
         // Ice, then fail, result, back to the main screen and a new start: no ice overlay nor snow left.
         output = Run(2, "trigger SBULLETITEM Player;frames 2;trigger Ball Player;wait 2.5;click ResultView/TranResult/BtnExit;wait 2;"
             + "down MainView/BtnStart;wait 2;echo A;list ImgIce;list piaoxue", "FailCount=4\nFirstDie=1\n");
         Assert.Equal(2, Regex.Matches(output, "StartLevel level=1").Count);
-        Assert.DoesNotContain(" (", Part(output, "A"));
+        Assert.DoesNotContain(" (", HostRun.Part(output, "A"));
     }
 }
