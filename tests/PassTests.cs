@@ -21,7 +21,7 @@ public class PassTests
     [Fact]
     public void PassingALevelCelebratesCommitsAndGoesToTheNextLevel()
     {
-        string prefs = HostRun.NewPrefs("FailCount=3\n");
+        string prefs = HostRun.NewPrefs("FailCount=3\nCurCoin=20\n");
         string output = HostRun.Run("wait 2;down MainView/BtnStart;wait 2;touch 540 300;" + Repeat("trigger Ball#0 Bullet#0;frames 4;", 67)
             + "list Lihua;screen;wait 1.2;list TranProgress;trigger Coin#0 Player;screen;"
             + "click ResultView/TranWomman/BtnNextLevel;wait 2;screen;list Lihua;list TranBg1;list TranProgress;quit", prefs);
@@ -37,7 +37,7 @@ public class PassTests
         Assert.Contains("BattleView/TranProgress (0, 24.6)", celebration);
         Assert.Contains("ResultView/TranWomman/TxtTitle: PASSING", celebration);
         Assert.Contains("ResultView/TranWomman/TxtLevel: LEVEL  1", celebration);
-        Assert.Contains("ResultView/TranWomman/TranCoin/TxtCoin: 5", celebration);
+        Assert.Contains("ResultView/TranWomman/TranCoin/TxtCoin: 25", celebration);
         Assert.Contains("ResultView/TranWomman/TranHeart/TxtHeart: 1", celebration);
         Assert.Contains("ResultView/TranWomman/BtnNextLevel", celebration);
         string next = After(celebration, "StartLevel level=2");
@@ -50,14 +50,14 @@ public class PassTests
         Assert.Contains("BattleView/TranProgress (0, 8.2)", next);
         string saved = File.ReadAllText(prefs);
         Assert.Contains("CurLevel=1", saved);
-        Assert.Contains("CurCoin=5", saved);
+        Assert.Contains("CurCoin=25", saved);
         Assert.Contains("FailCount=0", saved);
     }
 
     [Fact]
     public void RewardLevelCratesFallAreShotOrLostAndThenPass()
     {
-        string prefs = HostRun.NewPrefs("CurLevel=2\n");
+        string prefs = HostRun.NewPrefs("CurLevel=2\nCurCoin=20\n");
         string output = HostRun.Run("wait 2;down MainView/BtnStart;touch 540 300;wait 1.2;screen;list reward;"
             + Repeat("trigger reward#0 Bullet#0;frames 1;", 5) + "list reward;list effect_hit;trigger reward#0 Bullet#0;frames 1;list reward;list Explosion3;list Coin;"
             + "wait 1.7;list reward;trigger reward#0 WallButtom;frames 2;list reward;frames 2;list reward;list Coin;"
