@@ -108,6 +108,8 @@ public class FailResultTests
         Assert.DoesNotContain("btnClick", doubled);
         Assert.Contains("HippoRewardedVideoAd(YOUR_REWARDED_AD_UNIT_ID).show -> true", doubled);
         Assert.Contains("ResultView/TranResult/TranCoin/TxtCoin: 129", doubled);
+        // One coin sound for each of the five flying coin images.
+        Assert.Equal(5, Count(doubled, "[Audio] play coin"));
         Assert.DoesNotContain("ResultView/TranResult/BtnAdReward/TxtReward", doubled);
         string main = HostRun.Part(o, "main");
         Assert.Contains("MainView/TranHeart/TxtHeart: 1", main);

@@ -61,7 +61,8 @@ namespace DG.Tweening
                     t.started = true;
                     t.Startup();
                 }
-                t.GotoLocal(local);
+                // At the sequence's end every child completes, whatever its start's rounding.
+                t.GotoLocal(pos >= duration ? t.FullDuration : local);
             }
         }
 
