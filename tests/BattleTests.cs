@@ -138,13 +138,17 @@ public class BattleTests
     [Fact]
     public void PauseStopsTimeAndContinueRestoresTheSlowTime()
     {
-        const string Slow = Start + "touch 540 300;frames 1;release;wait 1;";
-        string o = HostRun.Run(Slow + "wait 1.2;list Ball;down BattleView/BtnPause;screen;wait 1;list Ball;click BattleView/BtnContinue;screen;wait 0.5;list Ball;quit");
+        // Started with the finger held and lifted as the first ball comes: the next one waits 2 s of
+        // game time, 3.6 s at 0.55, and none comes while paused.
+        const string Slow = "wait 2;touch 540 960;down MainView/BtnStart 540 960;wait 1;release;";
+        string o = HostRun.Run(Slow + "wait 2.6;list Ball;down BattleView/BtnPause;screen;wait 5;list Ball;click BattleView/BtnContinue;screen;wait 1;list Ball;quit");
+        Assert.Single(Out(o, "list Ball").Split('\n'));
         Assert.Contains("BattleView/BtnPause BattleView/BtnContinue", Out(o, "screen"));
         Assert.Equal(Out(o, "list Ball"), Out(o, "list Ball", 1));
         Assert.DoesNotContain("BtnContinue", Out(o, "screen", 1));
-        // After the pause the ball is where it is in a run without one: time goes on at 0.55.
-        string unpaused = HostRun.Run(Slow + "wait 1.7;list Ball;quit");
+        // After the pause the balls are where they are in a run without one: time goes on at 0.55.
+        string unpaused = HostRun.Run(Slow + "wait 3.6;list Ball;quit");
+        Assert.Equal(2, Out(o, "list Ball", 2).Split('\n').Length);
         Assert.Equal(Out(unpaused, "list Ball"), Out(o, "list Ball", 2));
     }
 

@@ -45,7 +45,7 @@ namespace jalvoLia
 
         public override void SetTimer()
         {
-            // The timer repeats every frame and passes the elapsed time to UpdateSpawn.
+            // The timer repeats every frame; UpdateSpawn adds that frame's time.
             _timer = Timer.Register(Time.deltaTime, null, UpdateSpawn, true);
         }
 
@@ -56,7 +56,7 @@ namespace jalvoLia
 
         void UpdateSpawn(float time)
         {
-            _curTime += time;
+            _curTime += Time.deltaTime;
             // Spawning waits while the on-screen ShowValue is above the level's bound, which caps
             // how much is visible at once.
             if (GameGlobalData.ShowValue <= _showBound && _curTime >= _timeMax)

@@ -45,7 +45,7 @@ namespace jalvoLia
 
         void UpdateSpawn(float time)
         {
-            _curTime += time;
+            _curTime += Time.deltaTime;
             if (GameGlobalData.ShowValue <= _showBound && _curTime >= _timeMax)
             {
                 _curTime = 0;
