@@ -117,9 +117,9 @@ public static class Program
                 if (button == null || !button.isActiveAndEnabled) throw new InvalidOperationException("no active button at " + w[1]);
                 button.onClick.Invoke();
                 break;
-            case "down": case "up": case "tap": case "drag":
+            case "down":
                 Vector2 at = w.Length > 3 ? new Vector2(F(w[2]), F(w[3])) : new Vector2(540, 960);
-                if (EventSystemStandIn.Send(Find(w[1]), w[0] == "tap" ? "click" : w[0], at) == null) Console.WriteLine("[Host] nothing handled " + w[0]);
+                if (EventSystemStandIn.Send(Find(w[1]), w[0], at) == null) Console.WriteLine("[Host] nothing handled " + w[0]);
                 break;
             case "touch": Input.SetPointer(new Vector3(F(w[1]), F(w[2]), 0), true); break;
             case "release": Input.SetPointer(Input.mousePosition, false); break;

@@ -54,7 +54,7 @@ namespace UnityEngine.EventSystems
 
     public static class EventSystemStandIn
     {
-        // Sends a pointer event ("down", "up", "click", "enter", "exit" or "drag") at a screen
+        // Sends a pointer event ("down") at a screen
         // position to an object active in the scene. As in the engine, the event goes to the nearest
         // object, from the target up its parents, that has an active and enabled handler for it, and
         // to every such handler there. Returns that object, or null if none handled it. An exception in
@@ -72,26 +72,6 @@ namespace UnityEngine.EventSystems
                 case "down":
                     handlerType = typeof(IPointerDownHandler);
                     call = (c, e) => ((IPointerDownHandler)c).OnPointerDown(e);
-                    break;
-                case "up":
-                    handlerType = typeof(IPointerUpHandler);
-                    call = (c, e) => ((IPointerUpHandler)c).OnPointerUp(e);
-                    break;
-                case "click":
-                    handlerType = typeof(IPointerClickHandler);
-                    call = (c, e) => ((IPointerClickHandler)c).OnPointerClick(e);
-                    break;
-                case "enter":
-                    handlerType = typeof(IPointerEnterHandler);
-                    call = (c, e) => ((IPointerEnterHandler)c).OnPointerEnter(e);
-                    break;
-                case "exit":
-                    handlerType = typeof(IPointerExitHandler);
-                    call = (c, e) => ((IPointerExitHandler)c).OnPointerExit(e);
-                    break;
-                case "drag":
-                    handlerType = typeof(IDragHandler);
-                    call = (c, e) => ((IDragHandler)c).OnDrag(e);
                     break;
                 default:
                     throw new ArgumentException("unknown pointer event kind: " + kind);

@@ -25,7 +25,7 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Button : MonoBehaviour, IPointerClickHandler
+    public class Button : MonoBehaviour
     {
         private Image _image;
 
@@ -36,14 +36,6 @@ namespace UnityEngine.UI
         {
             get { return _image != null ? _image : GetComponent<Image>(); }
             set { _image = value; }
-        }
-
-        public void OnPointerClick(PointerEventData eventData)
-        {
-            if (isActiveAndEnabled)
-            {
-                onClick.Invoke();
-            }
         }
     }
 
