@@ -57,11 +57,6 @@ namespace UnityEngine
             s_classes[className] = standIn;
         }
 
-        public static void Clear()
-        {
-            s_classes.Clear();
-        }
-
         internal static JavaClassStandIn Lookup(string className)
         {
             JavaClassStandIn standIn;

@@ -36,14 +36,6 @@ namespace UnityEngine
             if (_playing) System.Console.WriteLine("[Audio] play " + clip.name + " volume " + volume);
         }
 
-        internal override void OnActivatedStandIn()
-        {
-            if (playOnAwake && enabled && clip != null)
-            {
-                Play();
-            }
-        }
-
         internal override void OnDeactivatedStandIn()
         {
             _playing = false;

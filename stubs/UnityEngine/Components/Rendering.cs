@@ -22,18 +22,6 @@ namespace UnityEngine
                 c.y + (position.y / ScreenHeight * 2f - 1f) * halfHeight,
                 c.z + position.z);
         }
-
-        // World units to screen pixels (origin bottom left); z is the distance in front of the camera.
-        public Vector3 WorldToScreenPoint(Vector3 position)
-        {
-            float halfHeight = orthographicSize;
-            float halfWidth = halfHeight * ScreenWidth / ScreenHeight;
-            Vector3 c = transform.position;
-            return new Vector3(
-                ((position.x - c.x) / halfWidth + 1f) * 0.5f * ScreenWidth,
-                ((position.y - c.y) / halfHeight + 1f) * 0.5f * ScreenHeight,
-                position.z - c.z);
-        }
     }
 
     public class Canvas : Behaviour

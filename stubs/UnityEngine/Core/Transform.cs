@@ -23,10 +23,6 @@ namespace UnityEngine
             set { SetParent(value); }
         }
 
-        public int childCount => children.Count;
-
-        public Transform GetChild(int index) => children[index];
-
         public Vector3 localPosition
         {
             get { return _localPosition; }

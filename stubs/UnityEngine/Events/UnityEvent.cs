@@ -18,11 +18,6 @@ namespace UnityEngine.Events
             }
         }
 
-        public void RemoveAllListeners()
-        {
-            _listeners.Clear();
-        }
-
         // An exception in a listener stops the ones after it and reaches the caller.
         public void Invoke()
         {

@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine's Debug: log messages to standard output, one line each ("[Warning] ",
-// "[Error] " and "[Exception] " mark the other kinds).
+// Stand-in for UnityEngine's Debug: log messages to standard output, one line each ("[Error] " and
+// "[Exception] " mark the other kinds).
 using System;
 
 namespace UnityEngine
@@ -9,8 +9,6 @@ namespace UnityEngine
         private static readonly object s_lock = new object();
 
         public static void Log(object message) => Write(string.Empty, message);
-
-        public static void LogWarning(object message) => Write("[Warning] ", message);
 
         public static void LogError(object message) => Write("[Error] ", message);
 

@@ -8,12 +8,9 @@ namespace UnityEngine
     {
         private static readonly List<string> s_queued = new List<string>();
         private static readonly List<string> s_clicks = new List<string>();
-        private static readonly List<string> s_drawing = new List<string>();
-        private static string[] s_drawn = new string[0];
 
         public static bool Button(Rect position, string text)
         {
-            s_drawing.Add(text);
             return s_clicks.Remove(text);
         }
 
@@ -23,22 +20,17 @@ namespace UnityEngine
             s_queued.Add(label);
         }
 
-        // Stand-in extra: the labels of the buttons drawn in the last OnGUI pass.
-        public static IReadOnlyList<string> DrawnButtons => s_drawn;
-
         internal static void BeginPass()
         {
             s_clicks.Clear();
             s_clicks.AddRange(s_queued);
             s_queued.Clear();
-            s_drawing.Clear();
         }
 
         // A click on no drawn button is lost, as a click on empty screen.
         internal static void EndPass()
         {
             s_clicks.Clear();
-            s_drawn = s_drawing.ToArray();
         }
     }
 }

@@ -66,11 +66,6 @@ namespace UnityEngine
             {
                 sb.Append(pair.Key).Append('=').Append(pair.Value).Append('\n');
             }
-            string dir = Path.GetDirectoryName(Path.GetFullPath(s_path));
-            if (!string.IsNullOrEmpty(dir))
-            {
-                Directory.CreateDirectory(dir);
-            }
             File.WriteAllText(s_path, sb.ToString());
         }
     }

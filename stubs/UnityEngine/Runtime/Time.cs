@@ -20,8 +20,6 @@ namespace UnityEngine
             set { s_timeScale = value < 0f ? 0f : value; }
         }
 
-        public static float unscaledDeltaTime => EngineLoop.Step;
-
         internal static float unscaledTime => (float)s_unscaledTime;
 
         internal static double timeExact => s_time;
