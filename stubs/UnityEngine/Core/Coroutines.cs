@@ -1,7 +1,6 @@
 // Stand-in for UnityEngine's coroutines: Coroutine (a running routine), WaitForSeconds (scaled
 // time) and the runner. A routine resumes at the earliest in the next frame: after `yield return
-// null`, when its WaitForSeconds has passed, when a nested routine or Coroutine has finished, or when
-// a WWW is done. A nested IEnumerator runs at once, inside the same coroutine.
+// null`, when its WaitForSeconds has passed, or when a WWW is done.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -12,7 +11,6 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal IEnumerator root;
-        internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal bool done;
         internal int lastStepFrame;
         internal object wait;
@@ -49,7 +47,6 @@ namespace UnityEngine
                 return null;
             }
             Coroutine c = new Coroutine { owner = owner, root = routine };
-            c.stack.Push(routine);
             s_running.Add(c);
             Step(c);
             return c;
@@ -63,14 +60,6 @@ namespace UnityEngine
                 {
                     Finish(c);
                 }
-            }
-        }
-
-        internal static void Stop(MonoBehaviour owner, Coroutine routine)
-        {
-            if (routine != null && ReferenceEquals(routine.owner, owner))
-            {
-                Finish(routine);
             }
         }
 
@@ -88,7 +77,6 @@ namespace UnityEngine
         private static void Finish(Coroutine c)
         {
             c.done = true;
-            c.stack.Clear();
             c.wait = null;
         }
 
@@ -96,45 +84,31 @@ namespace UnityEngine
         private static void Step(Coroutine c)
         {
             c.lastStepFrame = EngineLoop.FrameCount;
-            while (!c.done)
+            bool more;
+            try
             {
-                IEnumerator top = c.stack.Peek();
-                bool more;
-                try
-                {
-                    more = top.MoveNext();
-                }
-                catch (Exception e)
-                {
-                    Debug.LogExceptionStandIn(e);
-                    Finish(c);
-                    return;
-                }
-                if (c.done)
-                {
-                    return;
-                }
-                if (!more)
-                {
-                    c.stack.Pop();
-                    if (c.stack.Count == 0)
-                    {
-                        Finish(c);
-                    }
-                    continue;
-                }
-                object yielded = top.Current;
-                if (yielded is IEnumerator nested)
-                {
-                    c.stack.Push(nested);
-                    continue;
-                }
-                c.wait = yielded;
-                if (yielded is WaitForSeconds w)
-                {
-                    c.waitUntil = Time.timeExact + w.seconds;
-                }
+                more = c.root.MoveNext();
+            }
+            catch (Exception e)
+            {
+                Debug.LogExceptionStandIn(e);
+                Finish(c);
                 return;
+            }
+            if (c.done)
+            {
+                return;
+            }
+            if (!more)
+            {
+                Finish(c);
+                return;
+            }
+            object yielded = c.root.Current;
+            c.wait = yielded;
+            if (yielded is WaitForSeconds w)
+            {
+                c.waitUntil = Time.timeExact + w.seconds;
             }
         }
 
@@ -149,8 +123,6 @@ namespace UnityEngine
                 case WaitForSeconds _:
                     // A small tolerance keeps float steps of 1/30 s from adding a frame.
                     return Time.timeExact >= c.waitUntil - 1e-4;
-                case Coroutine other:
-                    return other.done;
                 case WWW www:
                     return www.isDone;
                 default:

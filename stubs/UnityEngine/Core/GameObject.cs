@@ -158,7 +158,7 @@ namespace UnityEngine
             return (T)AddComponent(typeof(T));
         }
 
-        // Adds a new component; on an object active in the scene it gets Awake and OnEnable at once.
+        // Adds a new component; on an object active in the scene it gets Awake at once.
         public Component AddComponent(Type type)
         {
             Component c = CreateComponent(type);

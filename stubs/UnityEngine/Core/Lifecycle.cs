@@ -1,8 +1,8 @@
 // Stand-in for the engine's script lifecycle: the scene's object list, message methods found by
-// reflection (most-derived type first, non-public included), Awake/OnEnable/Start/OnDisable/OnDestroy
-// as objects become active, inactive or destroyed, and the end-of-frame destroy queue.
+// reflection (most-derived type first, non-public included), Awake and Start as objects become active
+// (OnEnable, OnDisable and OnDestroy are not sent: no game script has them), and the end-of-frame
+// destroy queue.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 
@@ -73,11 +73,7 @@ namespace UnityEngine
             }
             try
             {
-                object result = m.Invoke(mb, m.GetParameters().Length == 0 ? null : args);
-                if (result is IEnumerator routine)
-                {
-                    mb.StartCoroutine(routine);
-                }
+                m.Invoke(mb, m.GetParameters().Length == 0 ? null : args);
             }
             catch (TargetInvocationException e) when (e.InnerException != null)
             {
@@ -118,8 +114,8 @@ namespace UnityEngine
             }
         }
 
-        // The object has just become active in the scene: Awake (first time) and OnEnable for its
-        // scripts, then the same for its active children.
+        // The object has just become active in the scene: Awake (first time) for its scripts and
+        // Start queued, then the same for its active children.
         internal static void Activate(GameObject go)
         {
             foreach (Component c in go.components.ToArray())
@@ -157,7 +153,6 @@ namespace UnityEngine
             if (mb.enabled && !mb.enableSent && !mb.destroyed && mb.gameObject.activeInHierarchy)
             {
                 mb.enableSent = true;
-                Send(mb, "OnEnable");
                 QueueStart(mb);
             }
         }
@@ -184,11 +179,7 @@ namespace UnityEngine
                 if (c is MonoBehaviour mb)
                 {
                     Coroutines.StopAll(mb);
-                    if (mb.enableSent)
-                    {
-                        mb.enableSent = false;
-                        Send(mb, "OnDisable");
-                    }
+                    mb.enableSent = false;
                 }
             }
             foreach (Transform child in go.transform.children.ToArray())
@@ -209,13 +200,11 @@ namespace UnityEngine
             if (mb.enabled && !mb.enableSent)
             {
                 mb.enableSent = true;
-                Send(mb, "OnEnable");
                 QueueStart(mb);
             }
             else if (!mb.enabled && mb.enableSent)
             {
                 mb.enableSent = false;
-                Send(mb, "OnDisable");
             }
         }
 
@@ -360,24 +349,6 @@ namespace UnityEngine
                 DestroyTree(go);
                 go.transform.AttachRaw(null);
             }
-            else if (obj is Component c)
-            {
-                if (c is MonoBehaviour mb)
-                {
-                    Coroutines.StopAll(mb);
-                    if (mb.enableSent)
-                    {
-                        mb.enableSent = false;
-                        Send(mb, "OnDisable");
-                    }
-                    if (mb.awoken)
-                    {
-                        Send(mb, "OnDestroy");
-                    }
-                }
-                c.destroyed = true;
-                c.go?.components.Remove(c);
-            }
             else
             {
                 obj.destroyed = true;
@@ -391,10 +362,6 @@ namespace UnityEngine
                 if (c is MonoBehaviour mb)
                 {
                     Coroutines.StopAll(mb);
-                    if (mb.awoken && !mb.destroyed)
-                    {
-                        Send(mb, "OnDestroy");
-                    }
                 }
                 c.destroyed = true;
             }
