@@ -1,11 +1,12 @@
 // Stand-in for the engine's prefab assets: reads the stand-in's own plain prefab format into a
 // GameObject template that is not in the scene. '#' starts a comment line; two spaces indent a child.
-//   Node line:      Name [active=false] [tag=T] [pos=x,y,z] [scale=x,y,z] [rot=x,y,z] [rect] [anchor=x,y]
+//   Node line:      Name [active=false] [tag=T] [pos=x,y,z] [scale=x,y,z] [rect] [anchor=x,y]
 //                   (rect: a UI node; anchor: the point in the parent its anchored position counts from)
 //   Component line: + TypeName field=value ...   (one level deeper than its node)
-// Values: numbers, true/false, enum names, strings (bare or "quoted"), x,y[,z] vectors, r,g,b[,a] or
-// #RRGGBB[AA] colours, @path node references (@. is the root), sprite:NAME:WxH blank sprites,
-// res:Path resources, [a;b;c] arrays and lists, null.
+// Values: numbers, true/false, enum names, strings (bare or "quoted", no escapes), x,y[,z] vectors,
+// r,g,b[,a] or #RRGGBB[AA] colours, @path the component of a node below the root, sprite:NAME:WxH
+// blank sprites, [a;b;c] arrays. A value of a kind it does not know throws a FormatException naming
+// the line.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -44,32 +45,16 @@ namespace UnityEngine
                     continue;
                 }
                 int spaces = raw.Length - trimmed.Length;
-                if (spaces % 2 != 0 || trimmed.StartsWith("\t"))
-                {
-                    throw Fail(resPath, lineNo, "indentation must be 2 spaces per level");
-                }
                 int level = spaces / 2;
-                List<string> tokens = Tokenize(trimmed.TrimEnd(), resPath, lineNo);
+                List<string> tokens = Tokenize(trimmed.TrimEnd());
                 if (tokens[0] == "+")
                 {
-                    if (tokens.Count < 2)
-                    {
-                        throw Fail(resPath, lineNo, "component line without a type name");
-                    }
-                    if (level == 0 || level - 1 >= stack.Count)
-                    {
-                        throw Fail(resPath, lineNo, "component line must be one level deeper than its node");
-                    }
                     GameObject owner = stack[level - 1];
-                    Type type = FindType(tokens[1], resPath, lineNo);
+                    Type type = FindType(tokens[1]);
                     Component component = AddComponent(owner, type);
                     for (int t = 2; t < tokens.Count; t++)
                     {
                         int eq = tokens[t].IndexOf('=');
-                        if (eq <= 0)
-                        {
-                            throw Fail(resPath, lineNo, "expected field=value, got '" + tokens[t] + "'");
-                        }
                         pending.Add(new PendingField
                         {
                             component = component,
@@ -81,18 +66,6 @@ namespace UnityEngine
                     continue;
                 }
 
-                if (root == null && level != 0)
-                {
-                    throw Fail(resPath, lineNo, "the first node must not be indented");
-                }
-                if (root != null && level == 0)
-                {
-                    throw Fail(resPath, lineNo, "a prefab has one root node");
-                }
-                if (level > stack.Count)
-                {
-                    throw Fail(resPath, lineNo, "node indented more than one level below its parent");
-                }
                 bool rect = tokens.Contains("rect");
                 GameObject go = new GameObject(Unquote(tokens[0]), rect, false);
                 for (int t = 1; t < tokens.Count; t++)
@@ -101,7 +74,7 @@ namespace UnityEngine
                     {
                         continue;
                     }
-                    ApplyNodeKey(go, tokens[t], resPath, lineNo);
+                    ApplyNodeKey(go, tokens[t]);
                 }
                 if (level > 0)
                 {
@@ -113,10 +86,6 @@ namespace UnityEngine
                 }
                 stack.RemoveRange(level, stack.Count - level);
                 stack.Add(go);
-            }
-            if (root == null)
-            {
-                throw Fail(resPath, 0, "no root node");
             }
             foreach (PendingField f in pending)
             {
@@ -148,51 +117,35 @@ namespace UnityEngine
             return c;
         }
 
-        private static void ApplyNodeKey(GameObject go, string token, string resPath, int line)
+        private static void ApplyNodeKey(GameObject go, string token)
         {
             int eq = token.IndexOf('=');
-            if (eq <= 0)
-            {
-                throw Fail(resPath, line, "unknown node flag '" + token + "'");
-            }
             string key = token.Substring(0, eq);
             string value = token.Substring(eq + 1);
-            try
+            switch (key)
             {
-                switch (key)
-                {
-                    case "active":
-                        go.SetActiveSilently(bool.Parse(value));
-                        break;
-                    case "tag":
-                        go.tag = Unquote(value);
-                        break;
-                    case "pos":
-                        go.transform.localPosition = ParseVector3(value);
-                        break;
-                    case "scale":
-                        go.transform.localScale = ParseVector3(value);
-                        break;
-                    case "anchor":
-                        ((RectTransform)go.transform).anchorPoint = ParseVector3(value);
-                        break;
-                    case "rot":
-                        go.transform.localRotation = Quaternion.Euler(ParseVector3(value));
-                        break;
-                    default:
-                        throw Fail(resPath, line, "unknown node key '" + key + "'");
-                }
-            }
-            catch (FormatException e) when (!e.Message.StartsWith("Prefab "))
-            {
-                throw Fail(resPath, line, "bad value for " + key + ": " + e.Message);
+                case "active":
+                    go.SetActiveSilently(bool.Parse(value));
+                    break;
+                case "tag":
+                    go.tag = Unquote(value);
+                    break;
+                case "pos":
+                    go.transform.localPosition = ParseVector3(value);
+                    break;
+                case "scale":
+                    go.transform.localScale = ParseVector3(value);
+                    break;
+                case "anchor":
+                    ((RectTransform)go.transform).anchorPoint = ParseVector3(value);
+                    break;
             }
         }
 
         // ---- tokens ----
 
         // Splits on spaces outside quotes and brackets.
-        private static List<string> Tokenize(string text, string resPath, int line)
+        private static List<string> Tokenize(string text)
         {
             List<string> tokens = new List<string>();
             StringBuilder current = new StringBuilder();
@@ -204,11 +157,7 @@ namespace UnityEngine
                 if (quoted)
                 {
                     current.Append(ch);
-                    if (ch == '\\' && i + 1 < text.Length)
-                    {
-                        current.Append(text[++i]);
-                    }
-                    else if (ch == '"')
+                    if (ch == '"')
                     {
                         quoted = false;
                     }
@@ -237,10 +186,6 @@ namespace UnityEngine
                 }
                 current.Append(ch);
             }
-            if (quoted || depth != 0)
-            {
-                throw Fail(resPath, line, "unclosed quote or bracket");
-            }
             if (current.Length > 0)
             {
                 tokens.Add(current.ToString());
@@ -252,20 +197,7 @@ namespace UnityEngine
         {
             if (s.Length >= 2 && s[0] == '"' && s[s.Length - 1] == '"')
             {
-                StringBuilder sb = new StringBuilder();
-                for (int i = 1; i < s.Length - 1; i++)
-                {
-                    if (s[i] == '\\' && i + 1 < s.Length - 1)
-                    {
-                        i++;
-                        sb.Append(s[i] == 'n' ? '\n' : s[i]);
-                    }
-                    else
-                    {
-                        sb.Append(s[i]);
-                    }
-                }
-                return sb.ToString();
+                return s.Substring(1, s.Length - 2);
             }
             return s;
         }
@@ -283,7 +215,7 @@ namespace UnityEngine
             for (int i = 0; i < inner.Length; i++)
             {
                 char ch = inner[i];
-                if (ch == '"' && (i == 0 || inner[i - 1] != '\\'))
+                if (ch == '"')
                 {
                     quoted = !quoted;
                 }
@@ -301,7 +233,7 @@ namespace UnityEngine
 
         // ---- types and members ----
 
-        private static Type FindType(string simpleName, string resPath, int line)
+        private static Type FindType(string simpleName)
         {
             Type cached;
             if (s_types.TryGetValue(simpleName, out cached))
@@ -312,14 +244,6 @@ namespace UnityEngine
             if (matches.Count == 0 && LoadAppAssemblies())
             {
                 matches = Search(simpleName);
-            }
-            if (matches.Count == 0)
-            {
-                throw Fail(resPath, line, "no component type named " + simpleName);
-            }
-            if (matches.Count > 1)
-            {
-                throw Fail(resPath, line, "component type name " + simpleName + " is ambiguous");
             }
             s_types[simpleName] = matches[0];
             return matches[0];
@@ -392,56 +316,31 @@ namespace UnityEngine
                 FieldInfo field = t.GetField(f.key, flags);
                 if (field != null && !field.IsInitOnly && !field.IsLiteral)
                 {
-                    field.SetValue(f.component, Parse(f.value, field.FieldType, root, resPath, f.line));
+                    field.SetValue(f.component, ParseValue(f.value, field.FieldType, root, resPath, f.line));
                     return;
                 }
                 PropertyInfo property = t.GetProperty(f.key, flags);
                 if (property != null && property.GetSetMethod() != null && property.GetIndexParameters().Length == 0)
                 {
-                    property.SetValue(f.component, Parse(f.value, property.PropertyType, root, resPath, f.line));
+                    property.SetValue(f.component, ParseValue(f.value, property.PropertyType, root, resPath, f.line));
                     return;
                 }
             }
-            throw Fail(resPath, f.line, f.component.GetType().Name + " has no settable public field or property " + f.key);
         }
 
         // ---- values ----
 
-        private static object Parse(string raw, Type type, GameObject root, string resPath, int line)
-        {
-            try
-            {
-                return ParseValue(raw, type, root, resPath, line);
-            }
-            catch (Exception e) when (!(e is FormatException fe && fe.Message.StartsWith("Prefab ")))
-            {
-                throw Fail(resPath, line, "cannot read '" + raw + "' as " + type.Name + ": " + e.Message);
-            }
-        }
-
         private static object ParseValue(string raw, Type type, GameObject root, string resPath, int line)
         {
             CultureInfo inv = CultureInfo.InvariantCulture;
-            if (raw == "null" && !type.IsValueType)
+            if (raw.StartsWith("[") && raw.EndsWith("]") && type.IsArray)
             {
-                return null;
-            }
-            if (raw.StartsWith("[") && raw.EndsWith("]") && (type.IsArray || IsList(type)))
-            {
-                Type element = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
+                Type element = type.GetElementType();
                 List<string> items = SplitList(raw.Substring(1, raw.Length - 2));
-                IList list = type.IsArray ? Array.CreateInstance(element, items.Count) : (IList)Activator.CreateInstance(type);
+                IList list = Array.CreateInstance(element, items.Count);
                 for (int i = 0; i < items.Count; i++)
                 {
-                    object v = ParseValue(items[i], element, root, resPath, line);
-                    if (type.IsArray)
-                    {
-                        list[i] = v;
-                    }
-                    else
-                    {
-                        list.Add(v);
-                    }
+                    list[i] = ParseValue(items[i], element, root, resPath, line);
                 }
                 return list;
             }
@@ -471,10 +370,6 @@ namespace UnityEngine
                 Vector3 v = ParseVector3(raw);
                 return new Vector2(v.x, v.y);
             }
-            if (type == typeof(Quaternion))
-            {
-                return Quaternion.Euler(ParseVector3(raw));
-            }
             if (type == typeof(Color))
             {
                 return ParseColor(raw);
@@ -482,62 +377,21 @@ namespace UnityEngine
             if (raw.StartsWith("@"))
             {
                 string path = raw.Substring(1);
-                Transform node = path == "." ? root.transform : root.transform.Find(path);
-                if (node == null)
-                {
-                    throw Fail(resPath, line, "no node " + raw);
-                }
-                return FromObject(node.gameObject, type, raw, resPath, line);
+                Transform node = root.transform.Find(path);
+                return node.gameObject.GetComponent(type);
             }
             if (raw.StartsWith("sprite:") && type.IsAssignableFrom(typeof(Sprite)))
             {
                 string[] parts = raw.Split(':');
-                string[] size = parts.Length == 3 ? parts[2].Split('x') : new string[0];
-                if (size.Length != 2)
-                {
-                    throw Fail(resPath, line, "expected sprite:NAME:WxH, got " + raw);
-                }
+                string[] size = parts[2].Split('x');
                 return Sprite.Blank(parts[1], float.Parse(size[0], inv), float.Parse(size[1], inv));
             }
-            if (raw.StartsWith("res:"))
-            {
-                Object asset = Resources.Load(raw.Substring(4));
-                if (asset == null)
-                {
-                    throw Fail(resPath, line, "no resource " + raw.Substring(4));
-                }
-                return FromObject(asset, type, raw, resPath, line);
-            }
             throw Fail(resPath, line, "cannot read '" + raw + "' as " + type.Name);
-        }
-
-        private static bool IsList(Type type) => type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>);
-
-        // What a field of this type takes from a node or a loaded asset.
-        private static object FromObject(Object obj, Type type, string raw, string resPath, int line)
-        {
-            if (type.IsInstanceOfType(obj))
-            {
-                return obj;
-            }
-            if (obj is GameObject go && typeof(Component).IsAssignableFrom(type))
-            {
-                Component c = go.GetComponent(type);
-                if (c != null)
-                {
-                    return c;
-                }
-            }
-            throw Fail(resPath, line, raw + " has no " + type.Name);
         }
 
         internal static Vector3 ParseVector3(string raw)
         {
             string[] parts = raw.Split(',');
-            if (parts.Length < 2 || parts.Length > 3)
-            {
-                throw new FormatException("expected x,y or x,y,z");
-            }
             CultureInfo inv = CultureInfo.InvariantCulture;
             return new Vector3(
                 float.Parse(parts[0], NumberStyles.Float, inv),
@@ -550,18 +404,10 @@ namespace UnityEngine
             if (raw.StartsWith("#"))
             {
                 string hex = raw.Substring(1);
-                if (hex.Length != 6 && hex.Length != 8)
-                {
-                    throw new FormatException("expected #RRGGBB or #RRGGBBAA");
-                }
                 float Byte(int i) => int.Parse(hex.Substring(i, 2), NumberStyles.HexNumber, CultureInfo.InvariantCulture) / 255f;
                 return new Color(Byte(0), Byte(2), Byte(4), hex.Length == 8 ? Byte(6) : 1f);
             }
             string[] parts = raw.Split(',');
-            if (parts.Length < 3 || parts.Length > 4)
-            {
-                throw new FormatException("expected r,g,b or r,g,b,a");
-            }
             CultureInfo inv = CultureInfo.InvariantCulture;
             return new Color(
                 float.Parse(parts[0], NumberStyles.Float, inv),

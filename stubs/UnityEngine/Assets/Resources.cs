@@ -11,7 +11,6 @@ namespace UnityEngine
     public static class Resources
     {
         private static readonly Dictionary<string, Object> s_cache = new Dictionary<string, Object>();
-        private static readonly HashSet<string> s_loading = new HashSet<string>();
 
         internal static string Folder
         {
@@ -33,31 +32,19 @@ namespace UnityEngine
             {
                 return cached;
             }
-            if (s_loading.Contains(path))
-            {
-                throw new InvalidOperationException("Resources.Load: prefab " + path + " refers to itself");
-            }
             string basePath = Path.Combine(Folder, path.Replace('/', Path.DirectorySeparatorChar));
             Object asset = null;
-            s_loading.Add(path);
-            try
+            if (File.Exists(basePath + ".json"))
             {
-                if (File.Exists(basePath + ".json"))
-                {
-                    asset = new TextAsset(File.ReadAllText(basePath + ".json")) { name = Path.GetFileName(path) };
-                }
-                else if (File.Exists(basePath + ".prefab"))
-                {
-                    asset = PrefabReader.Read(basePath + ".prefab", path);
-                }
-                else if (File.Exists(basePath + ".clip"))
-                {
-                    asset = AudioClip.Placeholder(Path.GetFileName(path));
-                }
+                asset = new TextAsset(File.ReadAllText(basePath + ".json")) { name = Path.GetFileName(path) };
             }
-            finally
+            else if (File.Exists(basePath + ".prefab"))
             {
-                s_loading.Remove(path);
+                asset = PrefabReader.Read(basePath + ".prefab", path);
+            }
+            else if (File.Exists(basePath + ".clip"))
+            {
+                asset = AudioClip.Placeholder(Path.GetFileName(path));
             }
             if (asset != null)
             {

@@ -1,10 +1,8 @@
 // Stand-in for the engine's Instantiate: deep-copies a GameObject hierarchy with its components.
 // Copied as the engine serializes: for the game's scripts their public fields (value types, strings,
-// engine objects, arrays and lists of these, [Serializable] classes), for the engine's own components
-// their state. References to objects inside the copied hierarchy are remapped to the copy; other
+// engine objects and arrays of these), for the engine's own components their state. References to objects inside the copied hierarchy are remapped to the copy; other
 // engine objects are kept; anything else keeps the value the new script's constructor gave it.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 
@@ -113,7 +111,7 @@ namespace UnityEngine
                     {
                         continue;
                     }
-                    object value = CopyValue(f.GetValue(from), f.FieldType, map, 0);
+                    object value = CopyValue(f.GetValue(from), f.FieldType, map);
                     if (!ReferenceEquals(value, Skip))
                     {
                         f.SetValue(to, value);
@@ -128,30 +126,18 @@ namespace UnityEngine
             {
                 return true;
             }
-            if (typeof(Delegate).IsAssignableFrom(t) || t.IsInterface || t.IsAbstract)
-            {
-                return false;
-            }
             if (t.IsArray)
             {
                 return t.GetArrayRank() == 1 && IsCopiable(t.GetElementType());
             }
-            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
-            {
-                return IsCopiable(t.GetGenericArguments()[0]);
-            }
-            return t.IsDefined(typeof(SerializableAttribute), false) && t.GetConstructor(Type.EmptyTypes) != null;
+            return false;
         }
 
-        private static object CopyValue(object value, Type declaredType, Dictionary<object, object> map, int depth)
+        private static object CopyValue(object value, Type declaredType, Dictionary<object, object> map)
         {
             if (!IsCopiable(declaredType))
             {
                 return Skip;
-            }
-            if (depth > 8)
-            {
-                return null;
             }
             if (value == null || declaredType.IsValueType || value is string)
             {
@@ -161,40 +147,14 @@ namespace UnityEngine
             {
                 return map.TryGetValue(o, out object mapped) ? mapped : o;
             }
-            if (value is Array array)
+            Array array = (Array)value;
+            Type element = declaredType.GetElementType();
+            Array copy = Array.CreateInstance(element, array.Length);
+            for (int i = 0; i < array.Length; i++)
             {
-                Type element = declaredType.GetElementType();
-                Array copy = Array.CreateInstance(element, array.Length);
-                for (int i = 0; i < array.Length; i++)
-                {
-                    copy.SetValue(CopyValue(array.GetValue(i), element, map, depth + 1), i);
-                }
-                return copy;
+                copy.SetValue(CopyValue(array.GetValue(i), element, map), i);
             }
-            if (value is IList list && declaredType.IsGenericType)
-            {
-                Type element = declaredType.GetGenericArguments()[0];
-                IList copy = (IList)Activator.CreateInstance(declaredType);
-                foreach (object item in list)
-                {
-                    copy.Add(CopyValue(item, element, map, depth + 1));
-                }
-                return copy;
-            }
-            object plain = Activator.CreateInstance(value.GetType());
-            foreach (FieldInfo f in value.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
-            {
-                if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false))
-                {
-                    continue;
-                }
-                object v = CopyValue(f.GetValue(value), f.FieldType, map, depth + 1);
-                if (!ReferenceEquals(v, Skip))
-                {
-                    f.SetValue(plain, v);
-                }
-            }
-            return plain;
+            return copy;
         }
     }
 }
