@@ -84,16 +84,6 @@ namespace DG.Tweening
             {
                 return;
             }
-            if (complete && !completed && TargetsAlive())
-            {
-                if (!started)
-                {
-                    started = true;
-                    Startup();
-                }
-                int n = Loops;
-                Step(n < 0 ? loopIndex : n - 1, duration, true, false);
-            }
             killed = true;
             playing = false;
             TweenManager.Remove(this);
