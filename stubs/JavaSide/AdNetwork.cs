@@ -1,4 +1,4 @@
-// Stand-in for the ad network behind the Hippo ad SDK's Java side: SDK init state, the log flag and
+// Stand-in for the ad network behind the Hippo ad SDK's Java side: SDK init state and
 // the placements with their load state. No real ads: a load of a known placement after init
 // succeeds, a show of a loaded one plays at once; every call is printed as one "[AdNetwork] ..." line.
 using System;
@@ -17,7 +17,6 @@ namespace JavaStandIns
     public sealed class Placement
     {
         public string Id;
-        public AdKind Kind;
         public bool Loaded;
         public bool Visible;
     }
@@ -32,7 +31,6 @@ namespace JavaStandIns
         private readonly Dictionary<string, Placement> m_placements = new Dictionary<string, Placement>();
 
         public bool Initialized;
-        public bool LogFlag;
 
         public static void Print(string line)
         {
@@ -51,7 +49,7 @@ namespace JavaStandIns
             Placement p = Find(kind, id);
             if (p == null)
             {
-                p = new Placement { Id = id, Kind = kind };
+                p = new Placement { Id = id };
                 m_placements.Add(Key(kind, id), p);
             }
             return p;

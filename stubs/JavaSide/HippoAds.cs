@@ -8,7 +8,7 @@ namespace JavaStandIns
 {
     /// <summary>
     /// com.jaguar.ads.HippoAdSdk: init marks the SDK ready when key and secret are given; debugMode
-    /// sets the log flag.
+    /// is only printed.
     /// </summary>
     public sealed class HippoAdSdkStandIn : JavaClassStandIn
     {
@@ -27,7 +27,6 @@ namespace JavaStandIns
             {
                 case "init":
                 {
-                    JavaArgs.Get<AndroidJavaObject>(args, 0, method);
                     string appKey = JavaArgs.Get<string>(args, 1, method);
                     string appSecret = JavaArgs.Get<string>(args, 2, method);
                     string channel = JavaArgs.Get<string>(args, 3, method);
@@ -44,7 +43,6 @@ namespace JavaStandIns
                     return null;
                 }
                 case "debugMode":
-                    m_network.LogFlag = true;
                     AdNetwork.Print("HippoAdSdk.debugMode -> log on");
                     return null;
                 default:
@@ -177,27 +175,11 @@ namespace JavaStandIns
     }
 
     /// <summary>
-    /// com.jaguar.debug.Console: the static LOG_FLAG the SDK's logging follows.
+    /// com.jaguar.debug.Console: setting the static LOG_FLAG is printed.
     /// </summary>
     public sealed class DebugConsoleStandIn : JavaClassStandIn
     {
         public const string ClassName = "com.jaguar.debug.Console";
-
-        private readonly AdNetwork m_network;
-
-        public DebugConsoleStandIn(AdNetwork network)
-        {
-            m_network = network;
-        }
-
-        public override object GetStatic(string field)
-        {
-            if (field == "LOG_FLAG")
-            {
-                return m_network.LogFlag;
-            }
-            return base.GetStatic(field);
-        }
 
         public override void SetStatic(string field, object value)
         {
@@ -210,8 +192,7 @@ namespace JavaStandIns
             {
                 throw new System.ArgumentException("LOG_FLAG is a boolean");
             }
-            m_network.LogFlag = (bool)value;
-            AdNetwork.Print("Console.LOG_FLAG = " + (m_network.LogFlag ? "true" : "false"));
+            AdNetwork.Print("Console.LOG_FLAG = " + ((bool)value ? "true" : "false"));
         }
     }
 }

@@ -18,6 +18,6 @@ public static class JavaSide
         AndroidJavaRegistry.Register("com.jaguar.ads.HippoBannerAd",
             new HippoAdClassStandIn(network, AdKind.Banner, "HippoBannerAd"));
         AndroidJavaRegistry.Register(SimpletonStandIn.ClassName, new SimpletonStandIn(network));
-        AndroidJavaRegistry.Register(DebugConsoleStandIn.ClassName, new DebugConsoleStandIn(network));
+        AndroidJavaRegistry.Register(DebugConsoleStandIn.ClassName, new DebugConsoleStandIn());
     }
 }

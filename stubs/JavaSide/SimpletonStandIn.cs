@@ -89,7 +89,6 @@ namespace JavaStandIns
         /// </summary>
         private void Init(object[] args)
         {
-            JavaArgs.Get<AndroidJavaObject>(args, 0, "init");
             string appKey = JavaArgs.Get<string>(args, 1, "init");
             string appSecret = JavaArgs.Get<string>(args, 2, "init");
             AndroidJavaProxy sdkListener = JavaArgs.Get<AndroidJavaProxy>(args, 3, "init");

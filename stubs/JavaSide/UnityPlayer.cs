@@ -1,5 +1,5 @@
 // Stand-in for Unity's Java player class com.unity3d.player.UnityPlayer and its current activity:
-// the activity runs UI-thread work at once and answers the game's flag queries (all off).
+// the activity runs UI-thread work at once.
 using System;
 using UnityEngine;
 
@@ -31,18 +31,6 @@ namespace JavaStandIns
                     // Everything runs on the one main thread here, so the work runs now.
                     RunNow(JavaArgs.Get<object>(args, 0, method));
                     return null;
-                case "getIsAdDebug":
-                case "getIsAdTest":
-                case "getIsUmTest":
-                case "getIsUmDebug":
-                    return false;
-                case "isABTestKey":
-                    JavaArgs.Get<string>(args, 0, method);
-                    JavaArgs.Get<string>(args, 1, method);
-                    return false;
-                case "getABTestValue":
-                    JavaArgs.Get<string>(args, 0, method);
-                    return string.Empty;
                 default:
                     return base.Call(method, args);
             }
@@ -54,12 +42,6 @@ namespace JavaStandIns
             if (r != null)
             {
                 r();
-                return;
-            }
-            AndroidJavaProxy p = runnable as AndroidJavaProxy;
-            if (p != null)
-            {
-                p.Invoke("run", new object[0]);
                 return;
             }
             throw new ArgumentException("runOnUiThread needs a Runnable, got " + (runnable == null ? "null" : runnable.GetType().Name));
