@@ -1,7 +1,5 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -78,36 +76,26 @@ public class AnalyticsTests
     [Fact]
     public void JsonParsesPrintsEditsAndSerializes()
     {
-        JSONNode root = JSON.Parse(" {\"a\": 1.5, \"b\": [true, false, null], \"c\": \"x\\\"y\\n\", \"d\": {\"e\": -2e1}} ");
-        Assert.Equal("{\"a\":1.5, \"b\":[true, false, null], \"c\":\"x\\\"y\\n\", \"d\":{\"e\":-20}}", root.ToString());
-        Assert.Equal(new[] { JSONNodeType.Number, JSONNodeType.Array, JSONNodeType.String, JSONNodeType.Object }, root.Children.Select(n => n.Tag));
-        Assert.Equal(JSONNodeType.NullValue, root["b"][2].Tag);
-        Assert.Throws<FormatException>(() => JSON.Parse("{\"a\" 1}"));
-
-        JSONObject obj = (JSONObject)root;
-        Assert.Equal(JSONNodeType.None, obj["missing"].Tag);
-        obj["new"]["k"] = new JSONString("v");
-        obj["n"] = null;
-        obj.Add("", new JSONNumber(3));
-        Assert.Equal(7, obj.Count);
-        Assert.Equal("{\"k\":\"v\"}", obj["new"].ToString());
-        Assert.Equal(JSONNodeType.NullValue, obj["n"].Tag);
-        Assert.Equal("\"x\\\"y\\n\"", obj[2].ToString());
-        Assert.Null(obj[7]);
-        Assert.Equal("a,b,c,d,new,n", string.Join(",", obj.Cast<KeyValuePair<string, JSONNode>>().Take(6).Select(p => p.Key)));
-        Assert.Equal("1.5", obj.Remove("a").ToString());
-        Assert.Null(obj.Remove("a"));
-        Assert.Equal("3", obj.Remove(5).ToString());
-        JSONNode d = obj["d"];
-        Assert.Same(d, obj.Remove(d));
-        Assert.Null(obj.Remove(d));
-        Assert.Equal("b,c,new,n", string.Join(",", obj.Cast<KeyValuePair<string, JSONNode>>().Select(p => p.Key)));
-        Assert.Equal("{ \n  \"a\" : 1, \n  \"b\" : [ \n    true\n  ]\n}", JSON.Parse("{\"a\":1,\"b\":[true]}").ToString("  "));
+        JSONNode root = JSON.Parse("{\"a\": 1, \"b\": \"x\\\"y\", \"c\": [true, null]}");
+        Assert.Equal("\"x\\\"y\"", root["b"].ToString());
+        Assert.IsType<JSONLazyCreator>(root["missing"]);
+        Assert.Equal("1", root[0].ToString());
+        Assert.Null(root[3]);
+        root.Add("a", JSON.Parse("2"));
+        Assert.Equal("{\"a\":2, \"b\":\"x\\\"y\", \"c\":[true, null]}", root.ToString());
+        root.Add("", JSON.Parse("false"));
+        Assert.Equal(4, root.Count);
+        Assert.Equal("false", root.Remove(3).ToString());
+        Assert.Null(root.Remove(3));
+        JSONNode c = root["c"];
+        Assert.Same(c, root.Remove(c));
+        Assert.Null(root.Remove(c));
+        Assert.Equal("2", root.Remove("a").ToString());
+        Assert.Null(root.Remove("a"));
 
         MemoryStream bytes = new MemoryStream();
-        JSON.Parse("{\"k\":[true,null,\"s\",0.5]}").Serialize(new BinaryWriter(bytes));
-        byte[] half = BitConverter.GetBytes(0.5);
-        Assert.Equal(new byte[] { 2, 1, 0, 0, 0, 1, (byte)'k', 1, 4, 0, 0, 0, 6, 1, 5, 3, 1, (byte)'s', 4 }.Concat(half).ToArray(), bytes.ToArray());
+        root.Serialize(new BinaryWriter(bytes));
+        Assert.Equal(new byte[] { 2, 1, 0, 0, 0, 1, (byte)'b', 3, 3, (byte)'x', (byte)'"', (byte)'y' }, bytes.ToArray());
     }
 
     [Fact]

@@ -14,66 +14,11 @@ namespace Umeng
         }
 
         /// <summary>
-        /// Out of range reads give null and writes are ignored; null is stored as JSONNull.
-        /// </summary>
-        public override JSONNode this[int aIndex]
-        {
-            get
-            {
-                if (aIndex < 0 || aIndex >= m_List.Count)
-                {
-                    return null;
-                }
-                return m_List[aIndex];
-            }
-            set
-            {
-                if (aIndex < 0 || aIndex >= m_List.Count)
-                {
-                    return;
-                }
-                m_List[aIndex] = value ?? new JSONNull();
-            }
-        }
-
-        public override int Count
-        {
-            get { return m_List.Count; }
-        }
-
-        /// <summary>
         /// Appends the item; an array has no keys, so aKey is not used.
         /// </summary>
         public override void Add(string aKey, JSONNode aItem)
         {
             m_List.Add(aItem ?? new JSONNull());
-        }
-
-        public override JSONNode Remove(int aIndex)
-        {
-            if (aIndex < 0 || aIndex >= m_List.Count)
-            {
-                return null;
-            }
-            JSONNode tmp = m_List[aIndex];
-            m_List.RemoveAt(aIndex);
-            return tmp;
-        }
-
-        public override JSONNode Remove(JSONNode aNode)
-        {
-            return m_List.Remove(aNode) ? aNode : null;
-        }
-
-        public override IEnumerable<JSONNode> Children
-        {
-            get
-            {
-                foreach (JSONNode n in m_List)
-                {
-                    yield return n;
-                }
-            }
         }
 
         public override string ToString()
