@@ -37,15 +37,7 @@ public static class StatsServer
             }
             using (client)
             {
-                client.ReceiveTimeout = 5000;
-                try
-                {
-                    Answer(client.GetStream(), output);
-                }
-                catch (Exception e) when (e is IOException || e is FormatException)
-                {
-                    output.WriteLine("[Stats] bad request: " + e.Message);
-                }
+                Answer(client.GetStream(), output);
             }
         }
     }
@@ -59,8 +51,8 @@ public static class StatsServer
         while ((line = ReadLine(stream)).Length > 0)
         {
             int colon = line.IndexOf(':');
-            string name = colon < 0 ? line : line.Substring(0, colon).Trim().ToLowerInvariant();
-            string value = colon < 0 ? "" : line.Substring(colon + 1).Trim();
+            string name = line.Substring(0, colon).Trim().ToLowerInvariant();
+            string value = line.Substring(colon + 1).Trim();
             if (name == "content-length")
             {
                 length = int.Parse(value);
@@ -80,16 +72,12 @@ public static class StatsServer
             }
             read += n;
         }
-        string path = request.Length > 1 ? request[1] : "/";
-        if (Uri.TryCreate(path, UriKind.Absolute, out Uri url))
-        {
-            path = url.AbsolutePath;
-        }
+        string path = new Uri(request[1]).AbsolutePath;
         List<string> fields = new List<string>();
         foreach (string pair in Encoding.UTF8.GetString(body).Split('&', StringSplitOptions.RemoveEmptyEntries))
         {
             string[] kv = pair.Split('=', 2);
-            fields.Add(WebUtility.UrlDecode(kv[0]) + "=" + (kv.Length > 1 ? WebUtility.UrlDecode(kv[1]) : ""));
+            fields.Add(WebUtility.UrlDecode(kv[0]) + "=" + WebUtility.UrlDecode(kv[1]));
         }
         output.WriteLine("[Stats] " + path.Substring(path.LastIndexOf('/') + 1) + " host=" + host + " {" + string.Join(", ", fields) + "}");
         output.Flush();
