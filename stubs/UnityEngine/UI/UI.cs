@@ -1,7 +1,6 @@
-// Stand-in for UnityEngine.UI: Graphic (colour), Image, Text, Button (onClick; a pointer click on an
-// active, enabled button invokes it) and GraphicRaycaster. Nothing is drawn; the host prints texts.
+// Stand-in for UnityEngine.UI: Graphic (colour), Image, Text, Button (onClick, invoked by the host)
+// and GraphicRaycaster. Nothing is drawn; the host prints texts.
 using UnityEngine.Events;
-using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
