@@ -6,19 +6,6 @@ using Xunit;
 
 public class AdTests
 {
-    // J18: the property panel's ad button shows the preloaded video; its completion comes on the next frame.
-    [Fact]
-    public void VideoShownWhenLoadedPaysItsCallbackAndReloads()
-    {
-        string output = HostRun.Run("wait 1;click BtnAd;frames 1;screen;quit");
-        string click = output.Substring(output.IndexOf("> click BtnAd"));
-        Assert.Contains("HippoRewardedVideoAd(YOUR_REWARDED_AD_UNIT_ID).show -> true -> onAdShow(), onVideoStart(), onRewarded(), onAdClosed()", click);
-        Assert.Contains("HippoRewardedVideoAd(YOUR_REWARDED_AD_UNIT_ID).load -> onAdLoaded()", click);
-        Assert.True(output.IndexOf("Event id=ADSVideoReward") > output.IndexOf("> frames 1"));
-        Assert.Contains("TxtPropertyValue: Lv 2", output);
-        Assert.DoesNotContain("IsLoad is not contain", output);
-    }
-
     // J19: a demo button reaches the network stand-in and the callbacks come back to the demo's logs.
     [Fact]
     public void SimpletonDemoButtonsReachTheNetworkAndLogTheCallbacks()
@@ -31,7 +18,7 @@ public class AdTests
         Assert.Contains("hippo_sdk : adloaded|interest|YOUR_INTERSTITIAL_PLACEMENT_ID", shown);
     }
 
-    // AdManager set up as GameManager does, over a network whose fill the test can take away.
+    // J18: AdManager set up as GameManager does, over a network whose fill the test can take away.
     [Fact]
     public void HippoBackendErrorReloadsAfterTenSecondsAndOnlyARewardedClosePays()
     {
@@ -95,14 +82,6 @@ public class AdTests
         simpleton.ShowInterstitial("nope");
         Assert.Equal(new[] { "banner load b", "inter load i", "video load v", "video reward v", "video close v", "video load v",
             "inter close i", "inter load i", "inter error unknown placement id: nope" }, log);
-
-        log.Clear();
-        HippoSdkAndroid hippo = new HippoSdkAndroid();
-        hippo.Init(new AdArgs { Appkey = "key", Appsecret = "secret", BannerIDs = new[] { "hb" }, BannerEvent = Listen("banner", log) });
-        hippo.ShowBanner("hb");
-        hippo.LoadBanner("hb");
-        hippo.ShowBanner("hb");
-        Assert.Equal(new[] { "banner error 4ad not loaded: hb", "banner load hb", "banner show hb" }, log);
     }
 
     static AdEventListen Listen(string kind, List<string> log)

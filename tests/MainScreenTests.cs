@@ -46,10 +46,12 @@ public class MainScreenTests
     public void VideoUpgradesForFreeWhenCoinsAreShort()
     {
         string prefs = HostRun.NewPrefs("CurCoin=5\nUpGradeFireSpeedCount=3\n");
-        string output = HostRun.Run("wait 1;click BtnAd;wait 1;screen;quit", prefs);
+        string output = HostRun.Run("wait 1;click BtnAd;frames 1;screen;quit", prefs);
         Assert.Contains("show -> true -> onAdShow(), onVideoStart(), onRewarded(), onAdClosed()", output);
+        // The shown video is loaded again at once; its completion comes on the next frame.
+        Assert.Contains("load -> onAdLoaded()", output.Substring(output.IndexOf("> click BtnAd")));
         Assert.Contains("type=射速, cost=0}", output);
-        Assert.Contains("Event id=ADSVideoReward", output);
+        Assert.True(output.IndexOf("Event id=ADSVideoReward") > output.IndexOf("> frames 1"));
         Assert.Contains("TxtCoin: 5", output);
         Assert.Contains("TxtPropertyValue: Lv 2", output);
         Assert.Contains("UpGradeFireSpeedCount=0", File.ReadAllText(prefs));
