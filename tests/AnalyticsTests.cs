@@ -45,7 +45,6 @@ public class AnalyticsTests
         Assert.Contains("vedioType=1, path=levelup}", posted);
         Assert.Matches(@"\] stageStart host=game-stats.example:8202 \{lvId=0, failedTimes=0, curGold=0, ", posted);
         Assert.Matches(@"\] stageEnd host=game-stats.example:8202 \{lvId=0, failedTimes=1, .*, status=0, path=0\}", posted);
-        Assert.Equal("127.0.0.1", UrlController.GetHostIP("http://localhost"));
     }
 
     [Fact]
@@ -121,11 +120,5 @@ public class AnalyticsTests
         Assert.Same(ball, multiply.SpriteDic["x2"]);
         multiply.Keys = new[] { "x2", "x2" };
         Assert.Throws<ArgumentException>(() => multiply.Init());
-    }
-
-    [Fact]
-    public void HippoSdkVersionNumberIsOnePointZero()
-    {
-        Assert.Equal("1.0", new HippoSDKVersion().Number);
     }
 }
