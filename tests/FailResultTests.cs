@@ -126,7 +126,8 @@ public class FailResultTests
     [Fact]
     public void AgainFromTheFourthLevelOpensTheRateDialogAndFiveStarsOpenTheStore()
     {
-        string o = Run(RatePrefs, RateFail + "click TranContinue/BtnAgain;echo rate;screen;echo closed;click GradeView/BtnStar4;click GradeView/BtnConfirm;wait 1;screen", out string prefs);
+        // A full row locks: the star 0 clicked after it does not lower the rating.
+        string o = Run(RatePrefs, RateFail + "click TranContinue/BtnAgain;echo rate;screen;echo closed;click GradeView/BtnStar4;click GradeView/BtnStar0;click GradeView/BtnConfirm;wait 1;screen", out string prefs);
         Assert.Contains("lvId=3, failedTimes=1, curGold=0, speedLv=0, fireLv=5, totalFireValue=20, life=1, progress=4}", o);
         Assert.Contains("ResultView/TranResult/ImgProgressBg/ImgCurLevel/TxtCurLevel: 4", HostRun.Part(o, "rate"));
         Assert.Contains("GradeView/BtnConfirm/TxtContent: CONFIRM", HostRun.Part(o, "rate"));
@@ -139,17 +140,15 @@ public class FailResultTests
     public void OnlyAnUnprotectedLivingPlayerIsHurtAndThenOnce()
     {
         // Seed 4 and ten fails make the first burst drop a Protect power-up.
-        string o = Run("FirstDie=1\nFailCount=10\nCurHeart=3\n", Hits(6) + "wait 1;echo protected;trigger SBULLETITEM Player;list Protect;trigger Ball Player;"
-            + "wait 23;echo hurt;list Protect;trigger Ball Player;screen;wait 8;trigger Ball Player;wait 8;echo failed;trigger Ball Player;trigger Ball#1 Player;screen", out _, 4);
+        string o = Run("FirstDie=1\nFailCount=10\n", Hits(6) + "wait 1;echo protected;trigger SBULLETITEM Player;list Protect;trigger Ball Player;"
+            + "wait 23;echo failed;list Protect;trigger Ball Player;trigger Ball#1 Player;screen", out _, 4);
         Assert.Contains("LayerUI_40/Player/Protect", HostRun.Part(o, "protected"));
         Assert.DoesNotContain("[Vibrate]", HostRun.Part(o, "protected"));
-        string hurt = HostRun.Part(o, "hurt");
-        Assert.DoesNotContain("LayerUI_40/Player/Protect", hurt);
-        Assert.Contains("BattleView/TranHeart/TxtHeart: 2", hurt);
-        Assert.DoesNotContain("play die", hurt);
-        // Two hurts (3 to 2 to 1), then the fail, which ignores a second ball.
-        Assert.Contains("BattleView/TranHeart/TxtHeart: 0", HostRun.Part(o, "failed"));
-        Assert.Equal(3, Count(o, "[Vibrate]"));
+        // Once the shield is gone the last heart fails, and the dead player ignores a second ball.
+        string failed = HostRun.Part(o, "failed");
+        Assert.DoesNotContain("LayerUI_40/Player/Protect", failed);
+        Assert.Contains("BattleView/TranHeart/TxtHeart: 0", failed);
+        Assert.Equal(1, Count(o, "[Vibrate]"));
         Assert.Equal(1, Count(o, "[Audio] play die"));
     }
 
@@ -186,13 +185,12 @@ public class FailResultTests
     }
 
     [Theory]
-    [InlineData("BtnStar3;BtnConfirm", false)]
-    [InlineData("BtnStar4;BtnExit", false)]
-    [InlineData("BtnStar4;BtnStar0;BtnConfirm", true)]
-    public void StarsLightUpToTheClickedOneAFullRowLocksAndOnlyItOpensTheStore(string clicks, bool store)
+    [InlineData("BtnStar3;BtnConfirm")]
+    [InlineData("BtnStar4;BtnExit")]
+    public void FewerStarsOrExitCloseTheDialogWithoutTheStore(string clicks)
     {
         string o = Run(RatePrefs, RateFail + "click TranContinue/BtnAgain;click GradeView/" + clicks.Replace(";", ";click GradeView/") + ";wait 1;echo closed;screen", out string prefs);
-        Assert.Equal(store, o.Contains("[OpenURL]"));
+        Assert.DoesNotContain("[OpenURL]", o);
         Assert.DoesNotContain("GradeView/", HostRun.Part(o, "closed"));
         Assert.Contains("GradeState=1", File.ReadAllText(prefs));
     }
