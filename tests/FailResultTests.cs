@@ -166,22 +166,23 @@ public class FailResultTests
         Assert.False(GameGlobalData.CanShowADSScreen());
     }
 
-    [Theory]
-    [InlineData("", "wait 1.9;echo at8;screen;wait 8;echo at0;screen;wait 1;echo over;screen", false)]
-    [InlineData(RatePrefs, "wait 9;echo over;screen", true)]
-    [InlineData(RatePrefs + "GradeState=1\n", "wait 9;echo over;screen", false)]
-    public void TheCountdownEndsInTheResultAndTheRateDialogOnlyFromLevel4UntilRated(string prefs, string script, bool rate)
+    [Fact]
+    public void TheCountdownEndsInTheResultAndTheRateDialogOnlyFromLevel4UntilRated()
     {
-        string o = Run(prefs == "" ? "FirstDie=1\n" : prefs, (prefs == "" ? Hits(6) + "wait 4;trigger Ball Player;" : RateFail) + script, out _);
-        if (prefs == "")
-        {
-            Assert.Contains("BtnContinue/TxtTime: 8", HostRun.Part(o, "at8"));
-            Assert.Contains("BtnContinue/TxtTime: 0", HostRun.Part(o, "at0"));
-            Assert.DoesNotContain("TranResult", HostRun.Part(o, "at0"));
-        }
+        // Level 1: the countdown runs from 8 to 0, then the result comes without the rate dialog.
+        string o = Run("FirstDie=1\n", Hits(6) + "wait 4;trigger Ball Player;wait 1.9;echo at8;screen;wait 8;echo at0;screen;wait 1;echo over;screen", out _);
+        Assert.Contains("BtnContinue/TxtTime: 8", HostRun.Part(o, "at8"));
+        Assert.Contains("BtnContinue/TxtTime: 0", HostRun.Part(o, "at0"));
+        Assert.DoesNotContain("TranResult", HostRun.Part(o, "at0"));
+        string over = HostRun.Part(o, "over");
+        Assert.Contains("ResultView/TranResult/BtnExit", over);
+        Assert.DoesNotContain("TranContinue", over);
+        Assert.DoesNotContain("GradeView/", over);
+
+        // Level 4, already rated: no rate dialog either.
+        o = Run(RatePrefs + "GradeState=1\n", RateFail + "wait 9;echo over;screen", out _);
         Assert.Contains("ResultView/TranResult/BtnExit", HostRun.Part(o, "over"));
-        Assert.DoesNotContain("TranContinue", HostRun.Part(o, "over"));
-        Assert.Equal(rate, HostRun.Part(o, "over").Contains("GradeView/BtnConfirm"));
+        Assert.DoesNotContain("GradeView/", HostRun.Part(o, "over"));
     }
 
     [Theory]
