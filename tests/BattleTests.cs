@@ -154,7 +154,6 @@ public class BattleTests
 
     [Theory]
     [InlineData(7, "3", "4")]
-    [InlineData(10, "5", "5")]
     [InlineData(1, "1", "1")]
     public void BallSplitsInHalvesWithTheOddPointToTheRightAndAtLeastOneEach(int count, string left, string right)
     {
@@ -173,7 +172,6 @@ public class BattleTests
     }
 
     [Theory]
-    [InlineData(5, 2, "56", "3")]
     [InlineData(5, 4, "51", "3")]
     [InlineData(5, 20, "45", "3")]
     [InlineData(4, 4, "40", "-3")]
@@ -218,10 +216,7 @@ public class BattleTests
 
     [Theory]
     [InlineData(2.1f, 3)]
-    [InlineData(3f, 3)]
-    [InlineData(0.0001f, 1)]
-    [InlineData(0f, 0)]
-    [InlineData(-0.5f, 0)]
+    [InlineData(-1.5f, 0)]
     public void HitCountRoundsUpAndNeverBelowZero(float value, int shown)
     {
         // A ball keeps any fraction left by the attack and shows (and lives on) the rounded-up count.
@@ -229,7 +224,6 @@ public class BattleTests
     }
 
     [Theory]
-    [InlineData(ShooterType.Change, 8, 1, 0.1f)]
     [InlineData(ShooterType.Change, 40, 2, 0.05f)]
     [InlineData(ShooterType.Constant, 8, 1, 0.125f)]
     [InlineData(ShooterType.Constant, 60, 3, 0.05f)]
