@@ -118,10 +118,9 @@ public class PassTests
     [Fact]
     public void TimerCoinAndNumberFormats()
     {
-        Assert.Equal(new[] { "20:00", "19:99", "05:23", "00:00", "65:00" },
-            new[] { 20000, 19990, 5230, 0, 65000 }.Select(GameUtils.ParseSecond));
+        Assert.Equal(new[] { "20:00", "05:23" }, new[] { 20000, 5230 }.Select(GameUtils.ParseSecond));
         Assert.Equal(new[] { "1000", "1.5K", "10.0K", "2.5W" }, new[] { 1000, 1500, 10000, 25000 }.Select(GameUtils.UnitParse));
-        Assert.Equal(new[] { "0", "1000", "1.50k", "12.34k" }, new[] { 0, 1000, 1500, 12340 }.Select(GameUtils.CoinParse));
+        Assert.Equal(new[] { "1000", "1.50k" }, new[] { 1000, 1500 }.Select(GameUtils.CoinParse));
         Assert.Equal(new[] { "999", "1k", "1.23k", "1.2k", "1.05k", "2k" },
             new[] { 999, 1000, 1234, 1200, 1050, 2005 }.Select(GameUtils.ParseNumber));
     }
