@@ -1,10 +1,8 @@
 // Replacement for the Umeng plugin's JSONLazyCreator: what JSONObject returns for a missing key. It
-// holds no value.
-using System.IO;
-
+// holds no value, so it prints and serializes as null.
 namespace Umeng
 {
-    public class JSONLazyCreator : JSONNode
+    public class JSONLazyCreator : JSONNull
     {
         public JSONLazyCreator(JSONNode aNode, string aKey)
         {
@@ -13,21 +11,6 @@ namespace Umeng
         public override JSONNodeType Tag
         {
             get { return JSONNodeType.None; }
-        }
-
-        public override string ToString()
-        {
-            return "null";
-        }
-
-        internal override string ToString(string aIndent, string aPrefix)
-        {
-            return "null";
-        }
-
-        public override void Serialize(BinaryWriter aWriter)
-        {
-            aWriter.Write((byte)JSONBinaryTag.Null);
         }
     }
 }
