@@ -91,6 +91,8 @@ public class AnalyticsTests
         Assert.Null(root.Remove(c));
         Assert.Equal("2", root.Remove("a").ToString());
         Assert.Null(root.Remove("a"));
+        Assert.Equal("{ \n\t\"x\" : [ \n\t\t1, \n\t\t{ \n\t\t\t\"y\" : \"q\"\n\t\t}\n\t], \n\t\"w\" : true\n}",
+            JSON.Parse("{\"x\":[1,{\"y\":\"q\"}],\"w\":true}").ToString("\t"));
 
         MemoryStream bytes = new MemoryStream();
         root.Serialize(new BinaryWriter(bytes));
