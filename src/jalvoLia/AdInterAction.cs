@@ -35,7 +35,7 @@ namespace jalvoLia
                 _onComplete();
             }
 
-            Singleton<AdManager>.Instance.LoadInterstitial(GameGlobalData.AD_INTER);
+            Singleton<AdManager>.Instance.LoadInterstitial(id);
         }
 
 
@@ -44,14 +44,14 @@ namespace jalvoLia
             base.OnError(id, msg);
             // Waits _reloadTime before retrying, so repeated failures do not turn into a tight
             // reload loop.
-            CoroutineWrap.Singleton().Do2Coroutine(ReloadInter());
+            CoroutineWrap.Singleton().Do2Coroutine(ReloadInter(id));
         }
 
 
-        IEnumerator ReloadInter()
+        IEnumerator ReloadInter(string id)
         {
             yield return new WaitForSeconds(_reloadTime);
-            Singleton<AdManager>.Instance.LoadInterstitial(GameGlobalData.AD_INTER);
+            Singleton<AdManager>.Instance.LoadInterstitial(id);
         }
     }
 }

@@ -40,7 +40,7 @@ namespace jalvoLia
 
             // Cleared on every close so a reward cannot carry over to the next video.
             _isReward = false;
-            Singleton<AdManager>.Instance.LoadVideo(GameGlobalData.AD_VEDIO);
+            Singleton<AdManager>.Instance.LoadVideo(id);
         }
 
 
@@ -55,14 +55,14 @@ namespace jalvoLia
         {
             base.OnError(id, msg);
             // Retries loading after _reloadTime when loading or showing fails.
-            CoroutineWrap.Singleton().Do2Coroutine(Reload());
+            CoroutineWrap.Singleton().Do2Coroutine(Reload(id));
         }
 
 
-        IEnumerator Reload()
+        IEnumerator Reload(string id)
         {
             yield return new WaitForSeconds(_reloadTime);
-            Singleton<AdManager>.Instance.LoadVideo(GameGlobalData.AD_VEDIO);
+            Singleton<AdManager>.Instance.LoadVideo(id);
         }
     }
 }
