@@ -62,9 +62,9 @@ public class UrlController : MonoBehaviour
         IPHostEntry ipEntry = Dns.GetHostEntry(hostName);
         IPAddress[] IPadd = ipEntry.AddressList;
 
-        // Takes the second resolved address of the local host and throws if the host has fewer
-        // than two. The order of the list depends on the system.
-        return IPadd[1].ToString();
+        // Takes the second resolved address of the local host, or the only one where it resolves
+        // to a single address. The order of the list depends on the system.
+        return IPadd[Math.Min(1, IPadd.Length - 1)].ToString();
     }
     #region Game
 
