@@ -354,8 +354,6 @@ namespace jalvoLia
             Singleton<AnalyzeSdk>.Instance.FinishLevel(level.ToString());
             List<string> param = UmConfig.SetCommonParam();
             Singleton<AnalyzeSdk>.Instance.OnEventByArgs("BattleSuc", param.ToArray());
-            // FailCount is cleared before StageEnd, so a pass always reports 0 failures.
-            GameGlobalData.SetFailCount(0);
 
             //流水接口关卡结束
             UrlController.Instance.StageEnd(
@@ -368,6 +366,8 @@ namespace jalvoLia
                 GameGlobalData.MoveDistance.ToString(),
                 Singleton<PlayerManager>.Instance.GetOutputFire().ToString()
                 );
+            // FailCount is cleared after StageEnd, so a pass reports the failures before it.
+            GameGlobalData.SetFailCount(0);
             // Distance is reported for each level, so it is cleared right after sending.
             GameGlobalData.MoveDistance = 0;
         }
