@@ -113,9 +113,10 @@ namespace jalvoLia
                     break;
                 }
             }
+            // When every BGM source is busy, the first one takes the new music, so one track plays.
             if (source == null)
             {
-                source = SpawnAudioSource();
+                source = _audioBgmList[0];
             }
             // Volume is applied at fetch time so that SetAllVolume reaches sources played later.
             source.volume = _volumeBgm;
