@@ -120,7 +120,6 @@ public class SimpletonDemo : MonoBehaviour
         if (GUI.Button(new Rect(100, 1500, 400, 150), "showVideo"))
         {
             Simpleton.showVideoAd(videoIds[0]);
-            Simpleton.showVideoAd(videoIds[0]);
         }
     }
 

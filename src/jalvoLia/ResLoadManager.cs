@@ -61,6 +61,7 @@ namespace jalvoLia
 				{
 					return component;
 				}
+				GameObject.Destroy(go);
 			}
 			return GameObject.Instantiate<T>(Resources.Load<T>(resPath));
 		}
