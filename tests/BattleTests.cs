@@ -48,6 +48,8 @@ public class BattleTests
         string o = HostRun.Run(Start + "wait 1;screen;list TranBg0;list Ball;wait 1.5;list Ball;wait 0.5;list Ball;wait 8;list Ball;quit", HostRun.NewPrefs("CurCoin=150\n"));
         string screen = Out(o, "screen");
         Assert.DoesNotContain("MainView/", screen);
+        // The property panel slides out and is hidden too, its buttons with it.
+        Assert.DoesNotContain("PropertyView/", screen);
         Assert.Contains("BattleView/TranProgress/TranProgress/TxtScore: 0", screen);
         Assert.Contains("ImgPreLevel/TxtPreLevel: 1", screen);
         Assert.Contains("ImgNextLevel/TxtNextLevel: 2", screen);

@@ -24,6 +24,8 @@ namespace jalvoLia
 		private int PropsLength = 4;
 		private Sequence _sequenceIn;
 		private Sequence _sequenceOut;
+		private Action _callbackIn;
+		private Action _callbackOut;
 
         public PropertyView()
         {
@@ -91,10 +93,10 @@ namespace jalvoLia
         public override void OnShow(Action callback = null)
         {
             base.OnShow(null);
+            _callbackIn = callback;
 
             // The slide-in sequence is built once and kept alive with SetAutoKill(false), so later
-            // shows only Restart it. The onComplete lambda captures the callback from the first
-            // call only.
+            // shows only Restart it. The onComplete lambda runs the callback of the latest show.
             if (_sequenceIn == null)
             {
                 _sequenceIn = DOTween.Sequence();
@@ -104,7 +106,7 @@ namespace jalvoLia
 
                 _sequenceIn.onComplete = () =>
                 {
-                    if (callback != null) callback();
+                    if (_callbackIn != null) _callbackIn();
                 };
 
                 _sequenceIn.SetAutoKill(false);
@@ -127,8 +129,9 @@ namespace jalvoLia
                 ImgTips[i].transform.DOKill();
             }
 
-            // Built once and restarted later, like the slide-in sequence. The base hide and the
-            // callback run only when a callback was supplied on the first hide.
+            // Built once and restarted later, like the slide-in sequence. The base hide runs at its
+            // end, then the callback of the latest hide.
+            _callbackOut = callback;
             if (_sequenceOut == null)
             {
                 _sequenceOut = DOTween.Sequence();
@@ -137,10 +140,10 @@ namespace jalvoLia
 
                 _sequenceOut.onComplete = () =>
                 {
-                    if (callback != null)
+                    base.OnHide(null);
+                    if (_callbackOut != null)
                     {
-                        base.OnHide(null);
-                        callback();
+                        _callbackOut();
                     }
                 };
 
