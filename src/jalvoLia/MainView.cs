@@ -27,6 +27,8 @@ namespace jalvoLia
         public AnimatorWidget AnimWidget;
         private Sequence _sequenceIn;
         private Sequence _sequenceOut;
+        private System.Action _callbackIn;
+        private System.Action _callbackOut;
         public MainView() : base() { }
 
         public override void OnLoad()
@@ -70,6 +72,7 @@ namespace jalvoLia
         {
             // The callback is kept for the sequence end instead of being passed to the base.
             base.OnShow();
+            _callbackIn = callback;
             // The sequence is built once with auto-kill off and replayed with Restart later.
             if (_sequenceIn == null)
             {
@@ -85,13 +88,11 @@ namespace jalvoLia
                 _sequenceIn.Insert(0f, GameUtils.SetDOAnchorPosIn(TranTip, -1000, 0, 0.6f, duration + durationR - 0.4f));
                 _sequenceIn.onComplete = () =>
                 {
-                    // Without a callback the start area never turns on, so a show without a
-                    // callback leaves the screen untappable.
-                    if (callback != null)
+                    // Enable start input before the caller's callback runs, with or without one.
+                    EventStart.gameObject.SetActive(true);
+                    if (_callbackIn != null)
                     {
-                        // Enable start input before the caller's callback runs.
-                        EventStart.gameObject.SetActive(true);
-                        callback();
+                        _callbackIn();
                     }
                 };
                 _sequenceIn.SetAutoKill(false);
@@ -99,8 +100,7 @@ namespace jalvoLia
             }
             else
             {
-                // The onComplete built on the first call is kept, so later shows run the first
-                // callback again and ignore a new one.
+                // The onComplete built on the first call runs the callback of this show.
                 _sequenceIn.Restart(true); ;
             }
 
@@ -110,6 +110,7 @@ namespace jalvoLia
             // Start input is turned off at once so the screen cannot be tapped while it animates
             // out.
             EventStart.gameObject.SetActive(false);
+            _callbackOut = callback;
             if (_sequenceOut == null)
             {
                 _sequenceOut = DOTween.Sequence();
@@ -121,12 +122,11 @@ namespace jalvoLia
                 _sequenceOut.Insert(0f, GameUtils.SetDOAnchorPosOut(TranTip, 1000, 0, duration, 0));
                 _sequenceOut.onComplete = () =>
                 {
-                    if (callback != null)
+                    // The base hide runs only after the slide-out finishes.
+                    base.OnHide();
+                    if (_callbackOut != null)
                     {
-                        // The base hide runs only after the slide-out finishes, and only when a
-                        // callback was given.
-                        base.OnHide();
-                        callback();
+                        _callbackOut();
                     }
                 };
                 _sequenceOut.SetAutoKill(false);
@@ -134,8 +134,7 @@ namespace jalvoLia
             }
             else
             {
-                // As with the intro, the callback captured on the first hide is reused on later
-                // hides.
+                // As with the intro, the onComplete runs the callback of this hide.
                 _sequenceOut.Restart();
             }
 
