@@ -152,6 +152,9 @@ public class BattleTests
         string unpaused = HostRun.Run(Slow + "wait 3.6;list Ball;quit");
         Assert.Equal(2, Out(o, "list Ball", 2).Split('\n').Length);
         Assert.Equal(Out(unpaused, "list Ball"), Out(o, "list Ball", 2));
+        // A second press while paused changes nothing: Continue still brings back the slow time.
+        string twice = HostRun.Run(Slow + "wait 2.6;down BattleView/BtnPause;down BattleView/BtnPause;wait 5;click BattleView/BtnContinue;wait 1;list Ball;quit");
+        Assert.Equal(Out(o, "list Ball", 2), Out(twice, "list Ball"));
     }
 
     [Theory]

@@ -192,6 +192,11 @@ namespace jalvoLia
 
         void OnClickPause(PointerEventData eventData)
         {
+            // A press while already paused would save the paused scale of zero for Continue.
+            if (GameGlobalData.IsGamePause)
+            {
+                return;
+            }
             Singleton<AnalyzeSdk>.Instance.OnEventByArgs("Click", "type@暂停按钮");
             Singleton<AudioManager>.Instance.PlaySound("btnClick");
             GameGlobalData.IsGamePause = true;
