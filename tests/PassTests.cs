@@ -77,6 +77,10 @@ public class PassTests
         Assert.Contains("ResultView/TranWomman/TxtLevel: LEVEL  3", passed);
         Assert.Matches(@"BattleView/TranProgress/TxtTime: 1[0-8]:", passed);
         Assert.Contains("CurLevel=3", File.ReadAllText(prefs));
+        // The timer follows game time: a second held takes a second off (33 ms a frame), a paused one nothing.
+        output = HostRun.Run("wait 2;down MainView/BtnStart;touch 540 300;wait 1.2;screen;wait 1;screen;down BattleView/BtnPause;wait 1;screen;quit", HostRun.NewPrefs("CurLevel=2\n"));
+        int[] left = Regex.Matches(output, @"TxtTime: (\d+):(\d+)").Select(m => int.Parse(m.Groups[1].Value + m.Groups[2].Value) * 10).ToArray();
+        Assert.Equal(new[] { 990, 0 }, new[] { left[0] - left[1], left[1] - left[2] });
     }
 
     class RewardProbe : LevelReward

@@ -150,11 +150,13 @@ namespace jalvoLia
         {
             if (isStart)
             {
-                // The callback subtracts 10 per tick, however long each tick really takes. The
-                // countdown speed therefore depends on frame rate, not on wall-clock time.
+                // A running countdown is stopped first, so a second start adds no second timer.
+                SetProgressTimer(false);
+                // The timer ticks once a frame and takes off that frame's time in milliseconds, so
+                // the countdown keeps the game's pace at any frame rate and stops while paused.
                 _timer = Timer.Register(0.001f, () =>
                 {
-                    GameGlobalData.GameEndTime -= 10;
+                    GameGlobalData.GameEndTime -= (int)Mathf.Round(Time.deltaTime * 1000);
                     View.TxtTimer.text = GameUtils.ParseSecond(GameGlobalData.GameEndTime);
                 }, null, true);
             }
