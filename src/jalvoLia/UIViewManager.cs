@@ -84,11 +84,12 @@ namespace jalvoLia
             float randomness = 90f, bool snapping = false, bool fadeOut = true, TweenCallback callback = null)
         {
             Transform tran = GetLayerTran(key);
+            float z = tran.localPosition.z;
             tran.DOShakePosition(duration, strength, vibrato, randomness, snapping, fadeOut).OnComplete(() =>
             {
-                // Shaking moves the layer, so the position is reset to zero after the shake,
-                // whatever the layer's original position was.
-                tran.localPosition = Vector2.zero;
+                // Shaking moves the layer, so x and y are reset to zero after the shake. z is kept,
+                // as the sprite layer holds its key there.
+                tran.localPosition = new Vector3(0, 0, z);
                 if (callback != null)
                 {
                     callback();
