@@ -83,13 +83,14 @@ namespace jalvoLia
         }
 
         Sequence _sequenceIn;
+        System.Action _callbackIn;
         public override void OnShow(System.Action callback = null)
         {
             base.OnShow(null);
+            _callbackIn = callback;
 
             // The sequence is built once and kept alive with SetAutoKill(false), so later shows
-            // only Restart it. The onComplete closure keeps the callback from the first call, and
-            // callbacks passed on later shows are never run.
+            // only Restart it. The onComplete closure runs the callback of the latest show.
             if (_sequenceIn == null)
             {
                 _sequenceIn = DOTween.Sequence();
@@ -102,9 +103,9 @@ namespace jalvoLia
                 _sequenceIn.Insert(0, GameUtils.SetDOAnchorPosIn(BtnPause.transform as RectTransform, 0, 800, value, 0));
                 _sequenceIn.onComplete = () =>
                 {
-                    if (callback != null)
+                    if (_callbackIn != null)
                     {
-                        callback();
+                        _callbackIn();
                     }
                 };
                 _sequenceIn.SetAutoKill(false);

@@ -163,7 +163,10 @@ namespace jalvoLia
                     Singleton<PlayerManager>.Instance.LeaderRest();
                     Singleton<BulletManager>.Instance.UpdateBulletSprite();
                     SendNotification("BATTLE_INIT");
-                    Singleton<UIViewManager>.Instance.ShowView("BATTLE_VIEW", (System.Action)null);
+                    Singleton<UIViewManager>.Instance.ShowView("BATTLE_VIEW", () =>
+                    {
+                        proxy1.Start();
+                    });
                     GameGlobalData.GameState = GameState.Gaming;
                     SetUmStart("type@战斗");
                     break;
