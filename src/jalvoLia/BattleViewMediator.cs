@@ -96,6 +96,10 @@ namespace jalvoLia
         {
             if (isActive)
             {
+                // A blink still running from an earlier freeze is killed, so its end cannot turn
+                // this freeze's overlay off.
+                View.ImgIce.DOKill(false);
+                View.ImgIce.color = Color.white;
                 View.ImgIce.gameObject.SetActive(true);
                 float dura = 0.5f;
                 float state_time = 6f;
