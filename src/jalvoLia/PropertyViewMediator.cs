@@ -297,7 +297,8 @@ namespace jalvoLia
             {
                 View.ImgTips[index].gameObject.SetActive(isActive);
                 // The wobble starts at +20 degrees and swings to -20 degrees, 0.5 seconds each
-                // way.
+                // way. The loop of an earlier refresh is killed first, so loops do not pile up.
+                View.ImgTips[index].transform.DOKill();
                 View.ImgTips[index].transform.localRotation = Quaternion.Euler(0f, 0f, 20);
                 if (isActive)
                     View.ImgTips[index].transform.DOLocalRotate(new Vector3(0, 0, -20), 0.5f).SetLoops(-1, LoopType.Yoyo);
