@@ -48,6 +48,8 @@ public class BattleTests
         string o = HostRun.Run(Start + "wait 1;screen;list TranBg0;list Ball;wait 1.5;list Ball;wait 0.5;list Ball;wait 8;list Ball;quit", HostRun.NewPrefs("CurCoin=150\n"));
         string screen = Out(o, "screen");
         Assert.DoesNotContain("MainView/", screen);
+        // The property panel slides out and is hidden too, its buttons with it.
+        Assert.DoesNotContain("PropertyView/", screen);
         Assert.Contains("BattleView/TranProgress/TranProgress/TxtScore: 0", screen);
         Assert.Contains("ImgPreLevel/TxtPreLevel: 1", screen);
         Assert.Contains("ImgNextLevel/TxtNextLevel: 2", screen);
@@ -150,6 +152,9 @@ public class BattleTests
         string unpaused = HostRun.Run(Slow + "wait 3.6;list Ball;quit");
         Assert.Equal(2, Out(o, "list Ball", 2).Split('\n').Length);
         Assert.Equal(Out(unpaused, "list Ball"), Out(o, "list Ball", 2));
+        // A second press while paused changes nothing: Continue still brings back the slow time.
+        string twice = HostRun.Run(Slow + "wait 2.6;down BattleView/BtnPause;down BattleView/BtnPause;wait 5;click BattleView/BtnContinue;wait 1;list Ball;quit");
+        Assert.Equal(Out(o, "list Ball", 2), Out(twice, "list Ball"));
     }
 
     [Theory]

@@ -96,6 +96,10 @@ namespace jalvoLia
         {
             if (isActive)
             {
+                // A blink still running from an earlier freeze is killed, so its end cannot turn
+                // this freeze's overlay off.
+                View.ImgIce.DOKill(false);
+                View.ImgIce.color = Color.white;
                 View.ImgIce.gameObject.SetActive(true);
                 float dura = 0.5f;
                 float state_time = 6f;
@@ -150,11 +154,13 @@ namespace jalvoLia
         {
             if (isStart)
             {
-                // The callback subtracts 10 per tick, however long each tick really takes. The
-                // countdown speed therefore depends on frame rate, not on wall-clock time.
+                // A running countdown is stopped first, so a second start adds no second timer.
+                SetProgressTimer(false);
+                // The timer ticks once a frame and takes off that frame's time in milliseconds, so
+                // the countdown keeps the game's pace at any frame rate and stops while paused.
                 _timer = Timer.Register(0.001f, () =>
                 {
-                    GameGlobalData.GameEndTime -= 10;
+                    GameGlobalData.GameEndTime -= (int)Mathf.Round(Time.deltaTime * 1000);
                     View.TxtTimer.text = GameUtils.ParseSecond(GameGlobalData.GameEndTime);
                 }, null, true);
             }
@@ -192,6 +198,11 @@ namespace jalvoLia
 
         void OnClickPause(PointerEventData eventData)
         {
+            // A press while already paused would save the paused scale of zero for Continue.
+            if (GameGlobalData.IsGamePause)
+            {
+                return;
+            }
             Singleton<AnalyzeSdk>.Instance.OnEventByArgs("Click", "type@暂停按钮");
             Singleton<AudioManager>.Instance.PlaySound("btnClick");
             GameGlobalData.IsGamePause = true;
