@@ -77,6 +77,12 @@ public class PassTests
         Assert.Contains("ResultView/TranWomman/TxtLevel: LEVEL  3", passed);
         Assert.Matches(@"BattleView/TranProgress/TxtTime: 1[0-8]:", passed);
         Assert.Contains("CurLevel=3", File.ReadAllText(prefs));
+
+        // A crate shot dead just after touching the floor counts once: three crates do not pass.
+        output = HostRun.Run("wait 2;down MainView/BtnStart;touch 540 300;wait 1.2;trigger reward#0 WallButtom;" + Repeat("trigger reward#0 Bullet#0;", 6)
+            + "wait 2;trigger reward#0 WallButtom;wait 2;trigger reward#0 WallButtom;wait 1;echo three;wait 2;trigger reward#0 WallButtom;wait 1;quit", HostRun.NewPrefs("CurLevel=2\n"));
+        Assert.DoesNotContain("FinishLevel", output.Substring(0, output.IndexOf("> echo three", StringComparison.Ordinal)));
+        Assert.Contains("[Umeng] FinishLevel level=3", HostRun.Part(output, "three"));
     }
 
     class RewardProbe : LevelReward

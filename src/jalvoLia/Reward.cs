@@ -112,6 +112,11 @@ namespace jalvoLia
             // Tweens are stopped first because the pooled crate keeps these looping child tweens
             // after it is hidden.
             SetTweenState(TweenState.Stop);
+            // A crate shot dead just after touching the floor must not be removed a second time.
+            if (_time != null)
+            {
+                _time.Cancel();
+            }
             base.Dying();
             GameGlobalData.HitCount += 1;
             GameGlobalData.ShowValue--;
