@@ -52,6 +52,19 @@ public class PassTests
         Assert.Contains("CurLevel=1", saved);
         Assert.Contains("CurCoin=25", saved);
         Assert.Contains("FailCount=0", saved);
+
+        // The panel's animation-end callback runs once per play, not on every frame after the end.
+        UnityEngine.GameObject womman = new UnityEngine.GameObject("TranWomman");
+        womman.AddComponent<UnityEngine.Animator>();
+        AnimatorWidget widget = womman.AddComponent<AnimatorWidget>();
+        int ends = 0;
+        widget.SetCallback(() => ends++);
+        widget.Play("WommenAnim");
+        UnityEngine.EngineLoop.RunSeconds(2f);
+        widget.Play("WommenAnim");
+        UnityEngine.EngineLoop.RunSeconds(2f);
+        UnityEngine.Object.Destroy(womman);
+        Assert.Equal(2, ends);
     }
 
     [Fact]

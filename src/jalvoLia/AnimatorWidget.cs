@@ -30,8 +30,8 @@ namespace jalvoLia
         }
 
         /// <summary>
-        /// The callback fires on every frame while normalizedTime stays at or above 1, not only
-        /// once. _IsPause is never set to true in this class, so the check always passes.
+        /// The callback fires once when normalizedTime reaches 1; _IsPause then stops the check
+        /// until the next Play.
         /// </summary>
         private void Update()
         {
@@ -39,6 +39,7 @@ namespace jalvoLia
             {
                 if (Animer.GetCurrentAnimatorStateInfo(_LayerIndex).normalizedTime >= 1.0f)
                 {
+                    _IsPause = true;
                     if (finishCallback != null)
                     {
                         finishCallback();
@@ -57,6 +58,7 @@ namespace jalvoLia
             {
                 Animer.enabled = true;
             }
+            _IsPause = false;
             // Animator.Play is skipped on an inactive object, so the animation request is lost
             // rather than queued.
             if (gameObject.activeInHierarchy)
