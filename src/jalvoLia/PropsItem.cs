@@ -141,11 +141,13 @@ namespace jalvoLia
                     // The ice effect is only undone if it is still running.
                     if (GameGlobalData.IsIce)
                     {
+                        GameGlobalData.IsIce = false;
                         if (_snowEff != null)
                         {
                             _snowEff.Clean();
                         }
                         ApplicationFacade.Instance.SendNotification("BATTLE_SET_ICE", false);
+                        Singleton<BallManger>.Instance.OnIce(false);
                     }
                     break;
                 case CoinManager.Type.Wingman:
