@@ -53,6 +53,13 @@ public class FailResultTests
         string saved = File.ReadAllText(prefs);
         Assert.Contains("CurCoin=105", saved);
         Assert.Contains("CurHeart=0", saved);
+
+        // The 4 s hurt flash ends on the sprite's own white, not on red.
+        jalvoLia.Player player = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load<jalvoLia.Player>("Player"));
+        player.Hurt();
+        UnityEngine.EngineLoop.RunSeconds(4.2f);
+        Assert.Equal(UnityEngine.Color.white, player.GetComponent<UnityEngine.SpriteRenderer>().color);
+        UnityEngine.Object.Destroy(player.gameObject);
     }
 
     [Fact]
