@@ -36,6 +36,18 @@ public class PowerUpTests
         Assert.Contains("LayerUI_40/Wingman (2.59, -4.7)", HostRun.Part(output, "A"));
         Assert.Contains("LayerUI_40/Wingman", HostRun.Part(output, "B"));
         Assert.DoesNotContain("LayerUI_40/Wingman", HostRun.Part(output, "C"));
+
+        // A role taken again from the cache (as the Wingman is on each pick-up) keeps its layer's
+        // sorting order; a null parent keeps the parent.
+        Player role = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load<Player>("Player"));
+        UnityEngine.Transform layer = new UnityEngine.GameObject("LayerUI_40").transform;
+        layer.localPosition = new UnityEngine.Vector3(0, 0, 40);
+        role.Init(new PlayerVO { Name = "Player" }, layer);
+        role.Init(new PlayerVO { Name = "Player" }, layer);
+        role.Init(new PlayerVO { Name = "Player" }, null);
+        Assert.Equal(45, role.GetComponent<UnityEngine.SpriteRenderer>().sortingOrder);
+        Assert.Same(layer, role.transform.parent);
+        UnityEngine.Object.Destroy(layer.gameObject);
     }
 
     [Fact]

@@ -32,6 +32,11 @@ namespace jalvoLia
         /// </summary>
         protected GameObject _objFire;
 
+        /// <summary>
+        /// The parent layer's z last added to the renderers' sorting order.
+        /// </summary>
+        private int _order;
+
         public Transform tran {
             get {
                 return _tran;
@@ -65,16 +70,17 @@ namespace jalvoLia
         }
 
         protected virtual void SetParent(Transform parent) {
-            // A null parent keeps the current parent, yet the loop below still reads parent and
-            // would then throw.
+            // A null parent keeps the current parent and the offset already added.
             if (parent != null) {
                 _tran.SetParent(parent);
             }
+            int order = parent != null ? (int)parent.localPosition.z : _order;
             for(int i = 0; i < _renderers.Length; ++i) {
-                // Renderers are shifted by the parent layer's local z; the offset adds up on every
-                // call, including respawns from the cache.
-                _renderers[i].sortingOrder += (int)parent.localPosition.z;
+                // Renderers are shifted by the parent layer's local z; only the change from the
+                // offset added before is applied, so respawns from the cache keep their order.
+                _renderers[i].sortingOrder += order - _order;
             }
+            _order = order;
         }
     }
 }
