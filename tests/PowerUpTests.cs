@@ -111,6 +111,18 @@ public class PowerUpTests
         Assert.DoesNotContain("FailLevel", HostRun.Part(output, "A"));
         Assert.DoesNotContain("Protect (", HostRun.Part(output, "B"));
         Assert.Contains("[Umeng] FailLevel level=1", HostRun.Part(output, "B"));
+
+        // A shield taken again while one runs lasts 12 s from the second pick-up.
+        Player player = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load<Player>("Player"));
+        UnityEngine.GameObject shield = player.transform.Find("Protect").gameObject;
+        player.SetProtectActive(true);
+        UnityEngine.EngineLoop.RunSeconds(6f);
+        player.SetProtectActive(true);
+        UnityEngine.EngineLoop.RunSeconds(7f);
+        Assert.True(shield.activeSelf);
+        UnityEngine.EngineLoop.RunSeconds(5.5f);
+        Assert.False(shield.activeSelf);
+        UnityEngine.Object.Destroy(player.gameObject);
     }
 
     [Fact]

@@ -269,6 +269,10 @@ namespace jalvoLia
             if (isActive)
             {
                 _protectRenderer.gameObject.SetActive(true);
+                // A shield taken again while one runs starts over, so the earlier blink cannot
+                // hide it early.
+                _protectRenderer.DOKill();
+                _protectRenderer.color = Color.white;
                 var time = 0.25f;
                 var totalTime = 6;
                 // The shield stays solid for 6 s, then blinks 24 × 0.25 s (6 s) before hiding
