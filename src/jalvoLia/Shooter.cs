@@ -125,9 +125,9 @@ namespace jalvoLia
             _fireSpeed = 0.8f / vo.FireSpeed;
             //开始计算需要发射几颗子弹
             if (_fireSpeed >= vo.FireSpeedMax) {
-                // At or above the cap, one bullet per interval; the fractional fields keep their
-                // old values.
+                // At or above the cap, one bullet per interval and no fraction left to add up.
                 _fireCountFrame = 1;
+                _fireOffset = 0;
             } else {
                 _fireCountFrame = vo.FireSpeedMax / _fireSpeed;
                 float value = Mathf.Floor(_fireCountFrame);
