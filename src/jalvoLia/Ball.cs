@@ -259,14 +259,14 @@ namespace jalvoLia
         {
             // Beyond ±9.6 the split direction is turned back toward the centre so both pieces head
             // inward; a piece already moving inward is left as it is.
-            if (_ballVO.InitPos.x <= -9.6f)
+            if (vo.InitPos.x <= -9.6f)
             {
                 if (dir < 0f)
                 {
                     dir = dir * -1;
                 }
             }
-            else if (_ballVO.InitPos.x >= 9.6f)
+            else if (vo.InitPos.x >= 9.6f)
             {
                 if (dir > 0f)
                 {
