@@ -73,6 +73,7 @@ namespace jalvoLia
       if (_sequence != null)
       {
         _sequence.Kill();
+        _sequence = null;
       }      
     }
 
@@ -160,6 +161,8 @@ namespace jalvoLia
       _sequence.Insert(0.0f, _tran.DOMoveY(9.0f, 1.0f));      
       _sequence.Insert(0.0f, _tran.DOScale(0.2f, 1.0f));
       _sequence.OnComplete(() => {
+        // The recyclable sequence goes back to DOTween's pool, so it is not kept here.
+        _sequence = null;
         SequenceFinish();
       });
       _sequence.SetAutoKill(true);
