@@ -11,6 +11,8 @@ namespace jalvoLia
         private float _timer;
         private ParticleSystem _particleSystem;
         private ParticleSystemRenderer[] _renderers;
+        // The parent's z last added to the renderers' sorting order.
+        private int _order;
 
         public bool isDestroy;
 
@@ -64,10 +66,11 @@ namespace jalvoLia
                 int order = (int)parent.localPosition.z;
                 for (int i = 0; i < _renderers.Length; i++)
                 {
-                    // The offset is added, not assigned, so setting a parent twice adds the offset
-                    // twice.
-                    _renderers[i].sortingOrder += order;
+                    // Only the change from the offset added before is applied, so setting a parent
+                    // again does not add the offset twice.
+                    _renderers[i].sortingOrder += order - _order;
                 }
+                _order = order;
             }
         }
 
