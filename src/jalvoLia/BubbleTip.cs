@@ -48,6 +48,8 @@ namespace jalvoLia
 
     public override void Clean()
     {
+      // The float-up is killed first so its end cannot free the tip again after reuse.
+      _tran.DOKill();
       Bubbled();
     }
   }
