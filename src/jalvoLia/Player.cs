@@ -161,8 +161,8 @@ namespace jalvoLia
         {
             Dir(_touchPrePos.x, _pressPrePos.x);
             // The character closes 10·deltaTime of the gap each frame. At 0.02 s that is 20%;
-            // above 0.1 s it overshoots.
-            _tran.localPosition = Vector3.LerpUnclamped(_tran.localPosition, _touchPrePos, 10f * Time.deltaTime);
+            // from 0.1 s on it reaches the touch at once.
+            _tran.localPosition = Vector3.Lerp(_tran.localPosition, _touchPrePos, 10f * Time.deltaTime);
             _pressPrePos = _touchPrePos;
         }
 
