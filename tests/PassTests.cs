@@ -52,6 +52,19 @@ public class PassTests
         Assert.Contains("CurLevel=1", saved);
         Assert.Contains("CurCoin=25", saved);
         Assert.Contains("FailCount=0", saved);
+
+        // The panel's animation-end callback runs once per play, not on every frame after the end.
+        UnityEngine.GameObject womman = new UnityEngine.GameObject("TranWomman");
+        womman.AddComponent<UnityEngine.Animator>();
+        AnimatorWidget widget = womman.AddComponent<AnimatorWidget>();
+        int ends = 0;
+        widget.SetCallback(() => ends++);
+        widget.Play("WommenAnim");
+        UnityEngine.EngineLoop.RunSeconds(2f);
+        widget.Play("WommenAnim");
+        UnityEngine.EngineLoop.RunSeconds(2f);
+        UnityEngine.Object.Destroy(womman);
+        Assert.Equal(2, ends);
     }
 
     [Fact]
@@ -81,6 +94,12 @@ public class PassTests
         output = HostRun.Run("wait 2;down MainView/BtnStart;touch 540 300;wait 1.2;screen;wait 1;screen;down BattleView/BtnPause;wait 1;screen;quit", HostRun.NewPrefs("CurLevel=2\n"));
         int[] left = Regex.Matches(output, @"TxtTime: (\d+):(\d+)").Select(m => int.Parse(m.Groups[1].Value + m.Groups[2].Value) * 10).ToArray();
         Assert.Equal(new[] { 990, 0 }, new[] { left[0] - left[1], left[1] - left[2] });
+
+        // A crate shot dead just after touching the floor counts once: three crates do not pass.
+        output = HostRun.Run("wait 2;down MainView/BtnStart;touch 540 300;wait 1.2;trigger reward#0 WallButtom;" + Repeat("trigger reward#0 Bullet#0;", 6)
+            + "wait 2;trigger reward#0 WallButtom;wait 2;trigger reward#0 WallButtom;wait 1;echo three;wait 2;trigger reward#0 WallButtom;wait 1;quit", HostRun.NewPrefs("CurLevel=2\n"));
+        Assert.DoesNotContain("FinishLevel", output.Substring(0, output.IndexOf("> echo three", StringComparison.Ordinal)));
+        Assert.Contains("[Umeng] FinishLevel level=3", HostRun.Part(output, "three"));
     }
 
     class RewardProbe : LevelReward

@@ -161,8 +161,8 @@ namespace jalvoLia
         {
             Dir(_touchPrePos.x, _pressPrePos.x);
             // The character closes 10·deltaTime of the gap each frame. At 0.02 s that is 20%;
-            // above 0.1 s it overshoots.
-            _tran.localPosition = Vector3.LerpUnclamped(_tran.localPosition, _touchPrePos, 10f * Time.deltaTime);
+            // from 0.1 s on it reaches the touch at once.
+            _tran.localPosition = Vector3.Lerp(_tran.localPosition, _touchPrePos, 10f * Time.deltaTime);
             _pressPrePos = _touchPrePos;
         }
 
@@ -175,9 +175,11 @@ namespace jalvoLia
         public void Hurt()
         {
             var max = 20;
-            // It flashes red for 20 loops of 0.2 s (4 s), then clears IsHurt.
+            // It flashes red for 20 loops of 0.2 s (4 s), then goes back to white and clears
+            // IsHurt.
             _renderers[0].DOColor(Color.red, 0.2f).SetEase(Ease.Linear).SetAutoKill(true).SetLoops(max, LoopType.Restart).OnComplete(() =>
             {
+                _renderers[0].color = Color.white;
                 GameGlobalData.IsHurt = false;
             });
         }
@@ -267,6 +269,10 @@ namespace jalvoLia
             if (isActive)
             {
                 _protectRenderer.gameObject.SetActive(true);
+                // A shield taken again while one runs starts over, so the earlier blink cannot
+                // hide it early.
+                _protectRenderer.DOKill();
+                _protectRenderer.color = Color.white;
                 var time = 0.25f;
                 var totalTime = 6;
                 // The shield stays solid for 6 s, then blinks 24 × 0.25 s (6 s) before hiding
