@@ -127,6 +127,7 @@ namespace jalvoLia
             //开始计算需要发射几颗子弹
             if (_fireSpeed >= vo.FireSpeedMax) {
                 _fireCountFrame = 1;
+                _fireOffset = 0;
             } else {
                 _fireCountFrame = vo.FireSpeedMax / _fireSpeed;
                 float value = Mathf.Floor(_fireCountFrame);
