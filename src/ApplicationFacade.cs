@@ -36,8 +36,8 @@ public class ApplicationFacade : Facade
     protected override void InitializeModel()
     {
         base.InitializeModel();
-        RegisterProxy(new GameProxy("GAMING"));
-        RegisterProxy(new jalvoLia.MainProxy("MAIN"));
+        RegisterProxy(new GameProxy(Proxys.GAMING));
+        RegisterProxy(new jalvoLia.MainProxy(Proxys.MAIN));
     }
 
     protected override void InitializeController()
@@ -46,15 +46,15 @@ public class ApplicationFacade : Facade
         // All game notifications go to one command type, which must switch on the notification
         // name.
         var t = typeof(jalvoLia.GameCommand);
-        RegisterCommand("GAME_MAIN",        t);
-        RegisterCommand("GAME_START",       t);
-        RegisterCommand("GAME_UPGRADE",     t);
-        RegisterCommand("GAME_PASS",        t);
-        RegisterCommand("GAME_NEXT",        t);
-        RegisterCommand("GAME_FAIL",        t);
-        RegisterCommand("GAME_CONTINUE",    t);
-        RegisterCommand("GAME_HURT",        t);
-        RegisterCommand("GAME_RESULT",      t);
-        RegisterCommand("GAME_AD_UPGRADE",  t);
+        RegisterCommand(Commands.GAME_MAIN,        t);
+        RegisterCommand(Commands.GAME_START,       t);
+        RegisterCommand(Commands.GAME_UPGRADE,     t);
+        RegisterCommand(Commands.GAME_PASS,        t);
+        RegisterCommand(Commands.GAME_NEXT,        t);
+        RegisterCommand(Commands.GAME_FAIL,        t);
+        RegisterCommand(Commands.GAME_CONTINUE,    t);
+        RegisterCommand(Commands.GAME_HURT,        t);
+        RegisterCommand(Commands.GAME_RESULT,      t);
+        RegisterCommand(Commands.GAME_AD_UPGRADE,  t);
     }
 }

@@ -102,8 +102,8 @@ public static class GameGlobalData
     public static int FirstDie = 0;
     /// <summary>移动距离</summary>
     public static float MoveDistance = 0;
-    public const float FIRE_SPEED_MAX1 = (float)0.05;
-    public const float FIRE_SPEED_MAX2 = (float)0.05;
+    public const float FIRE_SPEED_MAX1 = 0.05f;
+    public const float FIRE_SPEED_MAX2 = 0.05f;
     /// <summary>需要命中次数</summary>
     public static int NeedHitCount = 0;
     /// <summary>游戏结束时间戳</summary>
@@ -290,7 +290,7 @@ public static class GameGlobalData
         // including after a restart, return false.
         if (FirstDie == NO)
         {
-            FirstDie = 1;
+            FirstDie = YES;
             PlayerPrefs.SetInt("FirstDie", FirstDie);
             return true;
         }
@@ -302,7 +302,7 @@ public static class GameGlobalData
     {
         if (PlayerType == NO)
         {
-            PlayerType = 1;
+            PlayerType = YES;
             PlayerPrefs.SetInt("PlayerType", PlayerType);
             return true;
         }
@@ -314,7 +314,7 @@ public static class GameGlobalData
     {
         if (PlayerType == NO)
         {
-            PlayerType = 1;
+            PlayerType = YES;
             PlayerPrefs.SetInt("PlayerType", PlayerType);
         }
     }
@@ -395,7 +395,7 @@ public static class GameGlobalData
         // The score is kept in memory only; only the top score reaches PlayerPrefs, through
         // GetTopScore.
         CurScore += change;
-        ApplicationFacade.Instance.SendNotification("SET_SCORE");
+        ApplicationFacade.Instance.SendNotification(Mediators.SET_SCORE);
     }
 
     /// <summary>
@@ -408,14 +408,14 @@ public static class GameGlobalData
         // check affordability first.
         CurCoin += change;
         PlayerPrefs.SetInt("CurCoin", CurCoin);
-        ApplicationFacade.Instance.SendNotification("SET_COIN");
+        ApplicationFacade.Instance.SendNotification(Mediators.SET_COIN);
     }
 
     public static void SetCurCoin(int value)
     {
         CurCoin = value;
         PlayerPrefs.SetInt("CurCoin", CurCoin);
-        ApplicationFacade.Instance.SendNotification("SET_COIN");
+        ApplicationFacade.Instance.SendNotification(Mediators.SET_COIN);
     }
 
     /// <summary>
@@ -426,14 +426,14 @@ public static class GameGlobalData
     {
         // Temporary coins are neither saved nor added to CurCoin here.
         TempCoin += change;
-        ApplicationFacade.Instance.SendNotification("SET_TEMPCOIN");
+        ApplicationFacade.Instance.SendNotification(Mediators.SET_TEMPCOIN);
     }
 
     public static void SetCurHeartCount(int value)
     {
         CurHeart = value;
         PlayerPrefs.SetInt("CurHeart", CurHeart);
-        ApplicationFacade.Instance.SendNotification("SET_HEART");
+        ApplicationFacade.Instance.SendNotification(Mediators.SET_HEART);
     }
 
     /// <summary>
