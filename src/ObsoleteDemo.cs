@@ -28,7 +28,7 @@ public class ObsoleteDemo : MonoBehaviour
         };
 
         // The video error callback takes an int and a message.
-        video.CallBack_AdError = delegate (int a, string b)
+        video.CallBack_AdError = delegate (int errorcode, string errormsg)
         {
             Debug.Log("hippo_sdk : ad1error");
         };

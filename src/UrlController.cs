@@ -60,11 +60,11 @@ public class UrlController : MonoBehaviour
     {
         string hostName = Dns.GetHostName();
         IPHostEntry ipEntry = Dns.GetHostEntry(hostName);
-        IPAddress[] IPadd = ipEntry.AddressList;
+        IPAddress[] addresses = ipEntry.AddressList;
 
         // Takes the second resolved address of the local host, or the only one where it resolves
         // to a single address. The order of the list depends on the system.
-        return IPadd[Math.Min(1, IPadd.Length - 1)].ToString();
+        return addresses[Math.Min(1, addresses.Length - 1)].ToString();
     }
     #region Game
 
