@@ -23,7 +23,7 @@ namespace jalvoLia
         {
             switch (notification.Name)
             {
-                case "GAME_MAIN":
+                case Commands.GAME_MAIN:
                     GameState oldState = GameGlobalData.GameState;
 
                     GameGlobalData.GameState = GameState.Main;
@@ -40,14 +40,14 @@ namespace jalvoLia
                         GameGlobalData.CurTotalCoin = 0;
                         GameGlobalData.IsDie = false;
                         GameGlobalData.IsHurt = false;
-                        Singleton<GameItemManager>.Instance.Clean("SBULLETITEM");
+                        Singleton<GameItemManager>.Instance.Clean(ResPath.SBULLETITEM);
                         GameGlobalData.IsIce = false;
                         GameGlobalData.IsProtect = false;
                         GameGlobalData.SetCurHeartCount(1);
-                        Singleton<GameItemManager>.Instance.Clean("Coin");
+                        Singleton<GameItemManager>.Instance.Clean(ResPath.BATTLE_COIN);
                         Singleton<PlayerManager>.Instance.Reset(true);
                         Singleton<BallManger>.Instance.Clean();
-                        Singleton<UIViewManager>.Instance.HideView("BATTLE_VIEW", ()=> {
+                        Singleton<UIViewManager>.Instance.HideView(Views.BATTLE_VIEW, ()=> {
                         });
                     }
                     else
@@ -66,16 +66,16 @@ namespace jalvoLia
                         }
                         Singleton<PlayerManager>.Instance.LeaderSpawn();
                     }
-                    Singleton<PlayerManager>.Instance.PlayAnim("Stand");
-                    Singleton<UIViewManager>.Instance.ShowView("MAIN_VIEW", () =>
+                    Singleton<PlayerManager>.Instance.PlayAnim(GameGlobalData.PLAYER_STAND);
+                    Singleton<UIViewManager>.Instance.ShowView(Views.MAIN_VIEW, () =>
                     {
-                        SendNotification("MAIN_HANDTWEEN");
+                        SendNotification(Mediators.MAIN_HANDTWEEN);
                     });
-                    SendNotification("MAIN_INIT");
-                    Singleton<UIViewManager>.Instance.ShowView("PROPERTY_VIEW", (System.Action)null);
-                    SendNotification("PROPERTY_INIT");
+                    SendNotification(Mediators.MAIN_INIT);
+                    Singleton<UIViewManager>.Instance.ShowView(Views.PROPERTY_VIEW, (System.Action)null);
+                    SendNotification(Mediators.PROPERTY_INIT);
                     break;
-                case "GAME_START":
+                case Commands.GAME_START:
                     // The ad timestamp is set only on the first start of the session.
                     if (!GameGlobalData.startGame)
                     {
@@ -99,7 +99,7 @@ namespace jalvoLia
                     // Coins earned in a run build up in TempCoin. GAME_PASS and GAME_FAIL copy
                     // them back into CurCoin.
                     GameGlobalData.TempCoin = GameGlobalData.CurCoin;
-                    GameProxy proxy = Facade.RetrieveProxy("GAMING") as GameProxy;
+                    GameProxy proxy = Facade.RetrieveProxy(Proxys.GAMING) as GameProxy;
                     // Level data must be loaded before BATTLE_INIT reads LevelType. proxy.Start
                     // runs only after the battle view finishes its show tween.
                     proxy.SetLevelData();
@@ -107,36 +107,36 @@ namespace jalvoLia
                     // The battle view is shown inside the main view's hide callback. If the
                     // callback were passed on, the battle view's animation would override the main
                     // view's hide animation.
-                    Singleton<UIViewManager>.Instance.HideView("MAIN_VIEW", () =>
+                    Singleton<UIViewManager>.Instance.HideView(Views.MAIN_VIEW, () =>
                     {
                         //battle view 会播放动画 传递进去的话 主界面隐藏动画会被覆盖
-                        Singleton<UIViewManager>.Instance.ShowView("BATTLE_VIEW", () =>
+                        Singleton<UIViewManager>.Instance.ShowView(Views.BATTLE_VIEW, () =>
                         {
                             proxy.Start();
                         });
-                        SendNotification("BATTLE_INIT");
+                        SendNotification(Mediators.BATTLE_VIEW_INIT);
                     });
-                    SendNotification("MAIN_HIDE");
-                    Singleton<UIViewManager>.Instance.HideView("PROPERTY_VIEW", (System.Action)null);
+                    SendNotification(Mediators.MAIN_HIDE);
+                    Singleton<UIViewManager>.Instance.HideView(Views.PROPERTY_VIEW, (System.Action)null);
                     break;
-                case "GAME_UPGRADE":
-                    MainProxy mainProxy = Facade.RetrieveProxy("MAIN") as MainProxy;
-                    mainProxy.Upgrade(notification.Body); SendNotification("PROPERTY_INIT");
+                case Commands.GAME_UPGRADE:
+                    MainProxy mainProxy = Facade.RetrieveProxy(Proxys.MAIN) as MainProxy;
+                    mainProxy.Upgrade(notification.Body); SendNotification(Mediators.PROPERTY_INIT);
                     break;
-                case "GAME_PASS":
+                case Commands.GAME_PASS:
                     // Success is reported before AddCurLevel, so the report carries the level just
                     // cleared.
                     SetUmLevelSuccess();
-                    Singleton<GameItemManager>.Instance.Clean("SBULLETITEM");
+                    Singleton<GameItemManager>.Instance.Clean(ResPath.SBULLETITEM);
                     GameGlobalData.GameState = GameState.Pass;
                     // Coins are committed before the level counter moves forward.
                     GameGlobalData.SetCurCoin(GameGlobalData.TempCoin);
                     Singleton<PlayerManager>.Instance.PauseLeader(true, false);
-                    Singleton<UIViewManager>.Instance.HideView("BATTLE_VIEW", (System.Action)null);
+                    Singleton<UIViewManager>.Instance.HideView(Views.BATTLE_VIEW, (System.Action)null);
                     SetAdPassLevel();
                     GameGlobalData.AddCurLevel(1);
                     break;
-                case "GAME_NEXT":
+                case Commands.GAME_NEXT:
                     GameGlobalData.TempCoin = GameGlobalData.CurCoin;
 
                     GameGlobalData.HasDropWeapon = false;
@@ -151,30 +151,30 @@ namespace jalvoLia
                     GameGlobalData.IsIce = false;
                     GameGlobalData.IsProtect = false;
 
-                    SendNotification("BG_INIT");
+                    SendNotification(Mediators.BG_INIT);
                     Singleton<PlayerManager>.Instance.Reset(false);
-                    Singleton<GameItemManager>.Instance.Clean("Coin");
+                    Singleton<GameItemManager>.Instance.Clean(ResPath.BATTLE_COIN);
                     Singleton<BubbleManager>.Instance.Clean();
 
                     // GAME_NEXT resets the per-level counters and rebuilds the next level without
                     // passing through the main screen.
-                    GameProxy proxy1 = Facade.RetrieveProxy("GAMING") as GameProxy;
+                    GameProxy proxy1 = Facade.RetrieveProxy(Proxys.GAMING) as GameProxy;
                     proxy1.SetLevelData();
                     Singleton<PlayerManager>.Instance.LeaderRest();
                     Singleton<BulletManager>.Instance.UpdateBulletSprite();
-                    SendNotification("BATTLE_INIT");
-                    Singleton<UIViewManager>.Instance.ShowView("BATTLE_VIEW", () =>
+                    SendNotification(Mediators.BATTLE_VIEW_INIT);
+                    Singleton<UIViewManager>.Instance.ShowView(Views.BATTLE_VIEW, () =>
                     {
                         proxy1.Start();
                     });
                     GameGlobalData.GameState = GameState.Gaming;
                     SetUmStart("type@战斗");
                     break;
-                case "GAME_FAIL":
+                case Commands.GAME_FAIL:
                     SetUmLevelFial();
                     // The time scale is reset because the player may have paused before failing.
                     // The screen shake would not play at time scale 0.
-                    Time.timeScale = 1f;
+                    Time.timeScale = GameGlobalData.GAME_TIMESCALE;
                     GameGlobalData.SetCurCoin(GameGlobalData.TempCoin);
                     // One heart is taken on fail. GAME_CONTINUE sets hearts back to 1.
                     GameGlobalData.SetCurHeartCount(GameGlobalData.CurHeart - 1);
@@ -183,38 +183,38 @@ namespace jalvoLia
                         // The ad and result flow waits until the shake has finished.
                         SetAdFailLevel();
                     });
-                    Singleton<PlayerManager>.Instance.PlayAnim("Die");
+                    Singleton<PlayerManager>.Instance.PlayAnim(GameGlobalData.PLAYER_DIE);
                     Singleton<BulletManager>.Instance.Clean();
-                    Singleton<GameItemManager>.Instance.Pause("SBULLETITEM");
+                    Singleton<GameItemManager>.Instance.Pause(ResPath.SBULLETITEM);
                     Singleton<BallManger>.Instance.Pause();
                     Singleton<PlayerManager>.Instance.PauseLeader(false, false);
-                    Singleton<AudioManager>.Instance.PlaySound("die", true);
+                    Singleton<AudioManager>.Instance.PlaySound(ResPath.SOUND_DIE, true);
                     break;
-                case "GAME_CONTINUE":
+                case Commands.GAME_CONTINUE:
                     // The body must be an int, 0 or 1, meaning whether an item was used.
                     SetUmContinue((int)notification.Body);
-                    Singleton<PlayerManager>.Instance.PlayAnim("Run");
+                    Singleton<PlayerManager>.Instance.PlayAnim(GameGlobalData.PLAYER_RUN);
                     GameGlobalData.IsDie = false;
                     GameGlobalData.SetCurHeartCount(1);
                     Singleton<PlayerManager>.Instance.ContinueLeader(true);
                     Singleton<BallManger>.Instance.Continue(true);
-                    Singleton<GameItemManager>.Instance.Continue("SBULLETITEM");
+                    Singleton<GameItemManager>.Instance.Continue(ResPath.SBULLETITEM);
                     break;
-                case "GAME_HURT":
+                case Commands.GAME_HURT:
                     // A hurt is also reported to analytics as a level failure, and it raises
                     // FailCount.
                     SetUmLevelFial();
                     GameGlobalData.SetCurHeartCount(GameGlobalData.CurHeart - 1);
                     Singleton<PlayerManager>.Instance.LeaderHurt();
                     break;
-                case "GAME_RESULT":
+                case Commands.GAME_RESULT:
                     GameGlobalData.GameState = GameState.Result;
                     GameGlobalData.IsDie = false;
-                    Singleton<UIViewManager>.Instance.HideView("BATTLE_VIEW", (System.Action)null);
+                    Singleton<UIViewManager>.Instance.HideView(Views.BATTLE_VIEW, (System.Action)null);
                     Singleton<PlayerManager>.Instance.PauseLeader(false, true);
                     Singleton<BallManger>.Instance.Continue(false);
                     break;
-                case "GAME_AD_UPGRADE":
+                case Commands.GAME_AD_UPGRADE:
                     SetAdUpgrade(notification.Body);
 
                     break;
@@ -229,10 +229,10 @@ namespace jalvoLia
             yield return new WaitForSeconds(1);
             if(GameGlobalData.IsFirstDie())
             {
-                Singleton<UIViewManager>.Instance.ShowView("ITEMTUTORIAL_VIEW", (System.Action)null);
+                Singleton<UIViewManager>.Instance.ShowView(Views.ITEMTUTORIAL_VIEW, (System.Action)null);
             }else
             {
-                Singleton<UIViewManager>.Instance.ShowView("RESULT_VIEW", (System.Action)null);
+                Singleton<UIViewManager>.Instance.ShowView(Views.RESULT_VIEW, (System.Action)null);
                 bool isLoad = Singleton<AdManager>.Instance.IsLoad(GameGlobalData.AD_VEDIO);
                 int hitCount = Singleton<BallManger>.Instance.GetProgress();
                 // Continue is offered only when a video ad is loaded and progress has reached at
@@ -240,13 +240,13 @@ namespace jalvoLia
                 if (isLoad && hitCount>=4)
                 {
                     //继续闯关
-                    SendNotification("CONTINUE_INIT");
+                    SendNotification(Mediators.CONTINUE_INIT);
                 }
                 else
                 {
                     Singleton<AnalyzeSdk>.Instance.OnEventByArgs("GetADSFailed", "type@1");
                     //失败
-                    SendNotification("RESULT_INIT");
+                    SendNotification(Mediators.RESULT_INIT);
                 }
             }
         }
@@ -255,14 +255,14 @@ namespace jalvoLia
         {
             Singleton<AdManager>.Instance.ShowVideo(GameGlobalData.AD_VEDIO, () =>
             {
-                MainProxy mainProxy = Facade.RetrieveProxy("MAIN") as MainProxy;
+                MainProxy mainProxy = Facade.RetrieveProxy(Proxys.MAIN) as MainProxy;
                 // The free upgrade is granted only from the video-completion callback. The sound
                 // below plays right away, whether or not the video finishes.
                 mainProxy.UpGradeByFree(type);
-                SendNotification("PROPERTY_INIT");
+                SendNotification(Mediators.PROPERTY_INIT);
                 GameGlobalData.UpdateADSTimestamp();
             });
-            Singleton<AudioManager>.Instance.PlaySound("levelGrade");
+            Singleton<AudioManager>.Instance.PlaySound(ResPath.SOUND_LEVELGRADE);
         }
 
         void SetAdPassLevel()
@@ -275,9 +275,9 @@ namespace jalvoLia
             {
                 Singleton<AnalyzeSdk>.Instance.OnEventByArgs("GetADSFailed", "type@2");
             }
-            Singleton<UIViewManager>.Instance.ShowView(new string[] { "RESULT_VIEW", "PROPERTY_VIEW" });
-            SendNotification("PASS_WOMMAN_INIT");
-            SendNotification("PROPERTY_INIT");
+            Singleton<UIViewManager>.Instance.ShowView(new string[] { Views.RESULT_VIEW, Views.PROPERTY_VIEW });
+            SendNotification(Mediators.PASS_WOMMAN_INIT);
+            SendNotification(Mediators.PROPERTY_INIT);
         }
 
         void SetAdFailLevel()
