@@ -52,12 +52,12 @@ namespace jalvoLia
                     }
                     else
                     {
-                        string type = "type@登录首页";
+                        string type = UmConfig.GAMEBASELOADSUC_NOT_FIRST;
                         if(GameGlobalData.IsTutorial())
                         {
-                            type = "type@新手登录首页";
+                            type = UmConfig.GAMEBASELOADSUC_FIRST;
                         }
-                        Singleton<AnalyzeSdk>.Instance.OnEventByArgs("GameBaseLoadSuc", type);
+                        Singleton<AnalyzeSdk>.Instance.OnEventByArgs(UmConfig.GAMEBASELOADSUC, type);
                         UrlController.Instance.LoginEnd(GameGlobalData.PlayerType.ToString());
                         GameGlobalData.SetTutorial();
                         if (GameGlobalData.CurHeart == 0)
@@ -86,10 +86,10 @@ namespace jalvoLia
                     {
                         GameGlobalData.IsFirstStart = false;
                     }
-                    string umString = "type@战斗";
+                    string umString = UmConfig.GAMEBASEBATTLE_NOT_FIRST;
                     if (GameGlobalData.IsTutorial())
                     {
-                        umString = "type@新手战斗";
+                        umString = UmConfig.GAMEBASEBATTLE_FIRST;
                     }
                     SetUmStart(umString);
                     Singleton<BulletManager>.Instance.UpdateBulletSprite();
@@ -168,7 +168,7 @@ namespace jalvoLia
                         proxy1.Start();
                     });
                     GameGlobalData.GameState = GameState.Gaming;
-                    SetUmStart("type@战斗");
+                    SetUmStart(UmConfig.GAMEBASEBATTLE_NOT_FIRST);
                     break;
                 case Commands.GAME_FAIL:
                     SetUmLevelFial();
@@ -244,7 +244,7 @@ namespace jalvoLia
                 }
                 else
                 {
-                    Singleton<AnalyzeSdk>.Instance.OnEventByArgs("GetADSFailed", "type@1");
+                    Singleton<AnalyzeSdk>.Instance.OnEventByArgs(UmConfig.GETADSFAILED, UmConfig.GETADSFAILED_VIDEO);
                     //失败
                     SendNotification(Mediators.RESULT_INIT);
                 }
@@ -273,7 +273,7 @@ namespace jalvoLia
             bool isLoad = Singleton<AdManager>.Instance.IsLoad(GameGlobalData.AD_INTER);
             if (!isLoad)
             {
-                Singleton<AnalyzeSdk>.Instance.OnEventByArgs("GetADSFailed", "type@2");
+                Singleton<AnalyzeSdk>.Instance.OnEventByArgs(UmConfig.GETADSFAILED, UmConfig.GETADSFAILED_INTER);
             }
             Singleton<UIViewManager>.Instance.ShowView(new string[] { Views.RESULT_VIEW, Views.PROPERTY_VIEW });
             SendNotification(Mediators.PASS_WOMMAN_INIT);
@@ -286,7 +286,7 @@ namespace jalvoLia
             bool isLoad = Singleton<AdManager>.Instance.IsLoad(GameGlobalData.AD_INTER);
             if (!isLoad)
             {
-                Singleton<AnalyzeSdk>.Instance.OnEventByArgs("GetADSFailed", "type@2");
+                Singleton<AnalyzeSdk>.Instance.OnEventByArgs(UmConfig.GETADSFAILED, UmConfig.GETADSFAILED_INTER);
             }
             bool isScreenAD = GameGlobalData.CanShowADSScreen();
             // The fail count is reset only when an interstitial ad will actually be shown.
@@ -297,13 +297,13 @@ namespace jalvoLia
                 Singleton<AdManager>.Instance.ShowInterstitial(GameGlobalData.AD_INTER, () =>
                 {
                     List<string> param = UmConfig.SetCommonParam();
-                    param.Add("type@关卡失败后");
-                    Singleton<AnalyzeSdk>.Instance.OnEventByArgs("ADSVideoScreen", param.ToArray());
+                    param.Add(UmConfig.ADSVIDEOSCREEN_FAIL);
+                    Singleton<AnalyzeSdk>.Instance.OnEventByArgs(UmConfig.ADSVIDEOSCREEN, param.ToArray());
                     // The result screen opens from the ad's close callback, so it never appears
                     // underneath the ad.
                     CoroutineWrap.Singleton().Do2Coroutine(DelayOpenResult());
                     UrlController.Instance.ShowVedio(GameGlobalData.FailCount.ToString(), GameGlobalData.CurLevel.ToString(), GameGlobalData.CurCoin.ToString(), 
-                        GameGlobalData.FireSpeedLevel.ToString(), GameGlobalData.FirePowerLevel.ToString(),0.ToString(),"failed",
+                        GameGlobalData.FireSpeedLevel.ToString(), GameGlobalData.FirePowerLevel.ToString(),0.ToString(),DataAnalysisConfig.VEDIO_TYPE_FAILED,
                         Singleton<PlayerManager>.Instance.GetOutputFire().ToString());
                 });
             }
@@ -319,10 +319,10 @@ namespace jalvoLia
             List<string> param = UmConfig.SetCommonParam();
 
             int progress = Singleton<BallManger>.Instance.GetProgress();
-            param.Add(string.Format("progress@{0}", progress));
+            param.Add(string.Format(UmConfig.BATTLERETRY_PROGRESS, progress));
             //使用道具：0无，1使用
-            param.Add(string.Format("useItem@{0}", type));
-            Singleton<AnalyzeSdk>.Instance.OnEventByArgs("BattleRetry", param.ToArray());
+            param.Add(string.Format(UmConfig.BATTLERETRY_USEITEM, type));
+            Singleton<AnalyzeSdk>.Instance.OnEventByArgs(UmConfig.BATTLERETRY, param.ToArray());
         }
 
         void SetUmStart(string type)
@@ -333,12 +333,12 @@ namespace jalvoLia
             Singleton<AnalyzeSdk>.Instance.StartLevel(level.ToString());
             List<string> param = UmConfig.SetCommonParam();
             param.Add(type);
-            Singleton<AnalyzeSdk>.Instance.OnEventByArgs("StartBattle", param.ToArray());
-            if (type.Equals("type@新手战斗"))
+            Singleton<AnalyzeSdk>.Instance.OnEventByArgs(UmConfig.START_BATTLE, param.ToArray());
+            if (type.Equals(UmConfig.GAMEBASEBATTLE_FIRST))
             {
                 List<string> level1Param = new List<string>();
                 level1Param.Add(type);
-                Singleton<AnalyzeSdk>.Instance.OnEventByArgs("GameBaseBattle", level1Param.ToArray());
+                Singleton<AnalyzeSdk>.Instance.OnEventByArgs(UmConfig.GAMEBASEBATTLE, level1Param.ToArray());
             }
             //流水接口关卡开始
             UrlController.Instance.StageStart(
@@ -356,7 +356,7 @@ namespace jalvoLia
             int level = GameGlobalData.CurLevel + 1;
             Singleton<AnalyzeSdk>.Instance.FinishLevel(level.ToString());
             List<string> param = UmConfig.SetCommonParam();
-            Singleton<AnalyzeSdk>.Instance.OnEventByArgs("BattleSuc", param.ToArray());
+            Singleton<AnalyzeSdk>.Instance.OnEventByArgs(UmConfig.BATTLESUC, param.ToArray());
 
             //流水接口关卡结束
             UrlController.Instance.StageEnd(
@@ -383,8 +383,8 @@ namespace jalvoLia
             GameGlobalData.AddFailCount(1);
             List<string> param = UmConfig.SetCommonParam();
             int progress = Singleton<BallManger>.Instance.GetProgress();
-            param.Add(string.Format("progress@{0}", progress));
-            Singleton<AnalyzeSdk>.Instance.OnEventByArgs("BattleFailed", param.ToArray());
+            param.Add(string.Format(UmConfig.BATTLEFAILED_PROGRESS, progress));
+            Singleton<AnalyzeSdk>.Instance.OnEventByArgs(UmConfig.BATTLEFAILED, param.ToArray());
 
             //流水接口关卡结束
             UrlController.Instance.StageEnd(
