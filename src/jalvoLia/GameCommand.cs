@@ -158,14 +158,14 @@ namespace jalvoLia
 
                     // GAME_NEXT resets the per-level counters and rebuilds the next level without
                     // passing through the main screen.
-                    GameProxy proxy1 = Facade.RetrieveProxy(Proxys.GAMING) as GameProxy;
-                    proxy1.SetLevelData();
+                    GameProxy gameProxy = Facade.RetrieveProxy(Proxys.GAMING) as GameProxy;
+                    gameProxy.SetLevelData();
                     Singleton<PlayerManager>.Instance.LeaderRest();
                     Singleton<BulletManager>.Instance.UpdateBulletSprite();
                     SendNotification(Mediators.BATTLE_VIEW_INIT);
                     Singleton<UIViewManager>.Instance.ShowView(Views.BATTLE_VIEW, () =>
                     {
-                        proxy1.Start();
+                        gameProxy.Start();
                     });
                     GameGlobalData.GameState = GameState.Gaming;
                     SetUmStart(UmConfig.GAMEBASEBATTLE_NOT_FIRST);
@@ -234,10 +234,10 @@ namespace jalvoLia
             {
                 Singleton<UIViewManager>.Instance.ShowView(Views.RESULT_VIEW, (System.Action)null);
                 bool isLoad = Singleton<AdManager>.Instance.IsLoad(GameGlobalData.AD_VEDIO);
-                int hitCount = Singleton<BallManger>.Instance.GetProgress();
+                int progress = Singleton<BallManger>.Instance.GetProgress();
                 // Continue is offered only when a video ad is loaded and progress has reached at
                 // least 4. Otherwise the plain result flow runs.
-                if (isLoad && hitCount>=4)
+                if (isLoad && progress>=4)
                 {
                     //继续闯关
                     SendNotification(Mediators.CONTINUE_INIT);
@@ -336,9 +336,9 @@ namespace jalvoLia
             Singleton<AnalyzeSdk>.Instance.OnEventByArgs(UmConfig.START_BATTLE, param.ToArray());
             if (type.Equals(UmConfig.GAMEBASEBATTLE_FIRST))
             {
-                List<string> level1Param = new List<string>();
-                level1Param.Add(type);
-                Singleton<AnalyzeSdk>.Instance.OnEventByArgs(UmConfig.GAMEBASEBATTLE, level1Param.ToArray());
+                List<string> tutorialParam = new List<string>();
+                tutorialParam.Add(type);
+                Singleton<AnalyzeSdk>.Instance.OnEventByArgs(UmConfig.GAMEBASEBATTLE, tutorialParam.ToArray());
             }
             //流水接口关卡开始
             UrlController.Instance.StageStart(
