@@ -33,7 +33,7 @@ namespace jalvoLia
       // registered at all.
       if (adManager.isTest == false)
       {
-        adManager.InitSdk("YOUR_AD_APP_ID", "YOUR_AD_APP_KEY", "releaseAndoird", string.Empty);
+        adManager.InitSdk("YOUR_AD_APP_ID", "YOUR_AD_APP_KEY", GameGlobalData.AD_CHANNEL, string.Empty);
         /*插页式*/
         adManager.InitInterstitial<AdInterAction>(new string[] { GameGlobalData.AD_INTER });
         /*视频*/
@@ -46,31 +46,31 @@ namespace jalvoLia
 
       UIViewManager ui = UIViewManager.Instance;
       ui.Init();
-      ui.RegisterView("MAIN_VIEW", new MainView());
-      ui.RegisterView("RESULT_VIEW", new ResultView());
-      ui.RegisterView("BATTLE_VIEW", new BattleView());
-      ui.RegisterView("BACKGROUND_VIEW", new BackgroundView());
-      ui.RegisterView("PROPERTY_VIEW", new PropertyView());
-      ui.RegisterView("GRADE_VIEW", new GradeView());
-      ui.RegisterView("ITEMTUTORIAL_VIEW", new ItemTutorialView());
+      ui.RegisterView(Views.MAIN_VIEW, new MainView());
+      ui.RegisterView(Views.RESULT_VIEW, new ResultView());
+      ui.RegisterView(Views.BATTLE_VIEW, new BattleView());
+      ui.RegisterView(Views.BACKGROUND_VIEW, new BackgroundView());
+      ui.RegisterView(Views.PROPERTY_VIEW, new PropertyView());
+      ui.RegisterView(Views.GRADE_VIEW, new GradeView());
+      ui.RegisterView(Views.ITEMTUTORIAL_VIEW, new ItemTutorialView());
 
       // Only these sound names are registered with AudioManager; other names passed to PlaySound
       // are outside this list.
       AudioManager.Instance.Init(new string[] {
-        "bgm_1",
-        "btnClick",
-        "coin",
-        "die",
-        "levelGrade",
-        "win"
+        ResPath.BGM_MIAN,
+        ResPath.SOUND_BTNCLICK,
+        ResPath.SOUND_COIN,
+        ResPath.SOUND_DIE,
+        ResPath.SOUND_LEVELGRADE,
+        ResPath.SOUND_WIN
       });
 
       ResLoadManager.Instance.PreLoad(new string[]
       {
-        "Ball",
-        "Coin",
-        "BulletShell",
-        "GameEffect/HitEffect_B"
+        ResPath.BARRIER,
+        ResPath.BATTLE_COIN,
+        ResPath.BULLESHEEL,
+        ResPath.UPGRADE_EFFECT
       });
     }
 
@@ -79,9 +79,9 @@ namespace jalvoLia
       /*使用平台Code*/
       UrlController.Instance.LoginStart(GameGlobalData.PlayerType.ToString(), null);
       AnalyzeSdk.Instance.Init();
-      UIViewManager.Instance.ShowView("BACKGROUND_VIEW", (System.Action)null);
+      UIViewManager.Instance.ShowView(Views.BACKGROUND_VIEW, (System.Action)null);
 
-      ApplicationFacade.Instance.SendNotification("BG_INIT");
+      ApplicationFacade.Instance.SendNotification(Mediators.BG_INIT);
 
       string key0 = "type@启动游戏";
       string key1 = "type@加载";
@@ -97,9 +97,9 @@ namespace jalvoLia
       AnalyzeSdk.Instance.OnEventByArgs("GameBaseLoad", new string[] { key0 });
       AnalyzeSdk.Instance.OnEventValue("GameBaseLoadTime", new string[] { key1 }, (int)loadTime);
 
-      ApplicationFacade.Instance.SendNotification("GAME_MAIN");
+      ApplicationFacade.Instance.SendNotification(Commands.GAME_MAIN);
 
-      AudioManager.Instance.PlayBgm("bgm_1");
+      AudioManager.Instance.PlayBgm(ResPath.BGM_MIAN);
       // Background music starts first and is then muted when music is turned off, so re-enabling
       // it only needs a volume change.
       if (!GameGlobalData.IsMusice)
