@@ -83,19 +83,19 @@ namespace jalvoLia
 
       ApplicationFacade.Instance.SendNotification(Mediators.BG_INIT);
 
-      string key0 = "type@启动游戏";
-      string key1 = "type@加载";
+      string key0 = UmConfig.GAMEBASELOAD_NOT_FIRST;
+      string key1 = UmConfig.GAMEBASELOADTIME_NOT_FIRST;
 
       // Seconds from Awake to Start, cut to whole seconds when sent as the event value.
       float loadTime = Time.time - _time;
       if (GameGlobalData.IsTutorial())
       {
-        key0 = "type@新手启动游戏";
-        key1 = "type@新手第一次加载";
+        key0 = UmConfig.GAMEBASELOAD_FIRST;
+        key1 = UmConfig.GAMEBASELOADTIME_FIRST;
       }
 
-      AnalyzeSdk.Instance.OnEventByArgs("GameBaseLoad", new string[] { key0 });
-      AnalyzeSdk.Instance.OnEventValue("GameBaseLoadTime", new string[] { key1 }, (int)loadTime);
+      AnalyzeSdk.Instance.OnEventByArgs(UmConfig.GAMEBASELOAD, new string[] { key0 });
+      AnalyzeSdk.Instance.OnEventValue(UmConfig.GAMEBASELOADTIME, new string[] { key1 }, (int)loadTime);
 
       ApplicationFacade.Instance.SendNotification(Commands.GAME_MAIN);
 
