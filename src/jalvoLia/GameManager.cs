@@ -83,19 +83,19 @@ namespace jalvoLia
 
       ApplicationFacade.Instance.SendNotification(Mediators.BG_INIT);
 
-      string key0 = UmConfig.GAMEBASELOAD_NOT_FIRST;
-      string key1 = UmConfig.GAMEBASELOADTIME_NOT_FIRST;
+      string loadType = UmConfig.GAMEBASELOAD_NOT_FIRST;
+      string loadTimeType = UmConfig.GAMEBASELOADTIME_NOT_FIRST;
 
       // Seconds from Awake to Start, cut to whole seconds when sent as the event value.
       float loadTime = Time.time - _time;
       if (GameGlobalData.IsTutorial())
       {
-        key0 = UmConfig.GAMEBASELOAD_FIRST;
-        key1 = UmConfig.GAMEBASELOADTIME_FIRST;
+        loadType = UmConfig.GAMEBASELOAD_FIRST;
+        loadTimeType = UmConfig.GAMEBASELOADTIME_FIRST;
       }
 
-      AnalyzeSdk.Instance.OnEventByArgs(UmConfig.GAMEBASELOAD, new string[] { key0 });
-      AnalyzeSdk.Instance.OnEventValue(UmConfig.GAMEBASELOADTIME, new string[] { key1 }, (int)loadTime);
+      AnalyzeSdk.Instance.OnEventByArgs(UmConfig.GAMEBASELOAD, new string[] { loadType });
+      AnalyzeSdk.Instance.OnEventValue(UmConfig.GAMEBASELOADTIME, new string[] { loadTimeType }, (int)loadTime);
 
       ApplicationFacade.Instance.SendNotification(Commands.GAME_MAIN);
 
