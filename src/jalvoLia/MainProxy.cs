@@ -30,22 +30,22 @@ namespace jalvoLia
             {
                 case Property.FireSpeed:
                     action = GameGlobalData.SetFireSpeed;
-                    typeName = "type@射速";
-                    lvId = "lvId@{0}";
-                    failedTimes = "failedTimes@{0}";
-                    cost = "cost@{0}";
-                    curGold = "curGold@{0}";
-                    freeName = "type@射速升级";
+                    typeName = UmConfig.GROWNUP_FIRESPEED;
+                    lvId = UmConfig.GROWNUP_FIRESPEED_LEVEL;
+                    failedTimes = UmConfig.GROWNUP_FIRESPEED_FAILTIMES;
+                    cost = UmConfig.GROWNUP_FIRESPEED_COST;
+                    curGold = UmConfig.GROWNUP_FIRESPEED_GOLD;
+                    freeName = UmConfig.ADSVIDEOREWARD_FIRESPEED;
                     upGradeCount = GameGlobalData.SetUpGradeFireSpeedCount;
                     break;
                 case Property.FirePower:
                     action = GameGlobalData.SetFirePower;
-                    typeName = "type@火力";
-                    lvId = "lvId@{0}";
-                    failedTimes = "failedTimes@{0}";
-                    cost = "cost@{0}";
-                    curGold = "curGold@{0}";
-                    freeName = "type@火力升级";
+                    typeName = UmConfig.GROWNUP_FIREPOWER;
+                    lvId = UmConfig.GROWNUP_FIERPOWER_LEVEL;
+                    failedTimes = UmConfig.GROWNUP_FIERPOWER_FAILTIMES;
+                    cost = UmConfig.GROWNUP_FIERPOWER_COST;
+                    curGold = UmConfig.GROWNUP_FIERPOWER_GOLD;
+                    freeName = UmConfig.ADSVIDEOREWARD_FIREPOWER;
                     upGradeCount = GameGlobalData.SetUpGradeFirePowerCount;
                     break;
                 case Property.Heart:
@@ -53,21 +53,21 @@ namespace jalvoLia
                     // For hearts the upgrade also raises the current heart count by the same
                     // amount.
                     action += value => { GameGlobalData.SetCurHeartCount(GameGlobalData.CurHeart + value); };
-                    typeName = "type@生命";
-                    lvId = "lvId@{0}";
-                    failedTimes = "failedTimes@{0}";
-                    cost = "cost@{0}";
-                    curGold = "curGold@{0}";
-                    freeName = "type@生命+1";
+                    typeName = UmConfig.GROWNUP_HEART;
+                    lvId = UmConfig.GROWNUP_HEART_LEVEL;
+                    failedTimes = UmConfig.GROWNUP_HEART_FAILTIMES;
+                    cost = UmConfig.GROWNUP_HEART_COST;
+                    curGold = UmConfig.GROWNUP_HEART_GOLD;
+                    freeName = UmConfig.ADSVIDEOREWARD_HEART;
                     break;
                 case Property.Offline:
                     action = GameGlobalData.SetOfflinePower;
-                    typeName = "type@离线";
-                    lvId = "lvId@{0}";
-                    failedTimes = "failedTimes@{0}";
-                    cost = "cost@{0}";
-                    curGold = "curGold@{0}";
-                    freeName = "type@离线升级";
+                    typeName = UmConfig.GROWNUP_OFFLINE;
+                    lvId = UmConfig.GROWNUP_OFFLINE_LEVEL;
+                    failedTimes = UmConfig.GROWNUP_OFFLINE_FAILTIMES;
+                    cost = UmConfig.GROWNUP_OFFLINE_COST;
+                    curGold = UmConfig.GROWNUP_OFFLINE_GOLD;
+                    freeName = UmConfig.ADSVIDEOREWARD_OFFLINE;
                     upGradeCount = GameGlobalData.SetUpGradeOfflineCount;
                     break;
                 default:
@@ -77,10 +77,10 @@ namespace jalvoLia
             System.Collections.Generic.List<string> ll = UmConfig.SetCommonParam();
             ll.Add(typeName);
             ll.Add(string.Format(cost, 0));
-            Singleton<AnalyzeSdk>.Instance.OnEventByArgs("Grownup", ll.ToArray());
+            Singleton<AnalyzeSdk>.Instance.OnEventByArgs(UmConfig.GROWNUP, ll.ToArray());
             System.Collections.Generic.List<string> la = UmConfig.SetCommonParam();
             la.Add(freeName);
-            Singleton<AnalyzeSdk>.Instance.OnEventByArgs("ADSVideoReward", la.ToArray());
+            Singleton<AnalyzeSdk>.Instance.OnEventByArgs(UmConfig.ADSVIDEOREWARD, la.ToArray());
 
             // Hearts have no upgrade counter, so it stays null and is skipped; the free path
             // resets the counter with 0.
@@ -107,7 +107,7 @@ namespace jalvoLia
                     GameGlobalData.FireSpeedLevel.ToString(),
                     GameGlobalData.FirePowerLevel.ToString(),
                     1.ToString(),
-                    "levelup",
+                    DataAnalysisConfig.VEDIO_TYPE_LevelUp,
                     Singleton<PlayerManager>.Instance.GetOutputFire().ToString()
                 );
             // The effect is offset from the upgrade button position: 0.2 left and 0.5 up.
@@ -137,11 +137,11 @@ namespace jalvoLia
                     action = GameGlobalData.SetFireSpeed;
                     coin = fireSpeedStruct.Cost;
 
-                    typeName = "type@射速";
-                    lvId = "lvId@{0}";
-                    failedTimes = "failedTimes@{0}";
-                    cost = "cost@{0}";
-                    curGold = "curGold@{0}";
+                    typeName = UmConfig.GROWNUP_FIRESPEED;
+                    lvId = UmConfig.GROWNUP_FIRESPEED_LEVEL;
+                    failedTimes = UmConfig.GROWNUP_FIRESPEED_FAILTIMES;
+                    cost = UmConfig.GROWNUP_FIRESPEED_COST;
+                    curGold = UmConfig.GROWNUP_FIRESPEED_GOLD;
                     upGradeCount = GameGlobalData.AddUpGradeFireSpeedCount;
                     break;
                 case Property.FirePower:
@@ -149,11 +149,11 @@ namespace jalvoLia
                     action = GameGlobalData.SetFirePower;
                     coin = firePowerStruct.Cost;
 
-                    typeName = "type@火力";
-                    lvId = "lvId@{0}";
-                    failedTimes = "failedTimes@{0}";
-                    cost = "cost@{0}";
-                    curGold = "curGold@{0}";
+                    typeName = UmConfig.GROWNUP_FIREPOWER;
+                    lvId = UmConfig.GROWNUP_FIERPOWER_LEVEL;
+                    failedTimes = UmConfig.GROWNUP_FIERPOWER_FAILTIMES;
+                    cost = UmConfig.GROWNUP_FIERPOWER_COST;
+                    curGold = UmConfig.GROWNUP_FIERPOWER_GOLD;
                     upGradeCount = GameGlobalData.AddUpGradeFirePowerCount;
                     break;
                 case Property.Heart:
@@ -162,22 +162,22 @@ namespace jalvoLia
                     coin = GameGlobalData.GetNextHeartData().Cost;
                     isHeart = true;
 
-                    typeName = "type@生命";
-                    lvId = "lvId@{0}";
-                    failedTimes = "failedTimes@{0}";
-                    cost = "cost@{0}";
-                    curGold = "curGold@{0}";
+                    typeName = UmConfig.GROWNUP_HEART;
+                    lvId = UmConfig.GROWNUP_HEART_LEVEL;
+                    failedTimes = UmConfig.GROWNUP_HEART_FAILTIMES;
+                    cost = UmConfig.GROWNUP_HEART_COST;
+                    curGold = UmConfig.GROWNUP_HEART_GOLD;
                     break;
                 case Property.Offline:
                     OfflinePowerStruct offlinePowerStruct = GameGlobalData.GetNextOfflinePowerData();
                     action = GameGlobalData.SetOfflinePower;
                     coin = offlinePowerStruct.Cost;
 
-                    typeName = "type@离线";
-                    lvId = "lvId@{0}";
-                    failedTimes = "failedTimes@{0}";
-                    cost = "cost@{0}";
-                    curGold = "curGold@{0}";
+                    typeName = UmConfig.GROWNUP_OFFLINE;
+                    lvId = UmConfig.GROWNUP_OFFLINE_LEVEL;
+                    failedTimes = UmConfig.GROWNUP_OFFLINE_FAILTIMES;
+                    cost = UmConfig.GROWNUP_OFFLINE_COST;
+                    curGold = UmConfig.GROWNUP_OFFLINE_GOLD;
                     upGradeCount = GameGlobalData.AddUpGradeOfflineCount;
                     break;
                 default:
@@ -191,7 +191,7 @@ namespace jalvoLia
                 System.Collections.Generic.List<string> l = UmConfig.SetCommonParam();
                 l.Add(typeName);
                 l.Add(string.Format(cost, coin));
-                Singleton<AnalyzeSdk>.Instance.OnEventByArgs("Grownup", l.ToArray());
+                Singleton<AnalyzeSdk>.Instance.OnEventByArgs(UmConfig.GROWNUP, l.ToArray());
                 // Paid upgrades add 1 to the counter, while the free path resets it to 0.
                 if (upGradeCount != null) { upGradeCount(1); }//升级计算
                 // For hearts, the current level is stored before coins are taken.
@@ -201,7 +201,7 @@ namespace jalvoLia
                 GameGlobalData.AddCurCoin(-coin);
                 action(1);
                 _upGradeEff.Spawn(GameGlobalData.UpdateGradeBtnPos - new Vector2(0.2f, -0.5f), false);
-                Singleton<AudioManager>.Instance.PlaySound("levelGrade", true);
+                Singleton<AudioManager>.Instance.PlaySound(ResPath.SOUND_LEVELGRADE, true);
                 UrlController.Instance.Upgrade(
                     GameGlobalData.FailCount.ToString(),
                     GameGlobalData.CurLevel.ToString(),
@@ -218,7 +218,7 @@ namespace jalvoLia
                 // Not enough coins: only a tip bubble is shown, and no state or analytics change.
                 Singleton<BubbleManager>.Instance.Bubbling(
                     BubbleManager.Type.Tip,
-                    "Coin Not Enough",
+                    LanguageConfig.TIP_COIN_NOTENOUGH,
                     new Vector2(0f, -6f)
                 );
             }
