@@ -74,13 +74,13 @@ namespace jalvoLia
                     break;
             }
             // Both analytics events are sent before the upgrade is applied.
-            System.Collections.Generic.List<string> ll = UmConfig.SetCommonParam();
-            ll.Add(typeName);
-            ll.Add(string.Format(cost, 0));
-            Singleton<AnalyzeSdk>.Instance.OnEventByArgs(UmConfig.GROWNUP, ll.ToArray());
-            System.Collections.Generic.List<string> la = UmConfig.SetCommonParam();
-            la.Add(freeName);
-            Singleton<AnalyzeSdk>.Instance.OnEventByArgs(UmConfig.ADSVIDEOREWARD, la.ToArray());
+            System.Collections.Generic.List<string> grownupParam = UmConfig.SetCommonParam();
+            grownupParam.Add(typeName);
+            grownupParam.Add(string.Format(cost, 0));
+            Singleton<AnalyzeSdk>.Instance.OnEventByArgs(UmConfig.GROWNUP, grownupParam.ToArray());
+            System.Collections.Generic.List<string> rewardParam = UmConfig.SetCommonParam();
+            rewardParam.Add(freeName);
+            Singleton<AnalyzeSdk>.Instance.OnEventByArgs(UmConfig.ADSVIDEOREWARD, rewardParam.ToArray());
 
             // Hearts have no upgrade counter, so it stays null and is skipped; the free path
             // resets the counter with 0.
@@ -188,10 +188,10 @@ namespace jalvoLia
             // upgrade and leaves 0.
             if (GameGlobalData.CurCoin >= coin)
             {
-                System.Collections.Generic.List<string> l = UmConfig.SetCommonParam();
-                l.Add(typeName);
-                l.Add(string.Format(cost, coin));
-                Singleton<AnalyzeSdk>.Instance.OnEventByArgs(UmConfig.GROWNUP, l.ToArray());
+                System.Collections.Generic.List<string> grownupParam = UmConfig.SetCommonParam();
+                grownupParam.Add(typeName);
+                grownupParam.Add(string.Format(cost, coin));
+                Singleton<AnalyzeSdk>.Instance.OnEventByArgs(UmConfig.GROWNUP, grownupParam.ToArray());
                 // Paid upgrades add 1 to the counter, while the free path resets it to 0.
                 if (upGradeCount != null) { upGradeCount(1); }//升级计算
                 // For hearts, the current level is stored before coins are taken.
