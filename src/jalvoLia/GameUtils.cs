@@ -146,7 +146,7 @@ namespace jalvoLia
                 // Truncates to at most two decimals without rounding. For example, 1234 gives
                 // "1.23k", 1200 gives "1.2k" and 1050 gives "1.05k".
                 int surplus = num / 1000;
-                int left = (int) (num % 1000);
+                int left = num % 1000;
                 if (left >= 100)
                 {
                     int leftHalf = left / 100;
