@@ -111,8 +111,8 @@ namespace jalvoLia
             // Output is seconds:centiseconds. For example, 5230 ms gives "05:23". Seconds are not
             // wrapped into minutes.
             int second = millisecond / 1000;
-            int millisecond1 = millisecond % 1000;
-            millisecond1 /= 10;
+            int centisecond = millisecond % 1000;
+            centisecond /= 10;
             string str = string.Empty;
             if (second < 10)
             {
@@ -120,12 +120,12 @@ namespace jalvoLia
             }
 
             str = str + second + ":";
-            if (millisecond1 < 10)
+            if (centisecond < 10)
             {
                 str += "0";
             }
 
-            str += millisecond1;
+            str += centisecond;
             return str;
         }
 
@@ -145,29 +145,29 @@ namespace jalvoLia
             {
                 // Truncates to at most two decimals without rounding. For example, 1234 gives
                 // "1.23k", 1200 gives "1.2k" and 1050 gives "1.05k".
-                int surplus = num / 1000;
+                int thousands = num / 1000;
                 int left = num % 1000;
                 if (left >= 100)
                 {
-                    int leftHalf = left / 100;
-                    int leftfull = left % 100;
-                    if (leftfull == 0)
+                    int hundreds = left / 100;
+                    int belowHundred = left % 100;
+                    if (belowHundred == 0)
                     {
-                        return surplus.ToString("f0") + "." + leftHalf.ToString("f0") + "k";
+                        return thousands.ToString("f0") + "." + hundreds.ToString("f0") + "k";
                     }
                     else
                     {
-                        int leftc = leftfull / 10;
-                        return surplus.ToString("f0") + "." + leftHalf.ToString("f0") + leftc.ToString("f0") + "k";
+                        int tens = belowHundred / 10;
+                        return thousands.ToString("f0") + "." + hundreds.ToString("f0") + tens.ToString("f0") + "k";
                     }
                 }
                 else if (left / 10 > 0)
                 {
-                    return surplus.ToString("f0") + ".0" + (left / 10).ToString("f0") + "k";
+                    return thousands.ToString("f0") + ".0" + (left / 10).ToString("f0") + "k";
                 }
                 else
                 {
-                    return surplus.ToString("f0") + "k";
+                    return thousands.ToString("f0") + "k";
                 }
             }
             else
