@@ -9,7 +9,7 @@ namespace jalvoLia
         private List<AudioSource> _audioBgmList;
         private List<AudioSource> _audioSourceList;
 
-        private GameObject _obj;
+        private GameObject _host;
 
         private int _audioSourceCount = 5;
         private int _audioBgmCount = 1;
@@ -29,10 +29,10 @@ namespace jalvoLia
         /// </summary>
         public void Init(params string[] clipNames)
         {
-            if (_obj == null)
+            if (_host == null)
             {
-                _obj = new GameObject("AudioManager");
-                _obj.AddComponent<AudioListener>();
+                _host = new GameObject("AudioManager");
+                _host.AddComponent<AudioListener>();
             }
             for (int i = 0; i < _audioSourceCount; i++)
             {
@@ -97,7 +97,7 @@ namespace jalvoLia
 
         private AudioSource SpawnAudioSource()
         {
-            AudioSource audioSource = _obj.AddComponent<AudioSource>();
+            AudioSource audioSource = _host.AddComponent<AudioSource>();
             audioSource.playOnAwake = false;
             return audioSource;
         }
