@@ -105,27 +105,27 @@ namespace jalvoLia
             // The listener is captured here, so reassigning the AdArgs fields after Init doesn't
             // reach these callbacks. Banner registers no close callback, so the banner listener's
             // OnClose is never fired from here.
-            AdEventListen temp = events;
+            AdEventListen listener = events;
             _banner = new HippoBannerAd(id);
             _banner.CallBack_AdLoad = delegate ()
             {
                 if (_isDebug)
                     Debug.Log("banner CallBack_AdLoad");
-                temp.OnLoad(_curShowID);
+                listener.OnLoad(_curShowID);
             };
 
             _banner.CallBack_AdShow = delegate ()
             {
                 if (_isDebug)
                     Debug.Log("banner CallBack_AdShow");
-                temp.OnShow(_curShowID);
+                listener.OnShow(_curShowID);
             };
 
             _banner.CallBack_AdClick = delegate ()
             {
                 if (_isDebug)
                     Debug.Log("banner CallBack_AdClick");
-                temp.OnClick(_curShowID);
+                listener.OnClick(_curShowID);
             };
 
             _banner.CallBack_AdError = delegate (int errorcode, string errormsg)
@@ -134,7 +134,7 @@ namespace jalvoLia
                     Debug.Log(string.Format("banner CallBack_AdError{0}, {1}", errorcode, errormsg));
                 // The code and message are joined with no separator, so 3 and "timeout" become
                 // "3timeout".
-                temp.OnError(_curShowID, errorcode + errormsg);
+                listener.OnError(_curShowID, errorcode + errormsg);
             };
 
             _banner.registCallBack();
@@ -142,42 +142,42 @@ namespace jalvoLia
 
         void CreateInterstitia(string id, AdEventListen events)
         {
-            AdEventListen temp = events;
+            AdEventListen listener = events;
 
             _interstitial = new HippoInterstitialAd(id);
             _interstitial.CallBack_AdLoad = delegate ()
             {
                 if (_isDebug)
                     Debug.Log("interstitial CallBack_AdLoad");
-                temp.OnLoad(_curShowID);
+                listener.OnLoad(_curShowID);
             };
 
             _interstitial.CallBack_AdShow = delegate ()
             {
                 if (_isDebug)
                     Debug.Log("interstitial CallBack_AdShow");
-                temp.OnShow(_curShowID);
+                listener.OnShow(_curShowID);
             };
 
             _interstitial.CallBack_AdClick = delegate ()
             {
                 if (_isDebug)
                     Debug.Log("interstitial CallBack_AdClick");
-                temp.OnClick(_curShowID);
+                listener.OnClick(_curShowID);
             };
 
             _interstitial.CallBack_AdClose = delegate ()
             {
                 if (_isDebug)
                     Debug.Log("interstitial CallBack_AdClose");
-                temp.OnClose(_curShowID);
+                listener.OnClose(_curShowID);
             };
 
             _interstitial.CallBack_AdError = delegate (int errorcode, string errormsg)
             {
                 if (_isDebug)
                     Debug.Log(string.Format("interstitial CallBack_AdError{0}, {1}", errorcode, errormsg));
-                temp.OnError(_curShowID, errorcode + errormsg);
+                listener.OnError(_curShowID, errorcode + errormsg);
             };
 
             _interstitial.registCallBack();
@@ -185,7 +185,7 @@ namespace jalvoLia
 
         void CreateVideo(string id, AdEventListen events)
         {
-            AdEventListen temp = events;
+            AdEventListen listener = events;
 
             // Video comes from getInstance rather than a constructor call.
             _video = HippoVideoAd.getInstance(id);
@@ -193,21 +193,21 @@ namespace jalvoLia
             {
                 if (_isDebug)
                     Debug.Log("video CallBack_AdLoad");
-                temp.OnLoad(_curShowID);
+                listener.OnLoad(_curShowID);
             };
 
             _video.CallBack_AdShow = delegate ()
             {
                 if (_isDebug)
                     Debug.Log("video CallBack_AdShow");
-                temp.OnShow(_curShowID);
+                listener.OnShow(_curShowID);
             };
 
             _video.CallBack_AdClick = delegate ()
             {
                 if (_isDebug)
                     Debug.Log("video CallBack_AdClick");
-                temp.OnClick(_curShowID);
+                listener.OnClick(_curShowID);
             };
 
             _video.CallBack_AdClose = delegate ()
@@ -222,14 +222,14 @@ namespace jalvoLia
                 if (_isDebug)
                     Debug.Log("video CallBack_AdReward");
                 // This callback carries no reward data, so the type is empty and the amount is 0.
-                temp.OnReward(_curShowID, string.Empty, 0);
+                listener.OnReward(_curShowID, string.Empty, 0);
             };
 
             _video.CallBack_AdError = delegate (int errorcode, string errormsg)
             {
                 if (_isDebug)
                     Debug.Log(string.Format("video CallBack_AdError{0}, {1}", errorcode, errormsg));
-                temp.OnError(_curShowID, errorcode + errormsg);
+                listener.OnError(_curShowID, errorcode + errormsg);
             };
 
             _video.registCallBack();
