@@ -135,8 +135,8 @@ namespace jalvoLia
         private bool GetUmDebugAndroid()
         {
             AndroidJavaObject jo = GetMainActivity();
-            bool isTest = jo.Call<bool>("getIsUmDebug");
-            return isTest;
+            bool isDebug = jo.Call<bool>("getIsUmDebug");
+            return isDebug;
         }
 
         private bool IsABTestAndroid(string key, string value)
