@@ -192,7 +192,7 @@ namespace jalvoLia
         /// Builds the seven common parameters in a fixed order: level, fails, gold, speed, fire,
         /// total fire, life. For example, level 3 gives "lvId@3".
         /// </summary>
-        private static List<string> SetCommonParam1(int lvId, int failedTimes, int curGold, int speedLv, int fireLv,
+        private static List<string> SetCommonParam(int lvId, int failedTimes, int curGold, int speedLv, int fireLv,
             string totalFireValue, int life)
         {
             List<string> list = new List<string>();
@@ -213,7 +213,7 @@ namespace jalvoLia
         /// </summary>
         public static List<string> SetCommonParam()
         {
-            return SetCommonParam1(GameGlobalData.CurLevel, GameGlobalData.FailCount, GameGlobalData.CurCoin,
+            return SetCommonParam(GameGlobalData.CurLevel, GameGlobalData.FailCount, GameGlobalData.CurCoin,
                 GameGlobalData.FireSpeedLevel, GameGlobalData.FirePowerLevel,
                 Singleton<PlayerManager>.Instance.GetOutputFire().ToString(), GameGlobalData.CurHeart);
         }
