@@ -23,7 +23,7 @@ namespace jalvoLia
         {
             switch (notification.Name)
             {
-                case "GAME_MAIN":
+                case Commands.GAME_MAIN:
                     GameState oldState = GameGlobalData.GameState;
 
                     GameGlobalData.GameState = GameState.Main;
@@ -40,24 +40,24 @@ namespace jalvoLia
                         GameGlobalData.CurTotalCoin = 0;
                         GameGlobalData.IsDie = false;
                         GameGlobalData.IsHurt = false;
-                        Singleton<GameItemManager>.Instance.Clean("SBULLETITEM");
+                        Singleton<GameItemManager>.Instance.Clean(ResPath.SBULLETITEM);
                         GameGlobalData.IsIce = false;
                         GameGlobalData.IsProtect = false;
                         GameGlobalData.SetCurHeartCount(1);
-                        Singleton<GameItemManager>.Instance.Clean("Coin");
+                        Singleton<GameItemManager>.Instance.Clean(ResPath.BATTLE_COIN);
                         Singleton<PlayerManager>.Instance.Reset(true);
                         Singleton<BallManger>.Instance.Clean();
-                        Singleton<UIViewManager>.Instance.HideView("BATTLE_VIEW", ()=> {
+                        Singleton<UIViewManager>.Instance.HideView(Views.BATTLE_VIEW, ()=> {
                         });
                     }
                     else
                     {
-                        string type = "type@登录首页";
+                        string type = UmConfig.GAMEBASELOADSUC_NOT_FIRST;
                         if(GameGlobalData.IsTutorial())
                         {
-                            type = "type@新手登录首页";
+                            type = UmConfig.GAMEBASELOADSUC_FIRST;
                         }
-                        Singleton<AnalyzeSdk>.Instance.OnEventByArgs("GameBaseLoadSuc", type);
+                        Singleton<AnalyzeSdk>.Instance.OnEventByArgs(UmConfig.GAMEBASELOADSUC, type);
                         UrlController.Instance.LoginEnd(GameGlobalData.PlayerType.ToString());
                         GameGlobalData.SetTutorial();
                         if (GameGlobalData.CurHeart == 0)
@@ -66,16 +66,16 @@ namespace jalvoLia
                         }
                         Singleton<PlayerManager>.Instance.LeaderSpawn();
                     }
-                    Singleton<PlayerManager>.Instance.PlayAnim("Stand");
-                    Singleton<UIViewManager>.Instance.ShowView("MAIN_VIEW", () =>
+                    Singleton<PlayerManager>.Instance.PlayAnim(GameGlobalData.PLAYER_STAND);
+                    Singleton<UIViewManager>.Instance.ShowView(Views.MAIN_VIEW, () =>
                     {
-                        SendNotification("MAIN_HANDTWEEN");
+                        SendNotification(Mediators.MAIN_HANDTWEEN);
                     });
-                    SendNotification("MAIN_INIT");
-                    Singleton<UIViewManager>.Instance.ShowView("PROPERTY_VIEW", (System.Action)null);
-                    SendNotification("PROPERTY_INIT");
+                    SendNotification(Mediators.MAIN_INIT);
+                    Singleton<UIViewManager>.Instance.ShowView(Views.PROPERTY_VIEW, (System.Action)null);
+                    SendNotification(Mediators.PROPERTY_INIT);
                     break;
-                case "GAME_START":
+                case Commands.GAME_START:
                     // The ad timestamp is set only on the first start of the session.
                     if (!GameGlobalData.startGame)
                     {
@@ -86,10 +86,10 @@ namespace jalvoLia
                     {
                         GameGlobalData.IsFirstStart = false;
                     }
-                    string umString = "type@战斗";
+                    string umString = UmConfig.GAMEBASEBATTLE_NOT_FIRST;
                     if (GameGlobalData.IsTutorial())
                     {
-                        umString = "type@新手战斗";
+                        umString = UmConfig.GAMEBASEBATTLE_FIRST;
                     }
                     SetUmStart(umString);
                     Singleton<BulletManager>.Instance.UpdateBulletSprite();
@@ -99,7 +99,7 @@ namespace jalvoLia
                     // Coins earned in a run build up in TempCoin. GAME_PASS and GAME_FAIL copy
                     // them back into CurCoin.
                     GameGlobalData.TempCoin = GameGlobalData.CurCoin;
-                    GameProxy proxy = Facade.RetrieveProxy("GAMING") as GameProxy;
+                    GameProxy proxy = Facade.RetrieveProxy(Proxys.GAMING) as GameProxy;
                     // Level data must be loaded before BATTLE_INIT reads LevelType. proxy.Start
                     // runs only after the battle view finishes its show tween.
                     proxy.SetLevelData();
@@ -107,36 +107,36 @@ namespace jalvoLia
                     // The battle view is shown inside the main view's hide callback. If the
                     // callback were passed on, the battle view's animation would override the main
                     // view's hide animation.
-                    Singleton<UIViewManager>.Instance.HideView("MAIN_VIEW", () =>
+                    Singleton<UIViewManager>.Instance.HideView(Views.MAIN_VIEW, () =>
                     {
                         //battle view 会播放动画 传递进去的话 主界面隐藏动画会被覆盖
-                        Singleton<UIViewManager>.Instance.ShowView("BATTLE_VIEW", () =>
+                        Singleton<UIViewManager>.Instance.ShowView(Views.BATTLE_VIEW, () =>
                         {
                             proxy.Start();
                         });
-                        SendNotification("BATTLE_INIT");
+                        SendNotification(Mediators.BATTLE_VIEW_INIT);
                     });
-                    SendNotification("MAIN_HIDE");
-                    Singleton<UIViewManager>.Instance.HideView("PROPERTY_VIEW", (System.Action)null);
+                    SendNotification(Mediators.MAIN_HIDE);
+                    Singleton<UIViewManager>.Instance.HideView(Views.PROPERTY_VIEW, (System.Action)null);
                     break;
-                case "GAME_UPGRADE":
-                    MainProxy mainProxy = Facade.RetrieveProxy("MAIN") as MainProxy;
-                    mainProxy.Upgrade(notification.Body); SendNotification("PROPERTY_INIT");
+                case Commands.GAME_UPGRADE:
+                    MainProxy mainProxy = Facade.RetrieveProxy(Proxys.MAIN) as MainProxy;
+                    mainProxy.Upgrade(notification.Body); SendNotification(Mediators.PROPERTY_INIT);
                     break;
-                case "GAME_PASS":
+                case Commands.GAME_PASS:
                     // Success is reported before AddCurLevel, so the report carries the level just
                     // cleared.
                     SetUmLevelSuccess();
-                    Singleton<GameItemManager>.Instance.Clean("SBULLETITEM");
+                    Singleton<GameItemManager>.Instance.Clean(ResPath.SBULLETITEM);
                     GameGlobalData.GameState = GameState.Pass;
                     // Coins are committed before the level counter moves forward.
                     GameGlobalData.SetCurCoin(GameGlobalData.TempCoin);
                     Singleton<PlayerManager>.Instance.PauseLeader(true, false);
-                    Singleton<UIViewManager>.Instance.HideView("BATTLE_VIEW", (System.Action)null);
+                    Singleton<UIViewManager>.Instance.HideView(Views.BATTLE_VIEW, (System.Action)null);
                     SetAdPassLevel();
                     GameGlobalData.AddCurLevel(1);
                     break;
-                case "GAME_NEXT":
+                case Commands.GAME_NEXT:
                     GameGlobalData.TempCoin = GameGlobalData.CurCoin;
 
                     GameGlobalData.HasDropWeapon = false;
@@ -151,30 +151,30 @@ namespace jalvoLia
                     GameGlobalData.IsIce = false;
                     GameGlobalData.IsProtect = false;
 
-                    SendNotification("BG_INIT");
+                    SendNotification(Mediators.BG_INIT);
                     Singleton<PlayerManager>.Instance.Reset(false);
-                    Singleton<GameItemManager>.Instance.Clean("Coin");
+                    Singleton<GameItemManager>.Instance.Clean(ResPath.BATTLE_COIN);
                     Singleton<BubbleManager>.Instance.Clean();
 
                     // GAME_NEXT resets the per-level counters and rebuilds the next level without
                     // passing through the main screen.
-                    GameProxy proxy1 = Facade.RetrieveProxy("GAMING") as GameProxy;
-                    proxy1.SetLevelData();
+                    GameProxy gameProxy = Facade.RetrieveProxy(Proxys.GAMING) as GameProxy;
+                    gameProxy.SetLevelData();
                     Singleton<PlayerManager>.Instance.LeaderRest();
                     Singleton<BulletManager>.Instance.UpdateBulletSprite();
-                    SendNotification("BATTLE_INIT");
-                    Singleton<UIViewManager>.Instance.ShowView("BATTLE_VIEW", () =>
+                    SendNotification(Mediators.BATTLE_VIEW_INIT);
+                    Singleton<UIViewManager>.Instance.ShowView(Views.BATTLE_VIEW, () =>
                     {
-                        proxy1.Start();
+                        gameProxy.Start();
                     });
                     GameGlobalData.GameState = GameState.Gaming;
-                    SetUmStart("type@战斗");
+                    SetUmStart(UmConfig.GAMEBASEBATTLE_NOT_FIRST);
                     break;
-                case "GAME_FAIL":
+                case Commands.GAME_FAIL:
                     SetUmLevelFial();
                     // The time scale is reset because the player may have paused before failing.
                     // The screen shake would not play at time scale 0.
-                    Time.timeScale = 1f;
+                    Time.timeScale = GameGlobalData.GAME_TIMESCALE;
                     GameGlobalData.SetCurCoin(GameGlobalData.TempCoin);
                     // One heart is taken on fail. GAME_CONTINUE sets hearts back to 1.
                     GameGlobalData.SetCurHeartCount(GameGlobalData.CurHeart - 1);
@@ -183,38 +183,38 @@ namespace jalvoLia
                         // The ad and result flow waits until the shake has finished.
                         SetAdFailLevel();
                     });
-                    Singleton<PlayerManager>.Instance.PlayAnim("Die");
+                    Singleton<PlayerManager>.Instance.PlayAnim(GameGlobalData.PLAYER_DIE);
                     Singleton<BulletManager>.Instance.Clean();
-                    Singleton<GameItemManager>.Instance.Pause("SBULLETITEM");
+                    Singleton<GameItemManager>.Instance.Pause(ResPath.SBULLETITEM);
                     Singleton<BallManger>.Instance.Pause();
                     Singleton<PlayerManager>.Instance.PauseLeader(false, false);
-                    Singleton<AudioManager>.Instance.PlaySound("die", true);
+                    Singleton<AudioManager>.Instance.PlaySound(ResPath.SOUND_DIE, true);
                     break;
-                case "GAME_CONTINUE":
+                case Commands.GAME_CONTINUE:
                     // The body must be an int, 0 or 1, meaning whether an item was used.
                     SetUmContinue((int)notification.Body);
-                    Singleton<PlayerManager>.Instance.PlayAnim("Run");
+                    Singleton<PlayerManager>.Instance.PlayAnim(GameGlobalData.PLAYER_RUN);
                     GameGlobalData.IsDie = false;
                     GameGlobalData.SetCurHeartCount(1);
                     Singleton<PlayerManager>.Instance.ContinueLeader(true);
                     Singleton<BallManger>.Instance.Continue(true);
-                    Singleton<GameItemManager>.Instance.Continue("SBULLETITEM");
+                    Singleton<GameItemManager>.Instance.Continue(ResPath.SBULLETITEM);
                     break;
-                case "GAME_HURT":
+                case Commands.GAME_HURT:
                     // A hurt is also reported to analytics as a level failure, and it raises
                     // FailCount.
                     SetUmLevelFial();
                     GameGlobalData.SetCurHeartCount(GameGlobalData.CurHeart - 1);
                     Singleton<PlayerManager>.Instance.LeaderHurt();
                     break;
-                case "GAME_RESULT":
+                case Commands.GAME_RESULT:
                     GameGlobalData.GameState = GameState.Result;
                     GameGlobalData.IsDie = false;
-                    Singleton<UIViewManager>.Instance.HideView("BATTLE_VIEW", (System.Action)null);
+                    Singleton<UIViewManager>.Instance.HideView(Views.BATTLE_VIEW, (System.Action)null);
                     Singleton<PlayerManager>.Instance.PauseLeader(false, true);
                     Singleton<BallManger>.Instance.Continue(false);
                     break;
-                case "GAME_AD_UPGRADE":
+                case Commands.GAME_AD_UPGRADE:
                     SetAdUpgrade(notification.Body);
 
                     break;
@@ -229,24 +229,24 @@ namespace jalvoLia
             yield return new WaitForSeconds(1);
             if(GameGlobalData.IsFirstDie())
             {
-                Singleton<UIViewManager>.Instance.ShowView("ITEMTUTORIAL_VIEW", (System.Action)null);
+                Singleton<UIViewManager>.Instance.ShowView(Views.ITEMTUTORIAL_VIEW, (System.Action)null);
             }else
             {
-                Singleton<UIViewManager>.Instance.ShowView("RESULT_VIEW", (System.Action)null);
+                Singleton<UIViewManager>.Instance.ShowView(Views.RESULT_VIEW, (System.Action)null);
                 bool isLoad = Singleton<AdManager>.Instance.IsLoad(GameGlobalData.AD_VEDIO);
-                int hitCount = Singleton<BallManger>.Instance.GetProgress();
+                int progress = Singleton<BallManger>.Instance.GetProgress();
                 // Continue is offered only when a video ad is loaded and progress has reached at
                 // least 4. Otherwise the plain result flow runs.
-                if (isLoad && hitCount>=4)
+                if (isLoad && progress>=4)
                 {
                     //继续闯关
-                    SendNotification("CONTINUE_INIT");
+                    SendNotification(Mediators.CONTINUE_INIT);
                 }
                 else
                 {
-                    Singleton<AnalyzeSdk>.Instance.OnEventByArgs("GetADSFailed", "type@1");
+                    Singleton<AnalyzeSdk>.Instance.OnEventByArgs(UmConfig.GETADSFAILED, UmConfig.GETADSFAILED_VIDEO);
                     //失败
-                    SendNotification("RESULT_INIT");
+                    SendNotification(Mediators.RESULT_INIT);
                 }
             }
         }
@@ -255,14 +255,14 @@ namespace jalvoLia
         {
             Singleton<AdManager>.Instance.ShowVideo(GameGlobalData.AD_VEDIO, () =>
             {
-                MainProxy mainProxy = Facade.RetrieveProxy("MAIN") as MainProxy;
+                MainProxy mainProxy = Facade.RetrieveProxy(Proxys.MAIN) as MainProxy;
                 // The free upgrade is granted only from the video-completion callback. The sound
                 // below plays right away, whether or not the video finishes.
                 mainProxy.UpGradeByFree(type);
-                SendNotification("PROPERTY_INIT");
+                SendNotification(Mediators.PROPERTY_INIT);
                 GameGlobalData.UpdateADSTimestamp();
             });
-            Singleton<AudioManager>.Instance.PlaySound("levelGrade");
+            Singleton<AudioManager>.Instance.PlaySound(ResPath.SOUND_LEVELGRADE);
         }
 
         void SetAdPassLevel()
@@ -273,11 +273,11 @@ namespace jalvoLia
             bool isLoad = Singleton<AdManager>.Instance.IsLoad(GameGlobalData.AD_INTER);
             if (!isLoad)
             {
-                Singleton<AnalyzeSdk>.Instance.OnEventByArgs("GetADSFailed", "type@2");
+                Singleton<AnalyzeSdk>.Instance.OnEventByArgs(UmConfig.GETADSFAILED, UmConfig.GETADSFAILED_INTER);
             }
-            Singleton<UIViewManager>.Instance.ShowView(new string[] { "RESULT_VIEW", "PROPERTY_VIEW" });
-            SendNotification("PASS_WOMMAN_INIT");
-            SendNotification("PROPERTY_INIT");
+            Singleton<UIViewManager>.Instance.ShowView(new string[] { Views.RESULT_VIEW, Views.PROPERTY_VIEW });
+            SendNotification(Mediators.PASS_WOMMAN_INIT);
+            SendNotification(Mediators.PROPERTY_INIT);
         }
 
         void SetAdFailLevel()
@@ -286,7 +286,7 @@ namespace jalvoLia
             bool isLoad = Singleton<AdManager>.Instance.IsLoad(GameGlobalData.AD_INTER);
             if (!isLoad)
             {
-                Singleton<AnalyzeSdk>.Instance.OnEventByArgs("GetADSFailed", "type@2");
+                Singleton<AnalyzeSdk>.Instance.OnEventByArgs(UmConfig.GETADSFAILED, UmConfig.GETADSFAILED_INTER);
             }
             bool isScreenAD = GameGlobalData.CanShowADSScreen();
             // The fail count is reset only when an interstitial ad will actually be shown.
@@ -297,13 +297,13 @@ namespace jalvoLia
                 Singleton<AdManager>.Instance.ShowInterstitial(GameGlobalData.AD_INTER, () =>
                 {
                     List<string> param = UmConfig.SetCommonParam();
-                    param.Add("type@关卡失败后");
-                    Singleton<AnalyzeSdk>.Instance.OnEventByArgs("ADSVideoScreen", param.ToArray());
+                    param.Add(UmConfig.ADSVIDEOSCREEN_FAIL);
+                    Singleton<AnalyzeSdk>.Instance.OnEventByArgs(UmConfig.ADSVIDEOSCREEN, param.ToArray());
                     // The result screen opens from the ad's close callback, so it never appears
                     // underneath the ad.
                     CoroutineWrap.Singleton().Do2Coroutine(DelayOpenResult());
                     UrlController.Instance.ShowVedio(GameGlobalData.FailCount.ToString(), GameGlobalData.CurLevel.ToString(), GameGlobalData.CurCoin.ToString(), 
-                        GameGlobalData.FireSpeedLevel.ToString(), GameGlobalData.FirePowerLevel.ToString(),0.ToString(),"failed",
+                        GameGlobalData.FireSpeedLevel.ToString(), GameGlobalData.FirePowerLevel.ToString(),0.ToString(),DataAnalysisConfig.VEDIO_TYPE_FAILED,
                         Singleton<PlayerManager>.Instance.GetOutputFire().ToString());
                 });
             }
@@ -319,10 +319,10 @@ namespace jalvoLia
             List<string> param = UmConfig.SetCommonParam();
 
             int progress = Singleton<BallManger>.Instance.GetProgress();
-            param.Add(string.Format("progress@{0}", progress));
+            param.Add(string.Format(UmConfig.BATTLERETRY_PROGRESS, progress));
             //使用道具：0无，1使用
-            param.Add(string.Format("useItem@{0}", type));
-            Singleton<AnalyzeSdk>.Instance.OnEventByArgs("BattleRetry", param.ToArray());
+            param.Add(string.Format(UmConfig.BATTLERETRY_USEITEM, type));
+            Singleton<AnalyzeSdk>.Instance.OnEventByArgs(UmConfig.BATTLERETRY, param.ToArray());
         }
 
         void SetUmStart(string type)
@@ -333,12 +333,12 @@ namespace jalvoLia
             Singleton<AnalyzeSdk>.Instance.StartLevel(level.ToString());
             List<string> param = UmConfig.SetCommonParam();
             param.Add(type);
-            Singleton<AnalyzeSdk>.Instance.OnEventByArgs("StartBattle", param.ToArray());
-            if (type.Equals("type@新手战斗"))
+            Singleton<AnalyzeSdk>.Instance.OnEventByArgs(UmConfig.START_BATTLE, param.ToArray());
+            if (type.Equals(UmConfig.GAMEBASEBATTLE_FIRST))
             {
-                List<string> level1Param = new List<string>();
-                level1Param.Add(type);
-                Singleton<AnalyzeSdk>.Instance.OnEventByArgs("GameBaseBattle", level1Param.ToArray());
+                List<string> tutorialParam = new List<string>();
+                tutorialParam.Add(type);
+                Singleton<AnalyzeSdk>.Instance.OnEventByArgs(UmConfig.GAMEBASEBATTLE, tutorialParam.ToArray());
             }
             //流水接口关卡开始
             UrlController.Instance.StageStart(
@@ -356,7 +356,7 @@ namespace jalvoLia
             int level = GameGlobalData.CurLevel + 1;
             Singleton<AnalyzeSdk>.Instance.FinishLevel(level.ToString());
             List<string> param = UmConfig.SetCommonParam();
-            Singleton<AnalyzeSdk>.Instance.OnEventByArgs("BattleSuc", param.ToArray());
+            Singleton<AnalyzeSdk>.Instance.OnEventByArgs(UmConfig.BATTLESUC, param.ToArray());
 
             //流水接口关卡结束
             UrlController.Instance.StageEnd(
@@ -383,8 +383,8 @@ namespace jalvoLia
             GameGlobalData.AddFailCount(1);
             List<string> param = UmConfig.SetCommonParam();
             int progress = Singleton<BallManger>.Instance.GetProgress();
-            param.Add(string.Format("progress@{0}", progress));
-            Singleton<AnalyzeSdk>.Instance.OnEventByArgs("BattleFailed", param.ToArray());
+            param.Add(string.Format(UmConfig.BATTLEFAILED_PROGRESS, progress));
+            Singleton<AnalyzeSdk>.Instance.OnEventByArgs(UmConfig.BATTLEFAILED, param.ToArray());
 
             //流水接口关卡结束
             UrlController.Instance.StageEnd(
