@@ -467,7 +467,7 @@ namespace jalvoLia
                         GameGlobalData.IsHurt = true;
                         Handheld.Vibrate();
                         TextFlash();
-                        ApplicationFacade.Instance.SendNotification("GAME_FAIL");
+                        ApplicationFacade.Instance.SendNotification(Commands.GAME_FAIL);
                     }
                     else
                     {
@@ -476,7 +476,7 @@ namespace jalvoLia
                         {
                             Handheld.Vibrate();
                             GameGlobalData.IsHurt = true;
-                            ApplicationFacade.Instance.SendNotification("GAME_HURT");
+                            ApplicationFacade.Instance.SendNotification(Commands.GAME_HURT);
                         }
                     }
                 }
@@ -542,7 +542,7 @@ namespace jalvoLia
                     {
                         GameGlobalData.HitCount++;
                         GameGlobalData.ShowValue--;
-                        ApplicationFacade.Instance.SendNotification("BATTLE_SET_PROGRESS");
+                        ApplicationFacade.Instance.SendNotification(Mediators.BATTLE_SET_PROGRESS);
                         // The reward is chosen by the DivideValue path this piece built up through
                         // its splits.
                         Singleton<CoinManager>.Instance.Spawn(_ballVO.CoinDatas[_ballVO.DivideValue], _tran.localPosition);
@@ -555,7 +555,7 @@ namespace jalvoLia
                     // progress.
                     if (GameGlobalData.HitCount == GameGlobalData.NeedHitCount)
                     {
-                        ApplicationFacade.Instance.SendNotification("GAME_PASS");
+                        ApplicationFacade.Instance.SendNotification(Commands.GAME_PASS);
                     }
                     GameGlobalData.SetCurScore(1);
                 }

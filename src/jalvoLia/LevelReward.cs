@@ -40,7 +40,7 @@ namespace jalvoLia
         {
             _timer = Timer.Register(Time.deltaTime, null, UpdateSpawn, true);
             // Reward levels also show the progress timer on the battle UI.
-            ApplicationFacade.Instance.SendNotification("BATTLE_SET_PROGRESS_TIMER", true);
+            ApplicationFacade.Instance.SendNotification(Mediators.BATTLE_SET_PROGRESS_TIMER, true);
         }
 
         void UpdateSpawn(float time)

@@ -146,7 +146,7 @@ namespace jalvoLia
                         {
                             _snowEff.Clean();
                         }
-                        ApplicationFacade.Instance.SendNotification("BATTLE_SET_ICE", false);
+                        ApplicationFacade.Instance.SendNotification(Mediators.BATTLE_SET_ICE, false);
                         Singleton<BallManger>.Instance.OnIce(false);
                     }
                     break;
@@ -232,7 +232,7 @@ namespace jalvoLia
         {
             GameGlobalData.IsIce = true;
             StartTimeer(12f);
-            ApplicationFacade.Instance.SendNotification("BATTLE_SET_ICE", true);
+            ApplicationFacade.Instance.SendNotification(Mediators.BATTLE_SET_ICE, true);
             Singleton<BallManger>.Instance.OnIce(true);
             if (_snowEff == null)
             {
@@ -245,7 +245,7 @@ namespace jalvoLia
         {
             GameGlobalData.IsIce = false;
             StopTimeer();
-            ApplicationFacade.Instance.SendNotification("BATTLE_SET_ICE", false);
+            ApplicationFacade.Instance.SendNotification(Mediators.BATTLE_SET_ICE, false);
             Singleton<BallManger>.Instance.OnIce(false);
             if (_snowEff != null)
             {

@@ -125,7 +125,7 @@ namespace jalvoLia
 
             if (GameGlobalData.HitCount == GameGlobalData.NeedHitCount)
             {
-                ApplicationFacade.Instance.SendNotification("GAME_PASS");
+                ApplicationFacade.Instance.SendNotification(Commands.GAME_PASS);
             }
         }
 
@@ -144,7 +144,7 @@ namespace jalvoLia
 
             if (GameGlobalData.HitCount == GameGlobalData.NeedHitCount)
             {
-                ApplicationFacade.Instance.SendNotification("GAME_PASS");
+                ApplicationFacade.Instance.SendNotification(Commands.GAME_PASS);
             }
         }
 
