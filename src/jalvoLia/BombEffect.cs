@@ -5,7 +5,7 @@ namespace jalvoLia
   public class BombEffect
   {
     private string _order = "Explosion3";
-    private string _resPaths = "GameEffect/Explosion3";
+    private string _resPaths = ResPath.BOMB_EFFECT;
 
     public BombEffect() { }
     

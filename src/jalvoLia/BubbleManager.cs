@@ -52,11 +52,11 @@ namespace jalvoLia
             switch (type)
             {
                 case Type.Tip:
-                    return Spawn<BubbleTip>(type, "BubbleTip", 40);
+                    return Spawn<BubbleTip>(type, ResPath.BULLETIP, 40);
                 case Type.CoinText:
-                    return Spawn<BubbleCoin>(type, "BubbleCoin", 40);
+                    return Spawn<BubbleCoin>(type, ResPath.BULLECOIN, 40);
                 default:
-                    return Spawn<BubbleCoin>(type, "BubbleCoin", 40);
+                    return Spawn<BubbleCoin>(type, ResPath.BULLECOIN, 40);
             }
         }
 

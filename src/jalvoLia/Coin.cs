@@ -121,7 +121,7 @@ namespace jalvoLia
         }
         GameGlobalData.CurGetCoin += _coinVO.Cost;
 
-        AudioManager.Instance.PlaySound("coin", true);
+        AudioManager.Instance.PlaySound(ResPath.SOUND_COIN, true);
       }
     }
 

@@ -35,7 +35,7 @@ namespace jalvoLia
           // sprCoins.
           for(int j = 0; j < coinVO[i].Count; j++)
           {
-            Coin coin = _gameItemMgr.Spawn<Coin>("Coin", "Coin");
+            Coin coin = _gameItemMgr.Spawn<Coin>(ResPath.BATTLE_COIN, ResPath.BATTLE_COIN);
             coin.SetInit(coinVO[i], pos, i);            
             coin.AddForce();
           }
@@ -56,7 +56,7 @@ namespace jalvoLia
         case CoinManager.Type.Shot:
         case CoinManager.Type.Wingman:        
         case CoinManager.Type.Protect:
-          PropsItem item = _gameItemMgr.Spawn<PropsItem>("SBULLETITEM", "SBULLETITEM");
+          PropsItem item = _gameItemMgr.Spawn<PropsItem>(ResPath.SBULLETITEM, ResPath.SBULLETITEM);
           item.DropOut(pos, type);
           break;
       }

@@ -5,7 +5,7 @@ namespace jalvoLia
   public class FireWorksEffect
   {
     private string _order = "Lihua";
-    private string _resPath = "GameEffect/Lihua";
+    private string _resPath = ResPath.RESULT_FIREWORKS;
 
     public FireWorksEffect() { }
 

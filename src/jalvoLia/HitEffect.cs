@@ -5,7 +5,7 @@ namespace jalvoLia
   public class HitEffect
   {
     private string _order = "effect_hit";
-    private string _resPath = "GameEffect/effect_hit";
+    private string _resPath = ResPath.HIT_EFFECT;
 
     public HitEffect() { }
 

@@ -14,7 +14,7 @@ namespace jalvoLia
         {
             // Balls spawn at most every 2 s.
             _timeMax = 2;
-            _resPath = "Ball";
+            _resPath = ResPath.BARRIER;
         }
 
         public override void SetLevelData(int curLevel, LevelStruct level)

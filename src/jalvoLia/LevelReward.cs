@@ -13,7 +13,7 @@ namespace jalvoLia
         public LevelReward()
         {
             _timeMax = 2;
-            _resPath = "reward";
+            _resPath = ResPath.PARACHUTEBOX;
         }
 
         public override void SetLevelData(int curLevel, LevelStruct level)

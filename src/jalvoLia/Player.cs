@@ -259,7 +259,7 @@ namespace jalvoLia
             if (_shellTime >= 0.03f)
             {
                 _shellTime = 0;
-                BulletShell shell = Singleton<GameItemManager>.Instance.Spawn<BulletShell>("BulletShell", "BulletShell");
+                BulletShell shell = Singleton<GameItemManager>.Instance.Spawn<BulletShell>(ResPath.BULLESHEEL, ResPath.BULLESHEEL);
                 shell.DropOut(_shellTran.position, _tran.localScale.x);
             }
         }

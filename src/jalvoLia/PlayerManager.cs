@@ -169,7 +169,7 @@ namespace jalvoLia
             Transform parent = UIViewManager.Instance.GetLayerTran((int)UILayerType.Player);
             // Renaming changes both the prefab loaded and the cache key, so the wingman gets its
             // own cached instance.
-            vo.Name = "Wingman";
+            vo.Name = ResPath.WINGMAN;
             // The wingman deals 30% of the leader's power, e.g. power 10 gives 3 per bullet.
             vo.shooter.FirePower = vo.shooter.FirePower * 0.3f;
             // Line always fires one bullet per shot, regardless of fire speed.
@@ -271,7 +271,7 @@ namespace jalvoLia
         /// </summary>
         /// <returns></returns>
         private PlayerVO CreatePlayerVO() {
-            return new PlayerVO { Name = "Player", shooter = CreateShooterVO() };
+            return new PlayerVO { Name = ResPath.PLAYER, shooter = CreateShooterVO() };
         }
 
         /// <summary>

@@ -23,8 +23,8 @@ namespace jalvoLia
     };
 
     private string[] _resPaths = {
-      "GameEffect/xuhuafashe",
-      "GameEffect/piaoxue"
+      ResPath.SNOW_FLAKE_BOMB,
+      ResPath.SNOW_FLAKE
     };
 
     public SnowEffect() { }

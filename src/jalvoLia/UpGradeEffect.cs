@@ -5,7 +5,7 @@ namespace jalvoLia
   public class UpGradeEffect
   {
     private string _order = "HitEffect_B";
-    private string _resPath = "GameEffect/HitEffect_B";
+    private string _resPath = ResPath.UPGRADE_EFFECT;
 
     public UpGradeEffect() { }
 
