@@ -424,7 +424,7 @@ namespace jalvoLia
                 if (GameGlobalData.IsLayerShake == false)
                 {
                     GameGlobalData.IsLayerShake = true;
-                    Singleton<UIViewManager>.Instance.LayerShake(1, 0.4f, Vector2.up * _shake, 10, 10f, false, false, ShakeCallback);
+                    Singleton<UIViewManager>.Instance.LayerShake(UIViewManager.LAYER_LONG, 0.4f, Vector2.up * _shake, 10, 10f, false, false, ShakeCallback);
                 }
 
                 // The floor sets a fixed upward speed, not a reflected one, so each split size
@@ -532,7 +532,7 @@ namespace jalvoLia
                             && _ballVO.BallID >= 3)
                         {
                             GameGlobalData.IsLayerShake = true;
-                            Singleton<UIViewManager>.Instance.LayerShake(1, 0.08f, Vector2.up * 30f, 10, 10f, false, false, ShakeCallback);
+                            Singleton<UIViewManager>.Instance.LayerShake(UIViewManager.LAYER_LONG, 0.08f, Vector2.up * 30f, 10, 10f, false, false, ShakeCallback);
                         }
 
                         _ballVO.CurDivideCount = _divideCount;

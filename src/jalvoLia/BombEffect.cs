@@ -17,7 +17,7 @@ namespace jalvoLia
       if (effect == null)
       {
         effect = GameObject.Instantiate(Resources.Load<EffectBehaviour>(_resPaths));
-        effect.SetParent(UIViewManager.Instance.GetLayerTran(40));        
+        effect.SetParent(UIViewManager.Instance.GetLayerTran(UIViewManager.LAYER_SPRITE));        
       }
       else
       {

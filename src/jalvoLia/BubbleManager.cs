@@ -52,11 +52,11 @@ namespace jalvoLia
             switch (type)
             {
                 case Type.Tip:
-                    return Spawn<BubbleTip>(type, ResPath.BULLETIP, 40);
+                    return Spawn<BubbleTip>(type, ResPath.BULLETIP, UIViewManager.LAYER_SPRITE);
                 case Type.CoinText:
-                    return Spawn<BubbleCoin>(type, ResPath.BULLECOIN, 40);
+                    return Spawn<BubbleCoin>(type, ResPath.BULLECOIN, UIViewManager.LAYER_SPRITE);
                 default:
-                    return Spawn<BubbleCoin>(type, ResPath.BULLECOIN, 40);
+                    return Spawn<BubbleCoin>(type, ResPath.BULLECOIN, UIViewManager.LAYER_SPRITE);
             }
         }
 

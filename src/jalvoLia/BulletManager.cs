@@ -26,7 +26,7 @@ namespace jalvoLia
       // Only newly created bullets get parent and sprite here; pooled ones keep theirs until
       // UpdateBulletSprite runs.
       Bullet bullet = GameObject.Instantiate(Resources.Load<Bullet>("Bullet"));
-      bullet.SetParent(UIViewManager.Instance.GetLayerTran(40));
+      bullet.SetParent(UIViewManager.Instance.GetLayerTran(UIViewManager.LAYER_SPRITE));
       bullet.SetSprite();
       _ButtelList.Add(bullet);
       return bullet;

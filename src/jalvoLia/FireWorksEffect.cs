@@ -18,7 +18,7 @@ namespace jalvoLia
       if (effect == null)
       {
         effect = GameObject.Instantiate(Resources.Load<EffectBehaviour>(_resPath));
-        effect.SetParent(UIViewManager.Instance.GetLayerTran(40));
+        effect.SetParent(UIViewManager.Instance.GetLayerTran(UIViewManager.LAYER_SPRITE));
       }
       else
       {

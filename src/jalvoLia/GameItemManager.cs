@@ -33,7 +33,7 @@ namespace jalvoLia
       // The prefab at resPath must carry a component of type T, and every new item is parented to
       // layer 40.
       T item = GameObject.Instantiate(Resources.Load<T>(resPath));
-      item.SetParent(UIViewManager.Instance.GetLayerTran(40));      
+      item.SetParent(UIViewManager.Instance.GetLayerTran(UIViewManager.LAYER_SPRITE));      
       lists.Add(item);     
 
       return item;

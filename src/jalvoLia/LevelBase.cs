@@ -140,7 +140,7 @@ namespace jalvoLia
             }
 
             var ball = GameObject.Instantiate<T>(Resources.Load<T>(_resPath));
-            ball.SetParent(Singleton<UIViewManager>.Instance.GetLayerTran(40));
+            ball.SetParent(Singleton<UIViewManager>.Instance.GetLayerTran(UIViewManager.LAYER_SPRITE));
 
             _objList.Add(ball);
             return ball;

@@ -19,7 +19,7 @@ namespace jalvoLia
         Object pref = Resources.Load(_resPath) as GameObject;
         GameObject go = GameObject.Instantiate(pref) as GameObject;
         effect = go.GetComponent<EffectBehaviour>();
-        effect.SetParent(UIViewManager.Instance.GetLayerTran(40));
+        effect.SetParent(UIViewManager.Instance.GetLayerTran(UIViewManager.LAYER_SPRITE));
       }
       else
       {
