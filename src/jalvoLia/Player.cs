@@ -51,19 +51,19 @@ namespace jalvoLia
             {
                 // Time runs at full speed while the finger is held and slows to 0.55 when it is
                 // released.
-                Time.timeScale = 1f;
+                Time.timeScale = GameGlobalData.GAME_TIMESCALE;
                 _touchPrePos = GetTouchPrePos(Input.mousePosition);
                 _pressPrePos = _touchPrePos;
                 _isTouch = true;
                 SetShooting(_isTouch);
-                PlayAnim("Run");
+                PlayAnim(GameGlobalData.PLAYER_RUN);
             }
             else if (Input.GetMouseButtonUp(0))
             {
-                Time.timeScale = 0.55f;
+                Time.timeScale = GameGlobalData.GAME_TIMESCALE_SLOW;
                 _isTouch = false;
                 SetShooting(_isTouch);
-                PlayAnim("Stand");
+                PlayAnim(GameGlobalData.PLAYER_STAND);
                 if (GameGlobalData.GameState == GameState.Pass)
                 {
                     // Releasing the finger after the level is passed pauses the game.
@@ -133,25 +133,25 @@ namespace jalvoLia
             if (cur > pre)
             {
                 // Facing only flips from the exact ±0.9 scales set here.
-                if (_tran.localScale.x == -0.9f)
+                if (_tran.localScale.x == -GameGlobalData.PLAYER_SIZE)
                 {
-                    _tran.localScale = Vector3.one * 0.9f;
+                    _tran.localScale = Vector3.one * GameGlobalData.PLAYER_SIZE;
                 }
             }
             else if (cur < pre)
             {
-                if (_tran.localScale.x == 0.9f)
+                if (_tran.localScale.x == GameGlobalData.PLAYER_SIZE)
                 {
                     float xOffset = pre - cur;
                     // A left move has to go past 0.04 units to flip the character, which avoids
                     // jitter.
                     if (xOffset > 0.04f)
                     {
-                        _tran.localScale = new Vector3(-0.9f, 0.9f, 0.9f);
+                        _tran.localScale = new Vector3(-GameGlobalData.PLAYER_SIZE, GameGlobalData.PLAYER_SIZE, GameGlobalData.PLAYER_SIZE);
                     }
                     else
                     {
-                        _tran.localScale = new Vector3(0.9f, 0.9f, 0.9f);
+                        _tran.localScale = new Vector3(GameGlobalData.PLAYER_SIZE, GameGlobalData.PLAYER_SIZE, GameGlobalData.PLAYER_SIZE);
                     }
                 }
             }
