@@ -131,7 +131,7 @@ namespace jalvoLia
             rightBallVO.HitCount = rightHitCount == 0 ? 1 : rightHitCount;
             // Both pieces share the new z, raised by 2 each split, so that later splits sort above
             // earlier ones.
-            GameGlobalData.CurBallOffsetZ += 2;
+            GameGlobalData.CurBallOffsetZ += GameGlobalData.BALL_OFFSET_Z;
 
             for (int i = 0; i < 2; i++)
             {

@@ -13,7 +13,7 @@ namespace jalvoLia
         public LevelCoomon()
         {
             // Balls spawn at most every 2 s.
-            _timeMax = 2;
+            _timeMax = GameGlobalData.BALL_SPAWN_TIME;
             _resPath = ResPath.BARRIER;
         }
 
@@ -113,13 +113,13 @@ namespace jalvoLia
                 data.ShowBound = level.ShowBound;
                 // A ball falls from 4 units out, moved inward by half its first scale. For
                 // example, Dir 1 with scale 2 gives FallX 3.
-                data.FallX = 4 * data.Dir + (float)barrierJson[data.BallID - 1].Scales[0] * data.Dir * -0.5f;
+                data.FallX = GameGlobalData.BALL_FALL_X * data.Dir + (float)barrierJson[data.BallID - 1].Scales[0] * data.Dir * -0.5f;
                 data.Atk = (float)firepowerData.Power;
                 int index = Random.Range(0, level.InitPos.Length);
-                GameGlobalData.CurBallOffsetZ = 2 * i;
+                GameGlobalData.CurBallOffsetZ = GameGlobalData.BALL_OFFSET_Z * i;
                 // Balls start at x = ±6 on their side, and each one sits 2 units deeper in z than
                 // the one before.
-                data.InitPos = new Vector3(6 * data.Dir, (float)level.InitPos[index], GameGlobalData.CurBallOffsetZ);
+                data.InitPos = new Vector3(GameGlobalData.BALL_INIT_X * data.Dir, (float)level.InitPos[index], GameGlobalData.CurBallOffsetZ);
                 if (barrierJson.Length >= data.BallID)
                 {
                     BarrierConfigStruct _struct = barrierJson[data.BallID - 1];

@@ -12,7 +12,7 @@ namespace jalvoLia
         float _timeMax;
         public LevelReward()
         {
-            _timeMax = 2;
+            _timeMax = GameGlobalData.BALL_SPAWN_TIME;
             _resPath = ResPath.PARACHUTEBOX;
         }
 
@@ -88,11 +88,11 @@ namespace jalvoLia
                 data.ShowBound = level.ShowBound;
                 data.Atk = (float)firepowerData.Power;
                 int index = Random.Range(0, initPosLen);
-                GameGlobalData.CurBallOffsetZ = 2 * i;
+                GameGlobalData.CurBallOffsetZ = GameGlobalData.BALL_OFFSET_Z * i;
                 // Only values 51 to 99 give the right side, so that is 49 out of 100 rolls.
                 var dir = Random.Range(0, 100) > 50 ? 1 : -1;
                 // Here InitPos supplies x instead of y, and crates start high at y = 11.
-                data.InitPos = new Vector3((float)level.InitPos[index] * dir, 11, GameGlobalData.CurBallOffsetZ);
+                data.InitPos = new Vector3((float)level.InitPos[index] * dir, GameGlobalData.BALL_INIT_Y, GameGlobalData.CurBallOffsetZ);
 
                 ParachuteBoxVO vo;
                 vo = new ParachuteBoxVO();
