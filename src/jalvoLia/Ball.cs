@@ -107,7 +107,7 @@ namespace jalvoLia
             // line, and _isIce keeps it from freezing twice until InitBall clears it.
             if (GameGlobalData.IsIce == true && _isIce == false)
             {
-                if (_tran.localPosition.y > -1f)
+                if (_tran.localPosition.y > GameGlobalData.ICE_BALL_POS)
                 {
                     _isIce = true;
                     Stopping(true);
@@ -171,7 +171,7 @@ namespace jalvoLia
             {
                 if (GameGlobalData.IsIce == true)
                 {
-                    if (_tran.localPosition.y > -1f)
+                    if (_tran.localPosition.y > GameGlobalData.ICE_BALL_POS)
                     {
                         // The velocity is saved only while physics drives the ball; a kinematic
                         // ball keeps its earlier _curVelocity, which unfreezing then restores.
@@ -292,7 +292,7 @@ namespace jalvoLia
             // -1 by then.
             if (GameGlobalData.IsIce == true)
             {
-                if (_tran.localPosition.y > -1f)
+                if (_tran.localPosition.y > GameGlobalData.ICE_BALL_POS)
                 {
                     _isIce = true;
                 }
