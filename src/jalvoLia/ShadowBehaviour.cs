@@ -43,7 +43,7 @@ namespace jalvoLia
 
         public void SetPos(float x) {
             // Shadows sit on a fixed ground line at y = -6.2.
-            _Tran.localPosition = new Vector3(x, -6.2f, 0);
+            _Tran.localPosition = new Vector3(x, GameGlobalData.BALL_SHADOW_Y, 0);
         }
 
         /// <summary>
@@ -54,7 +54,7 @@ namespace jalvoLia
         public void SetAlpha(float curY, float ballRadius) {
             // With ballRadius 0, curY -5.5 gives range 0 and alpha 1; curY 0 gives range 5.5 and
             // alpha about 0, so it fades as the object rises.
-            float range = 9.6f + curY - 1 - 3.1f - ballRadius;
+            float range = GameGlobalData.SCENE_HEIGHT_HALF + curY - GameGlobalData.SHADOW_BORDER - GameGlobalData.PLATFORM_HEIGHT - ballRadius;
             float dis = 5.5000005f - ballRadius;
             // Alpha is not clamped, so values can go below 0 or above 1 outside that range.
             float alpha = 1 - range / dis;
