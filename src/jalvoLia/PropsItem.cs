@@ -189,7 +189,7 @@ namespace jalvoLia
         void OnSBullet()
         {
             // The effect lasts 12 s. Picking it up again replaces the running timer.
-            StartTimeer(12f);
+            StartTimeer(GameGlobalData.ITEM_CD);
             Singleton<PlayerManager>.Instance.ChangeLeaderShooter(ShooterType.Super, true, true);
         }
 
@@ -203,7 +203,7 @@ namespace jalvoLia
 
         void OnShotBullet()
         {
-            StartTimeer(12f);
+            StartTimeer(GameGlobalData.ITEM_CD);
             Singleton<PlayerManager>.Instance.ChangeLeaderShooter(ShooterType.Shot, true, true);
         }
 
@@ -217,7 +217,7 @@ namespace jalvoLia
         void OnProtect()
         {
             GameGlobalData.IsProtect = true;
-            StartTimeer(12f);
+            StartTimeer(GameGlobalData.ITEM_CD);
             Singleton<PlayerManager>.Instance.SetLeaderProtectActive(true);
         }
 
@@ -231,7 +231,7 @@ namespace jalvoLia
         void OnIce()
         {
             GameGlobalData.IsIce = true;
-            StartTimeer(12f);
+            StartTimeer(GameGlobalData.ITEM_CD);
             ApplicationFacade.Instance.SendNotification(Mediators.BATTLE_SET_ICE, true);
             Singleton<BallManger>.Instance.OnIce(true);
             if (_snowEff == null)
@@ -255,7 +255,7 @@ namespace jalvoLia
 
         void OnWingman()
         {
-            StartTimeer(12f);
+            StartTimeer(GameGlobalData.ITEM_CD);
             Singleton<PlayerManager>.Instance.WingmanSpawn();
         }
 
