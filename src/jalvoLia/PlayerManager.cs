@@ -288,7 +288,7 @@ namespace jalvoLia
             vo.FirePower = (float)firePower.Power;
             // Both branches give 0.05, so the cap on the fire interval is 0.05 seconds at any fire
             // speed.
-            vo.FireSpeedMax = vo.FireSpeed >= 70 ? 0.05f : 0.05f;
+            vo.FireSpeedMax = vo.FireSpeed >= 70 ? GameGlobalData.FIRE_SPEED_MAX1 : GameGlobalData.FIRE_SPEED_MAX2;
             // New shooters default to the Change pattern; callers override Type for other weapons.
             vo.Type = ShooterType.Change;
             return vo;
