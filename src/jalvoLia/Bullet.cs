@@ -69,8 +69,7 @@ namespace jalvoLia
       float t = Mathf.Clamp01(level % 11.0f / 11.0f);
       _rendererTail.color = Color.Lerp(GameGlobalData.BallColor_0, GameGlobalData.BallColor_4, t);
 
-      Color color = GameGlobalData.CurBulletColor;
-      _renderer.color = color;
+      _renderer.color = GameGlobalData.CurBulletColor;
     }
   }
 }

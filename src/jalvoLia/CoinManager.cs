@@ -80,8 +80,7 @@ namespace jalvoLia
             GameGlobalData.HasDropWeapon = true;
 
             // The range is 1 to 5, excluding Coin, so one of the five power-ups is chosen.
-            CoinManager.Type type = (CoinManager.Type)Random.Range(1, 6);
-            return type;
+            return (CoinManager.Type)Random.Range(1, 6);
           }
         }
         

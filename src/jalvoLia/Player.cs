@@ -174,10 +174,9 @@ namespace jalvoLia
 
         public void Hurt()
         {
-            var max = 20;
             // It flashes red for 20 loops of 0.2 s (4 s), then goes back to white and clears
             // IsHurt.
-            _renderers[0].DOColor(Color.red, 0.2f).SetEase(Ease.Linear).SetAutoKill(true).SetLoops(max, LoopType.Restart).OnComplete(() =>
+            _renderers[0].DOColor(Color.red, 0.2f).SetEase(Ease.Linear).SetAutoKill(true).SetLoops(20, LoopType.Restart).OnComplete(() =>
             {
                 _renderers[0].color = Color.white;
                 GameGlobalData.IsHurt = false;
