@@ -151,14 +151,14 @@ namespace jalvoLia
         {
             var coinJson = Singleton<GameJson>.Instance.CoinJson;
             // The fork count is 2^(divideCount-1). For example, divideCount 3 gives 4 forks.
-            var divideCost = (int)Mathf.Pow(2, divideCount - 1);
-            CoinVO[][] forkData = new CoinVO[divideCost][];
-            int[] allForkCost = new int[divideCost];
+            var forkCount = (int)Mathf.Pow(2, divideCount - 1);
+            CoinVO[][] forkData = new CoinVO[forkCount][];
+            int[] allForkCost = new int[forkCount];
             if (divideCount == 1)
             {
                 allForkCost[0] = jsonCost;
             }
-            else if (jsonCost < divideCost)
+            else if (jsonCost < forkCount)
             {
                 // With fewer coins than forks, the first jsonCost forks get 1 coin each and the
                 // rest get 0.
@@ -166,7 +166,7 @@ namespace jalvoLia
                 {
                     allForkCost[i] = 1;
                 }
-                for (int i = jsonCost; i < divideCost; i++)
+                for (int i = jsonCost; i < forkCount; i++)
                 {
                     allForkCost[i] = 0;
                 }
@@ -175,9 +175,9 @@ namespace jalvoLia
             {
                 // The integer Random.Range excludes its upper bound. With 10 coins and 4 forks,
                 // the first fork gets 1 to 5 coins.
-                allForkCost[0] = Random.Range(1, jsonCost - divideCost);
+                allForkCost[0] = Random.Range(1, jsonCost - forkCount);
                 jsonCost -= allForkCost[0];
-                var last = divideCost - 1;
+                var last = forkCount - 1;
                 for (int i = 1; i < last; i++)
                 {
                     allForkCost[i] = Random.Range(1, jsonCost - last + i);

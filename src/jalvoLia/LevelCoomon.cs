@@ -23,11 +23,11 @@ namespace jalvoLia
             SetRedValue(curLevel);
             var combineJson = Singleton<GameJson>.Instance.BarrierCombineJson;
             int index = Random.Range(0, level.CombineIDs.Length);
-            int value = level.CombineIDs[index];
+            int combineID = level.CombineIDs[index];
             // CombineIDs are 1-based indexes into BarrierCombineJson.
-            if (combineJson.Length >= value)
+            if (combineJson.Length >= combineID)
             {
-                BarrierCombineStruct combine = combineJson[value - 1];
+                BarrierCombineStruct combine = combineJson[combineID - 1];
 
                 _dataList = CreateBattleData(combine, level);
                 _listLength = _dataList.Count;
@@ -38,7 +38,7 @@ namespace jalvoLia
             }
             else
             {
-                Debug.LogError("combineJson is null:" + value);
+                Debug.LogError("combineJson is null:" + combineID);
                 _dataList = null;
             }
         }
@@ -65,9 +65,9 @@ namespace jalvoLia
 
                 if (_listLength > _levelProgress)
                 {
-                    Ball obj = GetBall<Ball>();
+                    Ball ball = GetBall<Ball>();
                     BallVO ballVO = _dataList[_levelProgress];
-                    obj.SpawnDoMove(ballVO);
+                    ball.SpawnDoMove(ballVO);
                     _levelProgress++;
 
                     if (_listLength <= _levelProgress)
@@ -122,17 +122,17 @@ namespace jalvoLia
                 data.InitPos = new Vector3(GameGlobalData.BALL_INIT_X * data.Dir, (float)level.InitPos[index], GameGlobalData.CurBallOffsetZ);
                 if (barrierJson.Length >= data.BallID)
                 {
-                    BarrierConfigStruct _struct = barrierJson[data.BallID - 1];
-                    data.SideForce = (float)_struct.SideForce;
-                    data.DivideCount = _struct.DivideCount;
-                    data.Scales = new float[_struct.Scales.Length];
-                    for (int j = 0; j < _struct.Scales.Length; j++)
+                    BarrierConfigStruct barrierConfig = barrierJson[data.BallID - 1];
+                    data.SideForce = (float)barrierConfig.SideForce;
+                    data.DivideCount = barrierConfig.DivideCount;
+                    data.Scales = new float[barrierConfig.Scales.Length];
+                    for (int j = 0; j < barrierConfig.Scales.Length; j++)
                     {
-                        data.Scales[j] = (float)_struct.Scales[j];
+                        data.Scales[j] = (float)barrierConfig.Scales[j];
                     }
 
 
-                    var divideIDs = _struct.DivideIDs;
+                    var divideIDs = barrierConfig.DivideIDs;
                     int divideIDsLen = divideIDs.Length;
                     data.Force = new float[divideIDsLen];
                     data.Shake = new float[divideIDsLen];
@@ -149,10 +149,10 @@ namespace jalvoLia
                         data.Shake[j] = (float)subBarrierJson.HitRate;
                         data.ShowValues[j] = subBarrierJson.ShowValue;
                     }
-                    data.DivideUpForce = (float)_struct.DivideUpForce;
-                    data.ShowSpeed = (float)_struct.DOMoveSpeed;
-                    data.DivideSideForce = (float)_struct.DivideSideForce;
-                    data.RatateSpeed = (float)_struct.RotateSpeed;
+                    data.DivideUpForce = (float)barrierConfig.DivideUpForce;
+                    data.ShowSpeed = (float)barrierConfig.DOMoveSpeed;
+                    data.DivideSideForce = (float)barrierConfig.DivideSideForce;
+                    data.RatateSpeed = (float)barrierConfig.RotateSpeed;
                     data.CurDivideCount = 0;
                     data.DivideValue = 0;
                     // The level's coin total adds up every ball's coins as the data is built.

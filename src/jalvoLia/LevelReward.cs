@@ -21,11 +21,11 @@ namespace jalvoLia
             // This does not call the base SetLevelData.
             var combs = Singleton<GameJson>.Instance.RewardCombineJson;
             var index = Random.Range(0, level.CombineIDs.Length);
-            var value = level.CombineIDs[index];
+            var combineID = level.CombineIDs[index];
 
-            if (combs.Length >= value)
+            if (combs.Length >= combineID)
             {
-                var comb = combs[value - 1];
+                var comb = combs[combineID - 1];
                 _dataList = CreateBattleData(comb, level);
             }
 
@@ -96,14 +96,14 @@ namespace jalvoLia
 
                 ParachuteBoxVO vo;
                 vo = new ParachuteBoxVO();
-                var _struct = boxJson[data.BallID - 1];
-                vo.BoxAngle = (float)_struct.BoxAngle;
-                vo.BoxSpeed = (float)_struct.BoxSpeed;
-                vo.ParachuteAngle = (float)_struct.ParachuteAngle;
-                vo.ParachuteSpeed = (float)_struct.ParachuteSpeed;
-                vo.FlashTime = (float)_struct.FlashTime;
+                var boxConfig = boxJson[data.BallID - 1];
+                vo.BoxAngle = (float)boxConfig.BoxAngle;
+                vo.BoxSpeed = (float)boxConfig.BoxSpeed;
+                vo.ParachuteAngle = (float)boxConfig.ParachuteAngle;
+                vo.ParachuteSpeed = (float)boxConfig.ParachuteSpeed;
+                vo.FlashTime = (float)boxConfig.FlashTime;
                 data.ParachuteBox = vo;
-                data.ShowValues = new int[] { _struct.ShowValue };
+                data.ShowValues = new int[] { boxConfig.ShowValue };
                 // Crates fall with a fixed gravity scale of 0.2.
                 data.GravityScale = new float[] { 0.2f };
                 GameGlobalData.CurTotalCoin += combine.Coin[i];
