@@ -113,18 +113,18 @@ namespace jalvoLia
             BallVO rightBallVO = ballVO;
             // The odd point goes to the right piece: 7 splits as 3 and 4. Any side that would get
             // 0 gets 1, so 1 splits as 1 and 1.
-            float result = (ballVO.HitCount * 1f) / 2f;
+            float halfHitCount = (ballVO.HitCount * 1f) / 2f;
             int remainder = (int)(ballVO.HitCount % 2f);
             int leftHitCount = 0;
             int rightHitCount = 0;
             if (remainder == 0)
             {
-                leftHitCount = (int)result;
+                leftHitCount = (int)halfHitCount;
                 rightHitCount = leftHitCount;
             }
             else
             {
-                leftHitCount = (int)result;
+                leftHitCount = (int)halfHitCount;
                 rightHitCount = leftHitCount + 1;
             }
             leftBallVO.HitCount = leftHitCount == 0 ? 1 : leftHitCount;

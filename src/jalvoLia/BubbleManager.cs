@@ -77,10 +77,10 @@ namespace jalvoLia
                     return list[i];
                 }
             }
-            BubbleBase barrier = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load<T>(resPath));
-            barrier.SetParent(Singleton<UIViewManager>.Instance.GetLayerTran(parent));
-            list.Add(barrier);
-            return barrier;
+            BubbleBase bubble = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load<T>(resPath));
+            bubble.SetParent(Singleton<UIViewManager>.Instance.GetLayerTran(parent));
+            list.Add(bubble);
+            return bubble;
         }
 
         private List<BubbleBase> GetList(Type type)

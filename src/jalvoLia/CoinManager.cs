@@ -71,11 +71,11 @@ namespace jalvoLia
         // reset.
         if (progress > 0.25f && progress < 0.8f)
         {
-          int chanceNum1 = Random.Range(1, 100);
+          int chanceRoll = Random.Range(1, 100);
           // Chance grows with failures: 2 failures and a record of 10 give 30, checked against a
           // roll of 1 to 99.
-          int chanceNum2 = (GameGlobalData.FailCount + 1) * GameGlobalData.ItemType_Weapon_H_Record;
-          if(chanceNum1 <= chanceNum2)
+          int chanceLimit = (GameGlobalData.FailCount + 1) * GameGlobalData.ItemType_Weapon_H_Record;
+          if(chanceRoll <= chanceLimit)
           {
             GameGlobalData.HasDropWeapon = true;
 

@@ -104,9 +104,9 @@ namespace jalvoLia
             buttle.tran.localPosition = pos;
             buttle.tran.localRotation = Quaternion.identity;
             float difference = index * buttle.wide;
-            float difference2 = _moveIndex * buttle.wideHalf;
+            float halfSpread = _moveIndex * buttle.wideHalf;
             // With 3 bullets of width w the offsets are -w, 0 and +w.
-            Vector2 target = new Vector2(pos.x - difference2 + difference, pos.y + 1.5f);
+            Vector2 target = new Vector2(pos.x - halfSpread + difference, pos.y + 1.5f);
             buttle.tran.DOMove(target, 0.1f).SetEase(Ease.Linear).OnComplete(() => {
                 // Goes up to y = 11 from wherever the spread step ended.
                 buttle.tran.DOMove(new Vector2(buttle.tran.localPosition.x, 11), 0.8f).SetEase(Ease.InSine).OnComplete(() => {
@@ -158,8 +158,8 @@ namespace jalvoLia
             Vector2 pos = _shootPoint.position;
             buttle.tran.localPosition = pos;
             float difference = index * buttle.wide;
-            float difference2 = _moveIndex * buttle.wideHalf;
-            Vector2 target = new Vector2(pos.x - difference2 + difference, pos.y + 1.0f);
+            float halfSpread = _moveIndex * buttle.wideHalf;
+            Vector2 target = new Vector2(pos.x - halfSpread + difference, pos.y + 1.0f);
             buttle.tran.DOMove(target, 0.05f).SetEase(Ease.Linear).OnComplete(() => {
                 buttle.tran.DOMove(new Vector2(buttle.tran.localPosition.x, 11), 1.0f).SetEase(Ease.InSine).OnComplete(() => {
                     buttle.isDirty = true;

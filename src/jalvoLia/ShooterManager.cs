@@ -88,8 +88,8 @@ namespace jalvoLia
             buttle.tran.localPosition = pos;
             buttle.tran.localRotation = Quaternion.identity;
             float difference = index * buttle.wide;
-            float difference2 = _moveIndex * buttle.wideHalf;
-            Vector2 target = new Vector2(pos.x - difference2 + difference, pos.y + 1.5f);
+            float halfSpread = _moveIndex * buttle.wideHalf;
+            Vector2 target = new Vector2(pos.x - halfSpread + difference, pos.y + 1.5f);
             buttle.tran.DOMove(target, 0.1f).SetEase(Ease.Linear).OnComplete(()=> {
                 buttle.tran.DOMove(new Vector2(buttle.tran.localPosition.x, 11), 1.0f).SetEase(Ease.InSine).OnComplete(()=> {
                     buttle.tran.DOKill();
