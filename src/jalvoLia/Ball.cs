@@ -107,7 +107,7 @@ namespace jalvoLia
             // line, and _isIce keeps it from freezing twice until InitBall clears it.
             if (GameGlobalData.IsIce == true && _isIce == false)
             {
-                if (_tran.localPosition.y > -1f)
+                if (_tran.localPosition.y > GameGlobalData.ICE_BALL_POS)
                 {
                     _isIce = true;
                     Stopping(true);
@@ -171,7 +171,7 @@ namespace jalvoLia
             {
                 if (GameGlobalData.IsIce == true)
                 {
-                    if (_tran.localPosition.y > -1f)
+                    if (_tran.localPosition.y > GameGlobalData.ICE_BALL_POS)
                     {
                         // The velocity is saved only while physics drives the ball; a kinematic
                         // ball keeps its earlier _curVelocity, which unfreezing then restores.
@@ -292,7 +292,7 @@ namespace jalvoLia
             // -1 by then.
             if (GameGlobalData.IsIce == true)
             {
-                if (_tran.localPosition.y > -1f)
+                if (_tran.localPosition.y > GameGlobalData.ICE_BALL_POS)
                 {
                     _isIce = true;
                 }
@@ -424,7 +424,7 @@ namespace jalvoLia
                 if (GameGlobalData.IsLayerShake == false)
                 {
                     GameGlobalData.IsLayerShake = true;
-                    Singleton<UIViewManager>.Instance.LayerShake(1, 0.4f, Vector2.up * _shake, 10, 10f, false, false, ShakeCallback);
+                    Singleton<UIViewManager>.Instance.LayerShake(UIViewManager.LAYER_LONG, 0.4f, Vector2.up * _shake, 10, 10f, false, false, ShakeCallback);
                 }
 
                 // The floor sets a fixed upward speed, not a reflected one, so each split size
@@ -467,7 +467,7 @@ namespace jalvoLia
                         GameGlobalData.IsHurt = true;
                         Handheld.Vibrate();
                         TextFlash();
-                        ApplicationFacade.Instance.SendNotification("GAME_FAIL");
+                        ApplicationFacade.Instance.SendNotification(Commands.GAME_FAIL);
                     }
                     else
                     {
@@ -476,7 +476,7 @@ namespace jalvoLia
                         {
                             Handheld.Vibrate();
                             GameGlobalData.IsHurt = true;
-                            ApplicationFacade.Instance.SendNotification("GAME_HURT");
+                            ApplicationFacade.Instance.SendNotification(Commands.GAME_HURT);
                         }
                     }
                 }
@@ -532,7 +532,7 @@ namespace jalvoLia
                             && _ballVO.BallID >= 3)
                         {
                             GameGlobalData.IsLayerShake = true;
-                            Singleton<UIViewManager>.Instance.LayerShake(1, 0.08f, Vector2.up * 30f, 10, 10f, false, false, ShakeCallback);
+                            Singleton<UIViewManager>.Instance.LayerShake(UIViewManager.LAYER_LONG, 0.08f, Vector2.up * 30f, 10, 10f, false, false, ShakeCallback);
                         }
 
                         _ballVO.CurDivideCount = _divideCount;
@@ -542,7 +542,7 @@ namespace jalvoLia
                     {
                         GameGlobalData.HitCount++;
                         GameGlobalData.ShowValue--;
-                        ApplicationFacade.Instance.SendNotification("BATTLE_SET_PROGRESS");
+                        ApplicationFacade.Instance.SendNotification(Mediators.BATTLE_SET_PROGRESS);
                         // The reward is chosen by the DivideValue path this piece built up through
                         // its splits.
                         Singleton<CoinManager>.Instance.Spawn(_ballVO.CoinDatas[_ballVO.DivideValue], _tran.localPosition);
@@ -555,7 +555,7 @@ namespace jalvoLia
                     // progress.
                     if (GameGlobalData.HitCount == GameGlobalData.NeedHitCount)
                     {
-                        ApplicationFacade.Instance.SendNotification("GAME_PASS");
+                        ApplicationFacade.Instance.SendNotification(Commands.GAME_PASS);
                     }
                     GameGlobalData.SetCurScore(1);
                 }

@@ -113,25 +113,25 @@ namespace jalvoLia
             BallVO rightBallVO = ballVO;
             // The odd point goes to the right piece: 7 splits as 3 and 4. Any side that would get
             // 0 gets 1, so 1 splits as 1 and 1.
-            float result = (ballVO.HitCount * 1f) / 2f;
+            float halfHitCount = (ballVO.HitCount * 1f) / 2f;
             int remainder = (int)(ballVO.HitCount % 2f);
             int leftHitCount = 0;
             int rightHitCount = 0;
             if (remainder == 0)
             {
-                leftHitCount = (int)result;
+                leftHitCount = (int)halfHitCount;
                 rightHitCount = leftHitCount;
             }
             else
             {
-                leftHitCount = (int)result;
+                leftHitCount = (int)halfHitCount;
                 rightHitCount = leftHitCount + 1;
             }
             leftBallVO.HitCount = leftHitCount == 0 ? 1 : leftHitCount;
             rightBallVO.HitCount = rightHitCount == 0 ? 1 : rightHitCount;
             // Both pieces share the new z, raised by 2 each split, so that later splits sort above
             // earlier ones.
-            GameGlobalData.CurBallOffsetZ += 2;
+            GameGlobalData.CurBallOffsetZ += GameGlobalData.BALL_OFFSET_Z;
 
             for (int i = 0; i < 2; i++)
             {

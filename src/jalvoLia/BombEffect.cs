@@ -5,7 +5,7 @@ namespace jalvoLia
   public class BombEffect
   {
     private string _order = "Explosion3";
-    private string _resPaths = "GameEffect/Explosion3";
+    private string _resPaths = ResPath.BOMB_EFFECT;
 
     public BombEffect() { }
     
@@ -17,7 +17,7 @@ namespace jalvoLia
       if (effect == null)
       {
         effect = GameObject.Instantiate(Resources.Load<EffectBehaviour>(_resPaths));
-        effect.SetParent(UIViewManager.Instance.GetLayerTran(40));        
+        effect.SetParent(UIViewManager.Instance.GetLayerTran(UIViewManager.LAYER_SPRITE));        
       }
       else
       {

@@ -52,11 +52,11 @@ namespace jalvoLia
             switch (type)
             {
                 case Type.Tip:
-                    return Spawn<BubbleTip>(type, "BubbleTip", 40);
+                    return Spawn<BubbleTip>(type, ResPath.BULLETIP, UIViewManager.LAYER_SPRITE);
                 case Type.CoinText:
-                    return Spawn<BubbleCoin>(type, "BubbleCoin", 40);
+                    return Spawn<BubbleCoin>(type, ResPath.BULLECOIN, UIViewManager.LAYER_SPRITE);
                 default:
-                    return Spawn<BubbleCoin>(type, "BubbleCoin", 40);
+                    return Spawn<BubbleCoin>(type, ResPath.BULLECOIN, UIViewManager.LAYER_SPRITE);
             }
         }
 
@@ -77,10 +77,10 @@ namespace jalvoLia
                     return list[i];
                 }
             }
-            BubbleBase barrier = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load<T>(resPath));
-            barrier.SetParent(Singleton<UIViewManager>.Instance.GetLayerTran(parent));
-            list.Add(barrier);
-            return barrier;
+            BubbleBase bubble = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load<T>(resPath));
+            bubble.SetParent(Singleton<UIViewManager>.Instance.GetLayerTran(parent));
+            list.Add(bubble);
+            return bubble;
         }
 
         private List<BubbleBase> GetList(Type type)

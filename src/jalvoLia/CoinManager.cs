@@ -35,7 +35,7 @@ namespace jalvoLia
           // sprCoins.
           for(int j = 0; j < coinVO[i].Count; j++)
           {
-            Coin coin = _gameItemMgr.Spawn<Coin>("Coin", "Coin");
+            Coin coin = _gameItemMgr.Spawn<Coin>(ResPath.BATTLE_COIN, ResPath.BATTLE_COIN);
             coin.SetInit(coinVO[i], pos, i);            
             coin.AddForce();
           }
@@ -56,7 +56,7 @@ namespace jalvoLia
         case CoinManager.Type.Shot:
         case CoinManager.Type.Wingman:        
         case CoinManager.Type.Protect:
-          PropsItem item = _gameItemMgr.Spawn<PropsItem>("SBULLETITEM", "SBULLETITEM");
+          PropsItem item = _gameItemMgr.Spawn<PropsItem>(ResPath.SBULLETITEM, ResPath.SBULLETITEM);
           item.DropOut(pos, type);
           break;
       }
@@ -71,17 +71,16 @@ namespace jalvoLia
         // reset.
         if (progress > 0.25f && progress < 0.8f)
         {
-          int chanceNum1 = Random.Range(1, 100);
+          int chanceRoll = Random.Range(1, 100);
           // Chance grows with failures: 2 failures and a record of 10 give 30, checked against a
           // roll of 1 to 99.
-          int chanceNum2 = (GameGlobalData.FailCount + 1) * GameGlobalData.ItemType_Weapon_H_Record;
-          if(chanceNum1 <= chanceNum2)
+          int chanceLimit = (GameGlobalData.FailCount + 1) * GameGlobalData.ItemType_Weapon_H_Record;
+          if(chanceRoll <= chanceLimit)
           {
             GameGlobalData.HasDropWeapon = true;
 
             // The range is 1 to 5, excluding Coin, so one of the five power-ups is chosen.
-            CoinManager.Type type = (CoinManager.Type)Random.Range(1, 6);
-            return type;
+            return (CoinManager.Type)Random.Range(1, 6);
           }
         }
         

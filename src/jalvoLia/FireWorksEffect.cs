@@ -5,7 +5,7 @@ namespace jalvoLia
   public class FireWorksEffect
   {
     private string _order = "Lihua";
-    private string _resPath = "GameEffect/Lihua";
+    private string _resPath = ResPath.RESULT_FIREWORKS;
 
     public FireWorksEffect() { }
 
@@ -18,7 +18,7 @@ namespace jalvoLia
       if (effect == null)
       {
         effect = GameObject.Instantiate(Resources.Load<EffectBehaviour>(_resPath));
-        effect.SetParent(UIViewManager.Instance.GetLayerTran(40));
+        effect.SetParent(UIViewManager.Instance.GetLayerTran(UIViewManager.LAYER_SPRITE));
       }
       else
       {

@@ -5,7 +5,7 @@ namespace jalvoLia
   public class HitEffect
   {
     private string _order = "effect_hit";
-    private string _resPath = "GameEffect/effect_hit";
+    private string _resPath = ResPath.HIT_EFFECT;
 
     public HitEffect() { }
 
@@ -17,7 +17,7 @@ namespace jalvoLia
       if (effect == null)
       {
         effect = GameObject.Instantiate(Resources.Load<EffectBehaviour>(_resPath));
-        effect.SetParent(UIViewManager.Instance.GetLayerTran(40));
+        effect.SetParent(UIViewManager.Instance.GetLayerTran(UIViewManager.LAYER_SPRITE));
       }
       else
       {

@@ -12,8 +12,8 @@ namespace jalvoLia
         float _timeMax;
         public LevelReward()
         {
-            _timeMax = 2;
-            _resPath = "reward";
+            _timeMax = GameGlobalData.BALL_SPAWN_TIME;
+            _resPath = ResPath.PARACHUTEBOX;
         }
 
         public override void SetLevelData(int curLevel, LevelStruct level)
@@ -21,11 +21,11 @@ namespace jalvoLia
             // This does not call the base SetLevelData.
             var combs = Singleton<GameJson>.Instance.RewardCombineJson;
             var index = Random.Range(0, level.CombineIDs.Length);
-            var value = level.CombineIDs[index];
+            var combineID = level.CombineIDs[index];
 
-            if (combs.Length >= value)
+            if (combs.Length >= combineID)
             {
-                var comb = combs[value - 1];
+                var comb = combs[combineID - 1];
                 _dataList = CreateBattleData(comb, level);
             }
 
@@ -40,7 +40,7 @@ namespace jalvoLia
         {
             _timer = Timer.Register(Time.deltaTime, null, UpdateSpawn, true);
             // Reward levels also show the progress timer on the battle UI.
-            ApplicationFacade.Instance.SendNotification("BATTLE_SET_PROGRESS_TIMER", true);
+            ApplicationFacade.Instance.SendNotification(Mediators.BATTLE_SET_PROGRESS_TIMER, true);
         }
 
         void UpdateSpawn(float time)
@@ -88,22 +88,22 @@ namespace jalvoLia
                 data.ShowBound = level.ShowBound;
                 data.Atk = (float)firepowerData.Power;
                 int index = Random.Range(0, initPosLen);
-                GameGlobalData.CurBallOffsetZ = 2 * i;
+                GameGlobalData.CurBallOffsetZ = GameGlobalData.BALL_OFFSET_Z * i;
                 // Only values 51 to 99 give the right side, so that is 49 out of 100 rolls.
                 var dir = Random.Range(0, 100) > 50 ? 1 : -1;
                 // Here InitPos supplies x instead of y, and crates start high at y = 11.
-                data.InitPos = new Vector3((float)level.InitPos[index] * dir, 11, GameGlobalData.CurBallOffsetZ);
+                data.InitPos = new Vector3((float)level.InitPos[index] * dir, GameGlobalData.BALL_INIT_Y, GameGlobalData.CurBallOffsetZ);
 
                 ParachuteBoxVO vo;
                 vo = new ParachuteBoxVO();
-                var _struct = boxJson[data.BallID - 1];
-                vo.BoxAngle = (float)_struct.BoxAngle;
-                vo.BoxSpeed = (float)_struct.BoxSpeed;
-                vo.ParachuteAngle = (float)_struct.ParachuteAngle;
-                vo.ParachuteSpeed = (float)_struct.ParachuteSpeed;
-                vo.FlashTime = (float)_struct.FlashTime;
+                var boxConfig = boxJson[data.BallID - 1];
+                vo.BoxAngle = (float)boxConfig.BoxAngle;
+                vo.BoxSpeed = (float)boxConfig.BoxSpeed;
+                vo.ParachuteAngle = (float)boxConfig.ParachuteAngle;
+                vo.ParachuteSpeed = (float)boxConfig.ParachuteSpeed;
+                vo.FlashTime = (float)boxConfig.FlashTime;
                 data.ParachuteBox = vo;
-                data.ShowValues = new int[] { _struct.ShowValue };
+                data.ShowValues = new int[] { boxConfig.ShowValue };
                 // Crates fall with a fixed gravity scale of 0.2.
                 data.GravityScale = new float[] { 0.2f };
                 GameGlobalData.CurTotalCoin += combine.Coin[i];

@@ -23,8 +23,8 @@ namespace jalvoLia
     };
 
     private string[] _resPaths = {
-      "GameEffect/xuhuafashe",
-      "GameEffect/piaoxue"
+      ResPath.SNOW_FLAKE_BOMB,
+      ResPath.SNOW_FLAKE
     };
 
     public SnowEffect() { }
@@ -63,7 +63,7 @@ namespace jalvoLia
       if (effect == null)
       {
         effect = GameObject.Instantiate(Resources.Load<EffectBehaviour>(_resPath));
-        effect.SetParent(UIViewManager.Instance.GetLayerTran(40));
+        effect.SetParent(UIViewManager.Instance.GetLayerTran(UIViewManager.LAYER_SPRITE));
       }
       else
       {

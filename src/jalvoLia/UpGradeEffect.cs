@@ -5,7 +5,7 @@ namespace jalvoLia
   public class UpGradeEffect
   {
     private string _order = "HitEffect_B";
-    private string _resPath = "GameEffect/HitEffect_B";
+    private string _resPath = ResPath.UPGRADE_EFFECT;
 
     public UpGradeEffect() { }
 
@@ -19,7 +19,7 @@ namespace jalvoLia
         Object pref = Resources.Load(_resPath) as GameObject;
         GameObject go = GameObject.Instantiate(pref) as GameObject;
         effect = go.GetComponent<EffectBehaviour>();
-        effect.SetParent(UIViewManager.Instance.GetLayerTran(40));
+        effect.SetParent(UIViewManager.Instance.GetLayerTran(UIViewManager.LAYER_SPRITE));
       }
       else
       {
