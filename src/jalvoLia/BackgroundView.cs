@@ -9,7 +9,7 @@ namespace jalvoLia
             base.OnLoad();
             Transform parent = UIViewManager.Instance.GetLayerTran((int)UILayerType.Game);
             // The prefab is created under the Game UI layer.
-            this.CreateView("GameUI/BackgroundView", parent);
+            this.CreateView(ResPath.BACKGROUND_VIEW, parent);
         }
 
         public override void OnInit() {
@@ -22,7 +22,7 @@ namespace jalvoLia
             }
 
             //注册订阅
-            ApplicationFacade.Instance.RegisterMediator(new BackgroundViewMediator("BACKGROUND", this));
+            ApplicationFacade.Instance.RegisterMediator(new BackgroundViewMediator(Mediators.BACKGROUND, this));
         }
 
         public override void OnRegister() {
@@ -32,7 +32,7 @@ namespace jalvoLia
         public override void OnRemove() {
             base.OnRemove();
             //移除订阅
-            ApplicationFacade.Instance.RemoveMediator("BACKGROUND");
+            ApplicationFacade.Instance.RemoveMediator(Mediators.BACKGROUND);
         }
     }
 }

@@ -33,8 +33,8 @@ namespace jalvoLia
             base.OnLoad();
 
             // Layer 60 sets which UI layer holds this HUD. GradeView uses layer 80.
-            Transform tranParent = Singleton<UIViewManager>.Instance.GetLayerTran(60);
-            CreateView("GameUI/BattleView", tranParent);
+            Transform tranParent = Singleton<UIViewManager>.Instance.GetLayerTran(UIViewManager.LAYER_MID);
+            CreateView(ResPath.BALLTE_VIEW, tranParent);
         }
 
         public override void OnInit()
@@ -67,7 +67,7 @@ namespace jalvoLia
             ImgIce = viewTran.Find("ImgIce").GetComponent<Image>();
             // The mediator's OnRegister hooks the button listeners, so every widget field must be
             // assigned before this call.
-            ApplicationFacade.Instance.RegisterMediator(new BattleViewMediator("BATTLE", this));
+            ApplicationFacade.Instance.RegisterMediator(new BattleViewMediator(Mediators.BATTLE, this));
         }
 
         public override void OnRegister()
@@ -79,7 +79,7 @@ namespace jalvoLia
         public override void OnRemove()
         {
             base.OnRemove();
-            ApplicationFacade.Instance.RemoveMediator("BATTLE");
+            ApplicationFacade.Instance.RemoveMediator(Mediators.BATTLE);
         }
 
         Sequence _sequenceIn;

@@ -17,8 +17,8 @@ namespace jalvoLia
         {
             base.OnLoad();
 
-            Transform tranParent = Singleton<UIViewManager>.Instance.GetLayerTran(80);
-            CreateView("GameUI/GradeView", tranParent);
+            Transform tranParent = Singleton<UIViewManager>.Instance.GetLayerTran(UIViewManager.LAYER_SHORT);
+            CreateView(ResPath.GRADE_VIEW, tranParent);
         }
 
         public override void OnInit()
@@ -40,7 +40,7 @@ namespace jalvoLia
             // The label is looked up under the confirm button, so it must stay a child of
             // BtnConfirm in the prefab.
             txtContent = btnConfirm.transform.Find("TxtContent").GetComponent<Text>();
-            ApplicationFacade.Instance.RegisterMediator(new GradeViewMediator("GRADE", this));
+            ApplicationFacade.Instance.RegisterMediator(new GradeViewMediator(Mediators.GRADE, this));
         }
 
         public override void OnRegister()
@@ -51,7 +51,7 @@ namespace jalvoLia
         public override void OnRemove()
         {
             base.OnRemove();
-            ApplicationFacade.Instance.RemoveMediator("GRADE");
+            ApplicationFacade.Instance.RemoveMediator(Mediators.GRADE);
         }
     }
 }

@@ -16,8 +16,8 @@ namespace jalvoLia
         {
             base.OnLoad();
             // Layer 80 places this tutorial above the main screen, which sits on layer 1.
-            Transform tranParent = Singleton<UIViewManager>.Instance.GetLayerTran(80);
-            CreateView("GameUI/ItemTutorialView", tranParent);
+            Transform tranParent = Singleton<UIViewManager>.Instance.GetLayerTran(UIViewManager.LAYER_SHORT);
+            CreateView(ResPath.ITEMTUTORIAL_VIEW, tranParent);
         }
         public override void OnInit()
         {
@@ -29,7 +29,7 @@ namespace jalvoLia
             btnConfirm = tranTip.Find("BtnConfirm").GetComponent<Button>();
             // The mediator is registered under "ITEM_TUTORIAL"; OnRemove must remove that same
             // name.
-            ApplicationFacade.Instance.RegisterMediator(new ItemTutorialViewMediator("ITEM_TUTORIAL", this));
+            ApplicationFacade.Instance.RegisterMediator(new ItemTutorialViewMediator(Mediators.ITEM_TUTORIAL, this));
         }
         public override void OnRegister()
         {
@@ -38,7 +38,7 @@ namespace jalvoLia
         public override void OnRemove()
         {
             base.OnRemove();
-            ApplicationFacade.Instance.RemoveMediator("ITEM_TUTORIAL");
+            ApplicationFacade.Instance.RemoveMediator(Mediators.ITEM_TUTORIAL);
         }
         public override void OnShow(System.Action callback = null)
         {

@@ -35,8 +35,8 @@ namespace jalvoLia
         {
             base.OnLoad();
             // Layer 1 keeps the main screen below overlays such as the tutorial on layer 80.
-            Transform tranParent = Singleton<UIViewManager>.Instance.GetLayerTran(1);
-            CreateView("GameUI/MainView", tranParent);
+            Transform tranParent = Singleton<UIViewManager>.Instance.GetLayerTran(UIViewManager.LAYER_LONG);
+            CreateView(ResPath.MAIN_VIEW, tranParent);
         }
         public override void OnInit()
         {
@@ -62,7 +62,7 @@ namespace jalvoLia
             TranWomman = transform.Find("TranWomman");
             AnimWidget = TranWomman.GetComponent<AnimatorWidget>();
             TxtWommanTitle = TranWomman.Find("TxtTitle").GetComponent<Text>();
-            ApplicationFacade.Instance.RegisterMediator(new MainViewMediator("MAIN", this));
+            ApplicationFacade.Instance.RegisterMediator(new MainViewMediator(Mediators.MAIN, this));
         }
         public override void OnRegister()
         {
@@ -142,7 +142,7 @@ namespace jalvoLia
         public override void OnRemove()
         {
             base.OnRemove();
-            ApplicationFacade.Instance.RemoveMediator("MAIN");
+            ApplicationFacade.Instance.RemoveMediator(Mediators.MAIN);
         }
     }
 }

@@ -38,8 +38,8 @@ namespace jalvoLia
             base.OnLoad();
             // The panel is parented under UI layer 90, which sits above the result screen's layer
             // 80.
-            Transform parent = UIViewManager.Instance.GetLayerTran(90);
-			this.CreateView("GameUI/PropertyView", parent);
+            Transform parent = UIViewManager.Instance.GetLayerTran(UIViewManager.LAYER_SHORTEST);
+			this.CreateView(ResPath.PROPERTY_VIEW, parent);
 		}
 
         //初始化界面
@@ -72,7 +72,7 @@ namespace jalvoLia
             TxtUpgradeCoin = TranProperty.Find("BtnUpgrade/TxtCoin").GetComponent<Text>();
 
             //注册 Mediator 类
-            ApplicationFacade.Instance.RegisterMediator(new PropertyViewMediator("PROPERTY", this));
+            ApplicationFacade.Instance.RegisterMediator(new PropertyViewMediator(Mediators.PROPERTY, this));
         }
         
         //注册界面
@@ -86,7 +86,7 @@ namespace jalvoLia
         {
             base.OnRemove();
             //移除 Mediator 类
-            ApplicationFacade.Instance.RemoveMediator("PROPERTY");
+            ApplicationFacade.Instance.RemoveMediator(Mediators.PROPERTY);
         }
 
         //显示界面

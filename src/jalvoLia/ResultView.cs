@@ -76,8 +76,8 @@ namespace jalvoLia
         {
             base.OnLoad();
             // Layer 80 sits below the property panel's layer 90.
-            Transform parent = UIViewManager.Instance.GetLayerTran(80);
-			this.CreateView("GameUI/ResultView", parent);
+            Transform parent = UIViewManager.Instance.GetLayerTran(UIViewManager.LAYER_SHORT);
+			this.CreateView(ResPath.RESULT_VIEW, parent);
         }
 
         //初始化界面
@@ -131,7 +131,7 @@ namespace jalvoLia
             TxtWommanHeart = TranWomman.Find("TranHeart/TxtHeart").GetComponent<Text>();
 
             //注册 Mediator 类
-            ApplicationFacade.Instance.RegisterMediator(new ResultViewMediator("RESULT", this));
+            ApplicationFacade.Instance.RegisterMediator(new ResultViewMediator(Mediators.RESULT, this));
         }
         
         //注册界面
@@ -145,7 +145,7 @@ namespace jalvoLia
         {
             base.OnRemove();
             // 移除 Mediator 类
-            ApplicationFacade.Instance.RemoveMediator("RESULT");
+            ApplicationFacade.Instance.RemoveMediator(Mediators.RESULT);
         }
 		#endregion
 	}
