@@ -36,7 +36,7 @@ namespace jalvoLia
         /// <returns></returns>
         public override IList<string> ListNotificationInterests() {
             IList<string> list = new List<string>();
-            list.Add("BG_INIT");
+            list.Add(Mediators.BG_INIT);
             return list;
         }
 
@@ -46,7 +46,7 @@ namespace jalvoLia
         /// <param name="notification"></param>
         public override void HandleNotification(INotification notification) {
             switch (notification.Name) {
-                case "BG_INIT":
+                case Mediators.BG_INIT:
                     SetBg();
                     break;
             }

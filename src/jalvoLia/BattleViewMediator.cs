@@ -44,13 +44,13 @@ namespace jalvoLia
         {
 
             List<string> notificationList = new List<string>();
-            notificationList.Add("BATTLE_INIT");
-            notificationList.Add("BATTLE_SET_PROGRESS");
-            notificationList.Add("BATTLE_SET_PROGRESS_TIMER");
-            notificationList.Add("BATTLE_SET_ICE");
-            notificationList.Add("SET_SCORE");
-            notificationList.Add("SET_HEART");
-            notificationList.Add("SET_TEMPCOIN");
+            notificationList.Add(Mediators.BATTLE_VIEW_INIT);
+            notificationList.Add(Mediators.BATTLE_SET_PROGRESS);
+            notificationList.Add(Mediators.BATTLE_SET_PROGRESS_TIMER);
+            notificationList.Add(Mediators.BATTLE_SET_ICE);
+            notificationList.Add(Mediators.SET_SCORE);
+            notificationList.Add(Mediators.SET_HEART);
+            notificationList.Add(Mediators.SET_TEMPCOIN);
             return notificationList;
         }
 
@@ -58,35 +58,35 @@ namespace jalvoLia
         {
             switch (notification.Name)
             {
-                case "BATTLE_INIT":
+                case Mediators.BATTLE_VIEW_INIT:
                     SetScore(GameGlobalData.CurScore);
                     SetLevel(GameGlobalData.CurLevel);
                     SetCoin(GameGlobalData.CurCoin);
                     SetHreat(GameGlobalData.CurHeart);
                     SetProgressState();
                     break;
-                case "SET_SCORE":
+                case Mediators.SET_SCORE:
                     SetScore(GameGlobalData.CurScore);
                     break;
-                case "SET_HEART":
+                case Mediators.SET_HEART:
                     SetHreat(GameGlobalData.CurHeart);
                     break;
-                case "BATTLE_SET_PROGRESS":
+                case Mediators.BATTLE_SET_PROGRESS:
                     // Float division gives a 0..1 fill ratio, for example 3 hits of 12 gives 0.25.
                     // If NeedHitCount is 0, the result is NaN or infinity and goes straight into
                     // the bar's scale.
                     SetProgress((float)GameGlobalData.HitCount / (float)GameGlobalData.NeedHitCount);
                     break;
-                case "SET_TEMPCOIN":
+                case Mediators.SET_TEMPCOIN:
                     // The HUD shows TempCoin, the coin count for the current run. It is set from
                     // CurCoin at start and committed on pass or fail.
                     SetCoin(GameGlobalData.TempCoin);
                     break;
-                case "BATTLE_SET_ICE":
+                case Mediators.BATTLE_SET_ICE:
                     // The notification body must be a bool, or the cast throws.
                     SetIceActive((bool)notification.Body);
                     break;
-                case "BATTLE_SET_PROGRESS_TIMER":
+                case Mediators.BATTLE_SET_PROGRESS_TIMER:
                     SetProgressTimer((bool)notification.Body);
                     break;
             }

@@ -74,7 +74,7 @@ namespace jalvoLia
         {
             // Record that the rating prompt was dismissed, whether by exit or confirm.
             GameGlobalData.SetGradeState(1);
-            Singleton<UIViewManager>.Instance.HideView("GRADE_VIEW", (System.Action)null);
+            Singleton<UIViewManager>.Instance.HideView(Views.GRADE_VIEW, (System.Action)null);
         }
         private void OnClickConfirm()
         {

@@ -24,10 +24,10 @@ namespace jalvoLia
         {
             // Marks the drop tutorial as done, spawns a shot coin at the origin and resumes the
             // game, in that order.
-            Singleton<UIViewManager>.Instance.HideView("ITEMTUTORIAL_VIEW", (System.Action)null);
+            Singleton<UIViewManager>.Instance.HideView(Views.ITEMTUTORIAL_VIEW, (System.Action)null);
             GameGlobalData.HasDropWeapon = true;
             Singleton<CoinManager>.Instance.Sqawn(Vector2.zero, CoinManager.Type.Shot);
-            ApplicationFacade.Instance.SendNotification("GAME_CONTINUE", 1);
+            ApplicationFacade.Instance.SendNotification(Commands.GAME_CONTINUE, 1);
         }
     }
 }

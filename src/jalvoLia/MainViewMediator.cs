@@ -37,19 +37,19 @@ namespace jalvoLia
         public override System.Collections.Generic.IList<string> ListNotificationInterests()
         {
             System.Collections.Generic.List<string> l = new System.Collections.Generic.List<string>();
-            l.Add("MAIN_INIT");
-            l.Add("SET_COIN");
-            l.Add("SET_HEART");
-            l.Add("MAIN_HIDE");
-            l.Add("MAIN_HANDTWEEN");
-            l.Add("MAIN_TUTORIAL_SET_ACTIVE");
+            l.Add(Mediators.MAIN_INIT);
+            l.Add(Mediators.SET_COIN);
+            l.Add(Mediators.SET_HEART);
+            l.Add(Mediators.MAIN_HIDE);
+            l.Add(Mediators.MAIN_HANDTWEEN);
+            l.Add(Mediators.MAIN_TUTORIAL_SET_ACTIVE);
             return l;
         }
         public override void HandleNotification(INotification notification)
         {
             switch (notification.Name)
             {
-                case "MAIN_INIT":
+                case Mediators.MAIN_INIT:
                     {
                         // Each init returns the hand to its saved position and waits for it to
                         // cross x = 0 again before moving the player.
@@ -71,29 +71,29 @@ namespace jalvoLia
                         SetHeart();
                     }
                     break;
-                case "SET_COIN":
+                case Mediators.SET_COIN:
                     {
                         SetCoin();
                     }
                     break;
-                case "SET_HEART":
+                case Mediators.SET_HEART:
                     {
                         SetHeart();
                     }
                     break;
-                case "MAIN_HIDE":
+                case Mediators.MAIN_HIDE:
                     {
                         // Stops the looping hand tween; without this it would keep driving the
                         // player after the screen hides.
                         View.TranHand.DOKill();
                     }
                     break;
-                case "MAIN_HANDTWEEN":
+                case Mediators.MAIN_HANDTWEEN:
                     {
                         SetHandTween();
                     }
                     break;
-                case "MAIN_TUTORIAL_SET_ACTIVE":
+                case Mediators.MAIN_TUTORIAL_SET_ACTIVE:
                     SetWommanActive((bool)notification.Body);
                     break;
                 default:
@@ -122,7 +122,7 @@ namespace jalvoLia
         {
             // The tap position is stored before GAME_START is sent so its handlers can read it.
             GameGlobalData.ClickStartPos = data.pointerCurrentRaycast.screenPosition;
-            ApplicationFacade.Instance.SendNotification("GAME_START");
+            ApplicationFacade.Instance.SendNotification(Commands.GAME_START);
         }
         private void SetWommanActive(bool isActive)
         {

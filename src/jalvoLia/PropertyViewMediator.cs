@@ -62,7 +62,7 @@ namespace jalvoLia
         {
             List<string> notifications = new List<string>();
 
-			notifications.Add("PROPERTY_INIT");
+			notifications.Add(Mediators.PROPERTY_INIT);
 
             return notifications;
         }
@@ -74,7 +74,7 @@ namespace jalvoLia
             {
 				// Refreshes content, ad button, lock masks, red dots and shake for the currently
 				// selected tab.
-				case "PROPERTY_INIT":
+				case Mediators.PROPERTY_INIT:
                     SetPropertyContent(_index);
                     SetAdBtnActive(_index);
                     CheckEnough2UpGrade();
@@ -112,13 +112,13 @@ namespace jalvoLia
             AudioManager.Instance.PlaySound("btnClick", true);
 
             // Hides the main tutorial before sending the upgrade request for the current tab.
-            SendNotification("MAIN_TUTORIAL_SET_ACTIVE", false);
-            SendNotification("GAME_UPGRADE", _index);
+            SendNotification(Mediators.MAIN_TUTORIAL_SET_ACTIVE, false);
+            SendNotification(Commands.GAME_UPGRADE, _index);
         }
 
         private void OnClickAd()
         {
-            SendNotification("GAME_AD_UPGRADE", _index);
+            SendNotification(Commands.GAME_AD_UPGRADE, _index);
         }
 		#endregion
 
@@ -245,7 +245,7 @@ namespace jalvoLia
                         View.TranUpGradeTip.gameObject.SetActive(true);
                     }
                         
-                    SendNotification("MAIN_TUTORIAL_SET_ACTIVE", true);
+                    SendNotification(Mediators.MAIN_TUTORIAL_SET_ACTIVE, true);
 				}
             }
 			else

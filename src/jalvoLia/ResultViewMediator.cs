@@ -117,12 +117,12 @@ namespace jalvoLia
         public override IList<string> ListNotificationInterests()
         {
             List<string> list = new List<string>();
-            list.Add("CONTINUE_INIT");
-            list.Add("RESULT_INIT");
-            list.Add("PASS_WOMMAN_INIT");
-            list.Add("SET_COIN");
-            list.Add("SET_HEART");
-            list.Add("SET_TEMPCOIN");
+            list.Add(Mediators.CONTINUE_INIT);
+            list.Add(Mediators.RESULT_INIT);
+            list.Add(Mediators.PASS_WOMMAN_INIT);
+            list.Add(Mediators.SET_COIN);
+            list.Add(Mediators.SET_HEART);
+            list.Add(Mediators.SET_TEMPCOIN);
             return list;
         }
 
@@ -131,7 +131,7 @@ namespace jalvoLia
         {
             switch (notification.Name)
             {
-                case "CONTINUE_INIT":
+                case Mediators.CONTINUE_INIT:
                     SetTranActive(Type.Continue);
                     _time = _timeContinue;
                     // Kills any fade left from an earlier countdown, so the Again button starts
@@ -142,19 +142,19 @@ namespace jalvoLia
                     SetTime();
                     CountDownNew();
                     break;
-                case "RESULT_INIT":
+                case Mediators.RESULT_INIT:
                     SetResultTran();
                     break;
-                case "SET_COIN":
+                case Mediators.SET_COIN:
                     SetCoin(GameGlobalData.CurCoin);
                     break;
-                case "SET_TEMPCOIN":
+                case Mediators.SET_TEMPCOIN:
                     SetCoin(GameGlobalData.TempCoin);
                     break;
-                case "SET_HEART":
+                case Mediators.SET_HEART:
                     SetHeart();
                     break;
-                case "PASS_WOMMAN_INIT":
+                case Mediators.PASS_WOMMAN_INIT:
                     this.View.TranContinue.gameObject.SetActive(false);
                     this.View.TranResult.gameObject.SetActive(false);
                     this.View.TranPass.gameObject.SetActive(false);
@@ -322,7 +322,7 @@ namespace jalvoLia
             // the result is Infinity or NaN, not an exception.
             SetProgress(((float) GameGlobalData.HitCount / GameGlobalData.NeedHitCount));
             SetLevel(GameGlobalData.CurLevel);
-            ApplicationFacade.Instance.SendNotification("GAME_RESULT");
+            ApplicationFacade.Instance.SendNotification(Commands.GAME_RESULT);
         }
 
 
@@ -389,8 +389,8 @@ namespace jalvoLia
         {
             _fireWorksEffect.Clean();
             Singleton<AudioManager>.Instance.PlaySound("btnClick", true);
-            Singleton<UIViewManager>.Instance.HideView("RESULT_VIEW", "PROPERTY_VIEW");
-            ApplicationFacade.Instance.SendNotification("GAME_NEXT");
+            Singleton<UIViewManager>.Instance.HideView(Views.RESULT_VIEW, Views.PROPERTY_VIEW);
+            ApplicationFacade.Instance.SendNotification(Commands.GAME_NEXT);
         }
 
 
@@ -405,8 +405,8 @@ namespace jalvoLia
 
             _isPlayCoin = false;
             Singleton<AudioManager>.Instance.PlaySound("btnClick", true);
-            ApplicationFacade.Instance.SendNotification("GAME_MAIN");
-            Singleton<UIViewManager>.Instance.HideView("BATTLE_VIEW", "RESULT_VIEW");
+            ApplicationFacade.Instance.SendNotification(Commands.GAME_MAIN);
+            Singleton<UIViewManager>.Instance.HideView(Views.BATTLE_VIEW, Views.RESULT_VIEW);
         }
 
 
@@ -452,8 +452,8 @@ namespace jalvoLia
                 List<string> comParam = UmConfig.SetCommonParam();
                 comParam.Add(UmConfig.ADSVIDEOREWARD_CONTINUE);
                 Singleton<AnalyzeSdk>.Instance.OnEventByArgs(UmConfig.ADSVIDEOREWARD, comParam.ToArray());
-                Singleton<UIViewManager>.Instance.HideView("RESULT_VIEW");
-                ApplicationFacade.Instance.SendNotification("GAME_CONTINUE", 0);
+                Singleton<UIViewManager>.Instance.HideView(Views.RESULT_VIEW);
+                ApplicationFacade.Instance.SendNotification(Commands.GAME_CONTINUE, 0);
                 GameGlobalData.UpdateADSTimestamp();
             });
         }
@@ -474,7 +474,7 @@ namespace jalvoLia
             // not yet rated.
             if (!GameGlobalData.IsGraded() && GameGlobalData.CurLevel >= 3)
             {
-                Singleton<UIViewManager>.Instance.ShowView("GRADE_VIEW");
+                Singleton<UIViewManager>.Instance.ShowView(Views.GRADE_VIEW);
             }
         }
     }
