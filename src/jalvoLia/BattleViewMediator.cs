@@ -203,8 +203,8 @@ namespace jalvoLia
             {
                 return;
             }
-            Singleton<AnalyzeSdk>.Instance.OnEventByArgs("Click", "type@暂停按钮");
-            Singleton<AudioManager>.Instance.PlaySound("btnClick");
+            Singleton<AnalyzeSdk>.Instance.OnEventByArgs(UmConfig.CLICK, UmConfig.CLICK_PAUSE);
+            Singleton<AudioManager>.Instance.PlaySound(ResPath.SOUND_BTNCLICK);
             GameGlobalData.IsGamePause = true;
             // The time scale in effect is saved so Continue can restore it, for example a slowed
             // scale, instead of forcing 1.
@@ -215,7 +215,7 @@ namespace jalvoLia
 
         void OnClickContinue()
         {
-            Singleton<AudioManager>.Instance.PlaySound("btnClick");
+            Singleton<AudioManager>.Instance.PlaySound(ResPath.SOUND_BTNCLICK);
             GameGlobalData.IsGamePause = false;
             Time.timeScale = _curTimeScale;
             View.BtnContinue.gameObject.SetActive(false);

@@ -102,7 +102,7 @@ namespace jalvoLia
         }
         private void OnClickSound()
         {
-            Singleton<AudioManager>.Instance.PlaySound("btnClick", true);
+            Singleton<AudioManager>.Instance.PlaySound(ResPath.SOUND_BTNCLICK, true);
             // The click sound plays before volume is set to 0, so it is still heard.
             GameGlobalData.SetIsMusice(false);
             SetSoundActive();
@@ -116,7 +116,7 @@ namespace jalvoLia
         }
         private void OnClickBg()
         {
-            Singleton<AudioManager>.Instance.PlaySound("btnClick", true);
+            Singleton<AudioManager>.Instance.PlaySound(ResPath.SOUND_BTNCLICK, true);
         }
         private void OnClickStart(PointerEventData data)
         {
@@ -178,7 +178,7 @@ namespace jalvoLia
                     if (View.TranHand.position.x >= 0)
                     {
                         _isSetPlayer = true;
-                        Singleton<PlayerManager>.Instance.PlayAnim("Run");
+                        Singleton<PlayerManager>.Instance.PlayAnim(GameGlobalData.PLAYER_RUN);
                     }
                 }
                 if (_isSetPlayer)

@@ -17,9 +17,9 @@ namespace jalvoLia
 		/// </summary>
 		private int _index;
 		private string[] _umTabKey = new string[]
-				   {"type@发射速度Tab", "type@火力Tab", "type@生命Tab", "type@离线Tab"};
+				   {UmConfig.CLICK_FIRESPEED_TAB, UmConfig.CLICK_FIREPOWER_TAB, UmConfig.CLICK_HEART_TAB, UmConfig.CLICK_OFFLINE_TAB};
 		private string[] _umUpdateGradeKey = new string[]
-						{"type@发射速度升级按钮", "type@火力升级按钮", "type@点击生命按钮", "type@点击离线按钮"};
+						{UmConfig.CLICK_FIRESPEED_UPDATEGRADE, UmConfig.CLICK_FIREPOWER_UPDATEGRADE, UmConfig.CLICK_HEART_UPDATEGRADE, UmConfig.CLICK_OFFLINE_UPDATEGRADE};
 
 		private PropertyView View
         {
@@ -86,10 +86,10 @@ namespace jalvoLia
 		#region 交互
 		private void OnClickTab(int index)
 		{
-            AnalyzeSdk.Instance.OnEventByArgs("Click", new[] { _umTabKey[index] });
+            AnalyzeSdk.Instance.OnEventByArgs(UmConfig.CLICK, new[] { _umTabKey[index] });
 
             // 按钮声
-			AudioManager.Instance.PlaySound("btnClick", true);
+			AudioManager.Instance.PlaySound(ResPath.SOUND_BTNCLICK, true);
 
             // The click is logged and the sound plays even when the tab is already selected. After
             // that, nothing else changes.
@@ -106,10 +106,10 @@ namespace jalvoLia
 
 		private void OnClickUpgrade()
 		{
-            AnalyzeSdk.Instance.OnEventByArgs("Click", new[] { _umUpdateGradeKey[_index] });
+            AnalyzeSdk.Instance.OnEventByArgs(UmConfig.CLICK, new[] { _umUpdateGradeKey[_index] });
 
             // 按钮声
-            AudioManager.Instance.PlaySound("btnClick", true);
+            AudioManager.Instance.PlaySound(ResPath.SOUND_BTNCLICK, true);
 
             // Hides the main tutorial before sending the upgrade request for the current tab.
             SendNotification(Mediators.MAIN_TUTORIAL_SET_ACTIVE, false);
@@ -193,7 +193,7 @@ namespace jalvoLia
             bool isLoad = AdManager.Instance.IsLoad(GameGlobalData.AD_VEDIO);
 			if (!isLoad)
             {
-                AnalyzeSdk.Instance.OnEventByArgs("GetADSFailed", new string[] { "type@1" });
+                AnalyzeSdk.Instance.OnEventByArgs(UmConfig.GETADSFAILED, new string[] { UmConfig.GETADSFAILED_VIDEO });
             }
 			
             // The Offline tab has no case here, so state stays false. That tab never shows the

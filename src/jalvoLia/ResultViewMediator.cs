@@ -169,7 +169,7 @@ namespace jalvoLia
                     Timer.Register(0.25f, () =>
                     {
                         SetFireWorks();
-                        Singleton<AudioManager>.Instance.PlaySound("win", true);
+                        Singleton<AudioManager>.Instance.PlaySound(ResPath.SOUND_WIN, true);
                         Timer.Register(0.2f, () =>
                         {
                             SetTranActive(Type.Womman);
@@ -337,7 +337,7 @@ namespace jalvoLia
                 for (int i = 1; i < View.RectTranCoins.Length; i++)
                 {
                     _sequence.Append(View.RectTranCoins[i].DOAnchorPos(new Vector2(356, 850), 0.1f)
-                        .OnComplete(() => { Singleton<AudioManager>.Instance.PlaySound("coin", false); }));
+                        .OnComplete(() => { Singleton<AudioManager>.Instance.PlaySound(ResPath.SOUND_COIN, false); }));
                 }
 
                 _sequence.OnComplete(() =>
@@ -388,7 +388,7 @@ namespace jalvoLia
         private void OnClickNextLevel()
         {
             _fireWorksEffect.Clean();
-            Singleton<AudioManager>.Instance.PlaySound("btnClick", true);
+            Singleton<AudioManager>.Instance.PlaySound(ResPath.SOUND_BTNCLICK, true);
             Singleton<UIViewManager>.Instance.HideView(Views.RESULT_VIEW, Views.PROPERTY_VIEW);
             ApplicationFacade.Instance.SendNotification(Commands.GAME_NEXT);
         }
@@ -404,7 +404,7 @@ namespace jalvoLia
             }
 
             _isPlayCoin = false;
-            Singleton<AudioManager>.Instance.PlaySound("btnClick", true);
+            Singleton<AudioManager>.Instance.PlaySound(ResPath.SOUND_BTNCLICK, true);
             ApplicationFacade.Instance.SendNotification(Commands.GAME_MAIN);
             Singleton<UIViewManager>.Instance.HideView(Views.BATTLE_VIEW, Views.RESULT_VIEW);
         }
@@ -446,7 +446,7 @@ namespace jalvoLia
             // Stops the countdown before the video opens, so the timer cannot move to the result
             // panel while the ad plays.
             _timer.Cancel();
-            Singleton<AudioManager>.Instance.PlaySound("btnClick", true);
+            Singleton<AudioManager>.Instance.PlaySound(ResPath.SOUND_BTNCLICK, true);
             Singleton<AdManager>.Instance.ShowVideo(GameGlobalData.AD_VEDIO, () =>
             {
                 List<string> comParam = UmConfig.SetCommonParam();
@@ -468,7 +468,7 @@ namespace jalvoLia
                 _timer.Cancel();
             }
 
-            Singleton<AudioManager>.Instance.PlaySound("btnClick", true);
+            Singleton<AudioManager>.Instance.PlaySound(ResPath.SOUND_BTNCLICK, true);
             SetResultTran();
             // The rating view opens only from the fourth level on (zero-based 3) and only while
             // not yet rated.
