@@ -132,7 +132,7 @@ namespace jalvoLia
                 View.TranTitle.gameObject.SetActive(false);
                 View.TranWomman.gameObject.SetActive(true);
                 View.AnimWidget.Play("WommenAnim");
-                View.TxtWommanTitle.text = "UPGRADE FIREPOWE";
+                View.TxtWommanTitle.text = LanguageConfig.MAIN_WOMMAN;
             }
             else
             {
@@ -157,7 +157,7 @@ namespace jalvoLia
         }
         private void SetTip()
         {
-            View.TxtTip.text = "SWIPE TO SHOOT";
+            View.TxtTip.text = LanguageConfig.CTRL_TIP;
         }
         private void SetCoin()
         {

@@ -138,16 +138,16 @@ namespace jalvoLia
                     var fireSpeedData = GameGlobalData.GetNextFireSpeedData();
                     // The data holds the next level, so the shown level is one less. For example,
                     // next Level 5 is shown as "Lv 4".
-                    value = "Lv " + (fireSpeedData.Level - 1);
+                    value = LanguageConfig.FIRE_SPEED_BPS + (fireSpeedData.Level - 1);
 					cost = fireSpeedData.Cost;
-                    title = "Fire Speed:";
+                    title = LanguageConfig.FIRE_SPEED;
 					break;
 				case (int)Property.FirePower:
                     var firePowerData = GameGlobalData.GetNextFirePowerData();
                     // Power is a fraction shown as a percentage. For example, 1.5 becomes "150%".
                     value = firePowerData.Power * 100d + "%";
                     cost = firePowerData.Cost;
-                    title = "Fire Power:";
+                    title = LanguageConfig.FIRE_POWER;
                     break;
 				case (int)Property.Heart:
                     var heartData = GameGlobalData.GetNextHeartData();
@@ -155,13 +155,13 @@ namespace jalvoLia
                     // next-level data.
                     value = GameGlobalData.CurHeart.ToString();
                     cost = heartData.Cost;
-                    title = "Extra Life:";
+                    title = LanguageConfig.HEART;
                     break;
 				case (int)Property.Offline:
                     var offlineData = GameGlobalData.GetNextOfflinePowerData();
                     value = offlineData.Power * 100d + "%";
                     cost = offlineData.Cost;
-                    title = "Offline Eranings:";
+                    title = LanguageConfig.OFFLINE;
                     break;
 			}
 			View.TxtPropertyTitle.text = title;

@@ -222,14 +222,14 @@ namespace jalvoLia
 
         private void SetWommanTitle()
         {
-            this.View.TxtWommanTitle.text = "PASSING";
+            this.View.TxtWommanTitle.text = LanguageConfig.RESULT_PASS;
         }
 
 
         private void SetWommanLevel()
         {
             // CurLevel is stored zero-based, so a stored 0 is shown as "LEVEL  1".
-            this.View.TxtWommanLevel.text = string.Format("LEVEL  {0}", (GameGlobalData.CurLevel + 1));
+            this.View.TxtWommanLevel.text = string.Format(LanguageConfig.RESULT_LEVEL, (GameGlobalData.CurLevel + 1));
         }
 
 
@@ -249,7 +249,7 @@ namespace jalvoLia
         private void SetScore()
         {
             this.View.TxtScore.text = GameGlobalData.CurScore.ToString();
-            this.View.TxtTopScore.text = string.Format("BEST: {0}", GameGlobalData.GetTopScore());
+            this.View.TxtTopScore.text = string.Format(LanguageConfig.TOP_SCORE, GameGlobalData.GetTopScore());
         }
 
 
@@ -307,12 +307,12 @@ namespace jalvoLia
             if (isLoad && GameGlobalData.CurGetCoin != 0)
             {
                 this.View.BtnAdReward.gameObject.SetActive(true);
-                this.View.TxtExit.text = "CONTINUE";
+                this.View.TxtExit.text = LanguageConfig.RESULT_EXIT_AD;
             }
             else
             {
                 this.View.BtnAdReward.gameObject.SetActive(false);
-                this.View.TxtExit.text = "CONTINUE";
+                this.View.TxtExit.text = LanguageConfig.RESULT_EXIT;
             }
 
             SetScore();
@@ -346,7 +346,7 @@ namespace jalvoLia
                     // that the rewarded video pays out.
                     GameGlobalData.AddCurCoin(GameGlobalData.CurGetCoin);
                     View.BtnAdReward.gameObject.SetActive(false);
-                    View.TxtExit.text = "CONTINUE";
+                    View.TxtExit.text = LanguageConfig.RESULT_EXIT;
                     View.TranCoinAnim.gameObject.SetActive(false);
                     _isPlayCoin = false;
                 });
