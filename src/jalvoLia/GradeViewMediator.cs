@@ -73,7 +73,7 @@ namespace jalvoLia
         private void OnClickExit()
         {
             // Record that the rating prompt was dismissed, whether by exit or confirm.
-            GameGlobalData.SetGradeState(1);
+            GameGlobalData.SetGradeState(GameGlobalData.YES);
             Singleton<UIViewManager>.Instance.HideView(Views.GRADE_VIEW, (System.Action)null);
         }
         private void OnClickConfirm()

@@ -166,11 +166,11 @@ namespace jalvoLia
                     // Staggered by 0.25 s and then a further 0.2 s: fireworks and sound start
                     // first, then the panel appears. The panel's next-level button is hidden until
                     // the animation callback runs.
-                    Timer.Register(0.25f, () =>
+                    Timer.Register(GameGlobalData.PassDelayTime_1, () =>
                     {
                         SetFireWorks();
                         Singleton<AudioManager>.Instance.PlaySound(ResPath.SOUND_WIN, true);
-                        Timer.Register(0.2f, () =>
+                        Timer.Register(GameGlobalData.PassDelayTime_2, () =>
                         {
                             SetTranActive(Type.Womman);
                             this.View.BtnWommanNextLevel.gameObject.SetActive(false);
@@ -472,7 +472,7 @@ namespace jalvoLia
             SetResultTran();
             // The rating view opens only from the fourth level on (zero-based 3) and only while
             // not yet rated.
-            if (!GameGlobalData.IsGraded() && GameGlobalData.CurLevel >= 3)
+            if (!GameGlobalData.IsGraded() && GameGlobalData.CurLevel >= GameGlobalData.GRADE_LEVEL)
             {
                 Singleton<UIViewManager>.Instance.ShowView(Views.GRADE_VIEW);
             }
