@@ -94,13 +94,13 @@ namespace jalvoLia
             if (_sequenceIn == null)
             {
                 _sequenceIn = DOTween.Sequence();
-                float value = 0.3f;
+                float duration = 0.3f;
                 // Each panel slides in from an 800 offset over 0.3s. All four panels start at time
                 // 0 so they move together.
-                _sequenceIn.Insert(0, GameUtils.SetDOAnchorPosIn(TranProgress, 0, 800, value, 0));
-                _sequenceIn.Insert(0, GameUtils.SetDOAnchorPosIn(TranCoin, 0, 800, value, 0));
-                _sequenceIn.Insert(0, GameUtils.SetDOAnchorPosIn(TranHeart, 0, 800, value, 0));
-                _sequenceIn.Insert(0, GameUtils.SetDOAnchorPosIn(BtnPause.transform as RectTransform, 0, 800, value, 0));
+                _sequenceIn.Insert(0, GameUtils.SetDOAnchorPosIn(TranProgress, 0, 800, duration, 0));
+                _sequenceIn.Insert(0, GameUtils.SetDOAnchorPosIn(TranCoin, 0, 800, duration, 0));
+                _sequenceIn.Insert(0, GameUtils.SetDOAnchorPosIn(TranHeart, 0, 800, duration, 0));
+                _sequenceIn.Insert(0, GameUtils.SetDOAnchorPosIn(BtnPause.transform as RectTransform, 0, 800, duration, 0));
                 _sequenceIn.onComplete = () =>
                 {
                     if (_callbackIn != null)
@@ -125,11 +125,11 @@ namespace jalvoLia
         public override void OnHide(System.Action callback = null)
         {
             Sequence _sequenceOut = DOTween.Sequence();
-            float value = 1f;
-            _sequenceOut.Insert(0, GameUtils.SetDOAnchorPosOut(TranProgress, 0, 1500, value, 0));
-            _sequenceOut.Insert(0, GameUtils.SetDOAnchorPosOut(TranCoin, 0, 800, value, 0));
-            _sequenceOut.Insert(0, GameUtils.SetDOAnchorPosOut(TranHeart, 0, 800, value, 0));
-            _sequenceOut.Insert(0, GameUtils.SetDOAnchorPosOut(BtnPause.transform as RectTransform, 0, 800, value, 0));
+            float duration = 1f;
+            _sequenceOut.Insert(0, GameUtils.SetDOAnchorPosOut(TranProgress, 0, 1500, duration, 0));
+            _sequenceOut.Insert(0, GameUtils.SetDOAnchorPosOut(TranCoin, 0, 800, duration, 0));
+            _sequenceOut.Insert(0, GameUtils.SetDOAnchorPosOut(TranHeart, 0, 800, duration, 0));
+            _sequenceOut.Insert(0, GameUtils.SetDOAnchorPosOut(BtnPause.transform as RectTransform, 0, 800, duration, 0));
             _sequenceOut.onComplete = () =>
             {
                 if (callback != null)

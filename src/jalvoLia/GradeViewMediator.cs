@@ -32,8 +32,8 @@ namespace jalvoLia
             {
                 // Copy the loop index so each listener keeps its own star; capturing i directly
                 // would give every button the final value.
-                int temp = i;
-                View.btnStars[i].onClick.AddListener(() => { OnClickStar(temp); });
+                int starIndex = i;
+                View.btnStars[i].onClick.AddListener(() => { OnClickStar(starIndex); });
             }
         }
         /// <summary>

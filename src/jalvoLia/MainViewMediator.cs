@@ -36,14 +36,14 @@ namespace jalvoLia
         }
         public override System.Collections.Generic.IList<string> ListNotificationInterests()
         {
-            System.Collections.Generic.List<string> l = new System.Collections.Generic.List<string>();
-            l.Add(Mediators.MAIN_INIT);
-            l.Add(Mediators.SET_COIN);
-            l.Add(Mediators.SET_HEART);
-            l.Add(Mediators.MAIN_HIDE);
-            l.Add(Mediators.MAIN_HANDTWEEN);
-            l.Add(Mediators.MAIN_TUTORIAL_SET_ACTIVE);
-            return l;
+            System.Collections.Generic.List<string> list = new System.Collections.Generic.List<string>();
+            list.Add(Mediators.MAIN_INIT);
+            list.Add(Mediators.SET_COIN);
+            list.Add(Mediators.SET_HEART);
+            list.Add(Mediators.MAIN_HIDE);
+            list.Add(Mediators.MAIN_HANDTWEEN);
+            list.Add(Mediators.MAIN_TUTORIAL_SET_ACTIVE);
+            return list;
         }
         public override void HandleNotification(INotification notification)
         {

@@ -40,8 +40,8 @@ namespace jalvoLia
             {
                 // Copies the loop variable so each listener keeps its own tab index rather than
                 // the final value of i.
-                int temp = i;
-                View.BtnPropertys[i].onClick.AddListener(() => OnClickTab(temp));
+                int tabIndex = i;
+                View.BtnPropertys[i].onClick.AddListener(() => OnClickTab(tabIndex));
             }
 
             View.BtnUpgrade.onClick.AddListener(OnClickUpgrade);
@@ -256,10 +256,9 @@ namespace jalvoLia
                 // 发射速度已经升级了
 				View.ImgGrays[(int)Property.FirePower].gameObject.SetActive(false);
 
-				// These names refer to the Fire Power data, not to hit points.
-				var hpData = GameGlobalData.GetNextFirePowerData();
-				var hpEnough = GameGlobalData.CurCoin >= hpData.Cost;
-                SetPointTipActive((int)Property.FirePower, hpEnough);
+				var firePowerData = GameGlobalData.GetNextFirePowerData();
+				var firePowerEnough = GameGlobalData.CurCoin >= firePowerData.Cost;
+                SetPointTipActive((int)Property.FirePower, firePowerEnough);
 			}
 
 			// 检查发射威力等级
@@ -276,9 +275,9 @@ namespace jalvoLia
                 SetPointTipActive((int)Property.Heart, enough);
 			}
 
-			var data1 = GameGlobalData.GetNextFireSpeedData();
-			var enough1 = GameGlobalData.CurCoin >= data1.Cost;
-            SetPointTipActive((int)Property.FireSpeed, enough1);
+			var fireSpeedData = GameGlobalData.GetNextFireSpeedData();
+			var fireSpeedEnough = GameGlobalData.CurCoin >= fireSpeedData.Cost;
+            SetPointTipActive((int)Property.FireSpeed, fireSpeedEnough);
 		}
 
         /// <summary>

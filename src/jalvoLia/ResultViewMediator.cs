@@ -235,9 +235,9 @@ namespace jalvoLia
 
         private void SetCoin(int value)
         {
-            string value1 = GameUtils.CoinParse(value);
-            this.View.TxtCoin.text = value1;
-            this.View.TxtWommanCoin.text = value1;
+            string coinText = GameUtils.CoinParse(value);
+            this.View.TxtCoin.text = coinText;
+            this.View.TxtWommanCoin.text = coinText;
         }
 
 

@@ -160,11 +160,11 @@ namespace jalvoLia
             }
         }
 
-        public void ShowView(params string[] viewName)
+        public void ShowView(params string[] viewNames)
         {
-            for (int i = 0; i < viewName.Length; i++)
+            for (int i = 0; i < viewNames.Length; i++)
             {
-                ShowView(viewName[i]);
+                ShowView(viewNames[i]);
             }
         }
 
@@ -180,11 +180,11 @@ namespace jalvoLia
             }
         }
 
-        public void HideView(params string[] viewName)
+        public void HideView(params string[] viewNames)
         {
-            for (int i = 0; i < viewName.Length; i++)
+            for (int i = 0; i < viewNames.Length; i++)
             {
-                HideView(viewName[i]);
+                HideView(viewNames[i]);
             }
         }
 
@@ -212,26 +212,26 @@ namespace jalvoLia
             {
                 // Each UI layer is its own nested Canvas with a raycaster, so its sortingOrder
                 // controls draw and click order independently of the others.
-                GameObject obj = GameObject.Instantiate(Resources.Load("GameUI/UILayer")) as GameObject;
-                obj.AddComponent<GraphicRaycaster>();
-                Transform tran = obj.transform;
+                GameObject layerObj = GameObject.Instantiate(Resources.Load("GameUI/UILayer")) as GameObject;
+                layerObj.AddComponent<GraphicRaycaster>();
+                Transform tran = layerObj.transform;
                 tran.SetParent(_MainCanvas.transform);
                 GameUtils.SetTranOrigin(tran);
                 GameUtils.SetUIStretch(tran);
 
-                Canvas can = obj.GetComponent<Canvas>();
-                can.name = "LayerUI_" + key;
-                can.sortingOrder = key;
-                _LayerDic.Add(key, new GameLayer(key, obj.transform));
+                Canvas canvas = layerObj.GetComponent<Canvas>();
+                canvas.name = "LayerUI_" + key;
+                canvas.sortingOrder = key;
+                _LayerDic.Add(key, new GameLayer(key, layerObj.transform));
             }
             else if (type == Type.Sprite)
             {
 
-                GameObject obj = new GameObject("LayerUI_" + key);
+                GameObject layerObj = new GameObject("LayerUI_" + key);
                 // The key is stored in z, which EffectBehaviour.SetParent reads back as its
                 // sorting offset.
-                obj.transform.localPosition = new Vector3(0, 0, key);
-                _LayerDic.Add(key, new GameLayer(key, obj.transform));
+                layerObj.transform.localPosition = new Vector3(0, 0, key);
+                _LayerDic.Add(key, new GameLayer(key, layerObj.transform));
             }
         }
 
