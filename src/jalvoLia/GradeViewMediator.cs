@@ -11,7 +11,7 @@ namespace jalvoLia
         /// Number of stars currently lit, from 0 up to the star count; a full count locks the
         /// rating.
         /// </summary>
-        private int _index;
+        private int _litCount;
         private Color _colorGray = new Color(219f / 255, 220f / 255, 220f / 255, 255f / 255);
         private Color _colorYellow = Color.yellow;
         private Color _colorGreen = Color.green;
@@ -45,7 +45,7 @@ namespace jalvoLia
             // lowered.
             int length = View.btnStars.Length;
             int count = index + 1;
-            if (_index == length)
+            if (_litCount == length)
             {
                 return;
             }
@@ -60,8 +60,8 @@ namespace jalvoLia
                 View.btnStars[j].image.color = _colorGray;
             }
             // Clicking star 2 of 5 lights stars 0 to 2, greys 3 and 4, and stores 3.
-            _index = count;
-            if (_index == length)
+            _litCount = count;
+            if (_litCount == length)
             {
                 View.txtContent.color = _colorGreen;
             }
@@ -80,7 +80,7 @@ namespace jalvoLia
         {
             OnClickExit();
             // The store page opens only when every star was lit; fewer stars just close the view.
-            if (_index == View.btnStars.Length)
+            if (_litCount == View.btnStars.Length)
             {
                 Application.OpenURL("https://play.google.com/store/apps/details?id=com.example.app");
             }
