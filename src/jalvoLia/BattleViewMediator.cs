@@ -75,7 +75,7 @@ namespace jalvoLia
                     // Float division gives a 0..1 fill ratio, for example 3 hits of 12 gives 0.25.
                     // If NeedHitCount is 0, the result is NaN or infinity and goes straight into
                     // the bar's scale.
-                    SetProgress((float)GameGlobalData.HitCount / (float)GameGlobalData.NeedHitCount);
+                    SetProgress((float)GameGlobalData.HitCount / GameGlobalData.NeedHitCount);
                     break;
                 case Mediators.SET_TEMPCOIN:
                     // The HUD shows TempCoin, the coin count for the current run. It is set from
