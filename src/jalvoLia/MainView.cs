@@ -101,7 +101,7 @@ namespace jalvoLia
             else
             {
                 // The onComplete built on the first call runs the callback of this show.
-                _sequenceIn.Restart(true); ;
+                _sequenceIn.Restart(true);
             }
 
         }
