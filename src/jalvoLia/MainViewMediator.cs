@@ -36,20 +36,20 @@ namespace jalvoLia
         }
         public override System.Collections.Generic.IList<string> ListNotificationInterests()
         {
-            System.Collections.Generic.List<string> l = new System.Collections.Generic.List<string>();
-            l.Add("MAIN_INIT");
-            l.Add("SET_COIN");
-            l.Add("SET_HEART");
-            l.Add("MAIN_HIDE");
-            l.Add("MAIN_HANDTWEEN");
-            l.Add("MAIN_TUTORIAL_SET_ACTIVE");
-            return l;
+            System.Collections.Generic.List<string> list = new System.Collections.Generic.List<string>();
+            list.Add(Mediators.MAIN_INIT);
+            list.Add(Mediators.SET_COIN);
+            list.Add(Mediators.SET_HEART);
+            list.Add(Mediators.MAIN_HIDE);
+            list.Add(Mediators.MAIN_HANDTWEEN);
+            list.Add(Mediators.MAIN_TUTORIAL_SET_ACTIVE);
+            return list;
         }
         public override void HandleNotification(INotification notification)
         {
             switch (notification.Name)
             {
-                case "MAIN_INIT":
+                case Mediators.MAIN_INIT:
                     {
                         // Each init returns the hand to its saved position and waits for it to
                         // cross x = 0 again before moving the player.
@@ -71,29 +71,29 @@ namespace jalvoLia
                         SetHeart();
                     }
                     break;
-                case "SET_COIN":
+                case Mediators.SET_COIN:
                     {
                         SetCoin();
                     }
                     break;
-                case "SET_HEART":
+                case Mediators.SET_HEART:
                     {
                         SetHeart();
                     }
                     break;
-                case "MAIN_HIDE":
+                case Mediators.MAIN_HIDE:
                     {
                         // Stops the looping hand tween; without this it would keep driving the
                         // player after the screen hides.
                         View.TranHand.DOKill();
                     }
                     break;
-                case "MAIN_HANDTWEEN":
+                case Mediators.MAIN_HANDTWEEN:
                     {
                         SetHandTween();
                     }
                     break;
-                case "MAIN_TUTORIAL_SET_ACTIVE":
+                case Mediators.MAIN_TUTORIAL_SET_ACTIVE:
                     SetWommanActive((bool)notification.Body);
                     break;
                 default:
@@ -102,7 +102,7 @@ namespace jalvoLia
         }
         private void OnClickSound()
         {
-            Singleton<AudioManager>.Instance.PlaySound("btnClick", true);
+            Singleton<AudioManager>.Instance.PlaySound(ResPath.SOUND_BTNCLICK, true);
             // The click sound plays before volume is set to 0, so it is still heard.
             GameGlobalData.SetIsMusice(false);
             SetSoundActive();
@@ -116,13 +116,13 @@ namespace jalvoLia
         }
         private void OnClickBg()
         {
-            Singleton<AudioManager>.Instance.PlaySound("btnClick", true);
+            Singleton<AudioManager>.Instance.PlaySound(ResPath.SOUND_BTNCLICK, true);
         }
         private void OnClickStart(PointerEventData data)
         {
             // The tap position is stored before GAME_START is sent so its handlers can read it.
             GameGlobalData.ClickStartPos = data.pointerCurrentRaycast.screenPosition;
-            ApplicationFacade.Instance.SendNotification("GAME_START");
+            ApplicationFacade.Instance.SendNotification(Commands.GAME_START);
         }
         private void SetWommanActive(bool isActive)
         {
@@ -132,7 +132,7 @@ namespace jalvoLia
                 View.TranTitle.gameObject.SetActive(false);
                 View.TranWomman.gameObject.SetActive(true);
                 View.AnimWidget.Play("WommenAnim");
-                View.TxtWommanTitle.text = "UPGRADE FIREPOWE";
+                View.TxtWommanTitle.text = LanguageConfig.MAIN_WOMMAN;
             }
             else
             {
@@ -157,7 +157,7 @@ namespace jalvoLia
         }
         private void SetTip()
         {
-            View.TxtTip.text = "SWIPE TO SHOOT";
+            View.TxtTip.text = LanguageConfig.CTRL_TIP;
         }
         private void SetCoin()
         {
@@ -178,7 +178,7 @@ namespace jalvoLia
                     if (View.TranHand.position.x >= 0)
                     {
                         _isSetPlayer = true;
-                        Singleton<PlayerManager>.Instance.PlayAnim("Run");
+                        Singleton<PlayerManager>.Instance.PlayAnim(GameGlobalData.PLAYER_RUN);
                     }
                 }
                 if (_isSetPlayer)

@@ -17,9 +17,9 @@ namespace jalvoLia
 		/// </summary>
 		private int _index;
 		private string[] _umTabKey = new string[]
-				   {"type@发射速度Tab", "type@火力Tab", "type@生命Tab", "type@离线Tab"};
+				   {UmConfig.CLICK_FIRESPEED_TAB, UmConfig.CLICK_FIREPOWER_TAB, UmConfig.CLICK_HEART_TAB, UmConfig.CLICK_OFFLINE_TAB};
 		private string[] _umUpdateGradeKey = new string[]
-						{"type@发射速度升级按钮", "type@火力升级按钮", "type@点击生命按钮", "type@点击离线按钮"};
+						{UmConfig.CLICK_FIRESPEED_UPDATEGRADE, UmConfig.CLICK_FIREPOWER_UPDATEGRADE, UmConfig.CLICK_HEART_UPDATEGRADE, UmConfig.CLICK_OFFLINE_UPDATEGRADE};
 
 		private PropertyView View
         {
@@ -40,8 +40,8 @@ namespace jalvoLia
             {
                 // Copies the loop variable so each listener keeps its own tab index rather than
                 // the final value of i.
-                int temp = i;
-                View.BtnPropertys[i].onClick.AddListener(() => OnClickTab(temp));
+                int tabIndex = i;
+                View.BtnPropertys[i].onClick.AddListener(() => OnClickTab(tabIndex));
             }
 
             View.BtnUpgrade.onClick.AddListener(OnClickUpgrade);
@@ -62,7 +62,7 @@ namespace jalvoLia
         {
             List<string> notifications = new List<string>();
 
-			notifications.Add("PROPERTY_INIT");
+			notifications.Add(Mediators.PROPERTY_INIT);
 
             return notifications;
         }
@@ -74,7 +74,7 @@ namespace jalvoLia
             {
 				// Refreshes content, ad button, lock masks, red dots and shake for the currently
 				// selected tab.
-				case "PROPERTY_INIT":
+				case Mediators.PROPERTY_INIT:
                     SetPropertyContent(_index);
                     SetAdBtnActive(_index);
                     CheckEnough2UpGrade();
@@ -86,10 +86,10 @@ namespace jalvoLia
 		#region 交互
 		private void OnClickTab(int index)
 		{
-            AnalyzeSdk.Instance.OnEventByArgs("Click", new[] { _umTabKey[index] });
+            AnalyzeSdk.Instance.OnEventByArgs(UmConfig.CLICK, new[] { _umTabKey[index] });
 
             // 按钮声
-			AudioManager.Instance.PlaySound("btnClick", true);
+			AudioManager.Instance.PlaySound(ResPath.SOUND_BTNCLICK, true);
 
             // The click is logged and the sound plays even when the tab is already selected. After
             // that, nothing else changes.
@@ -106,19 +106,19 @@ namespace jalvoLia
 
 		private void OnClickUpgrade()
 		{
-            AnalyzeSdk.Instance.OnEventByArgs("Click", new[] { _umUpdateGradeKey[_index] });
+            AnalyzeSdk.Instance.OnEventByArgs(UmConfig.CLICK, new[] { _umUpdateGradeKey[_index] });
 
             // 按钮声
-            AudioManager.Instance.PlaySound("btnClick", true);
+            AudioManager.Instance.PlaySound(ResPath.SOUND_BTNCLICK, true);
 
             // Hides the main tutorial before sending the upgrade request for the current tab.
-            SendNotification("MAIN_TUTORIAL_SET_ACTIVE", false);
-            SendNotification("GAME_UPGRADE", _index);
+            SendNotification(Mediators.MAIN_TUTORIAL_SET_ACTIVE, false);
+            SendNotification(Commands.GAME_UPGRADE, _index);
         }
 
         private void OnClickAd()
         {
-            SendNotification("GAME_AD_UPGRADE", _index);
+            SendNotification(Commands.GAME_AD_UPGRADE, _index);
         }
 		#endregion
 
@@ -138,16 +138,16 @@ namespace jalvoLia
                     var fireSpeedData = GameGlobalData.GetNextFireSpeedData();
                     // The data holds the next level, so the shown level is one less. For example,
                     // next Level 5 is shown as "Lv 4".
-                    value = "Lv " + (fireSpeedData.Level - 1);
+                    value = LanguageConfig.FIRE_SPEED_BPS + (fireSpeedData.Level - 1);
 					cost = fireSpeedData.Cost;
-                    title = "Fire Speed:";
+                    title = LanguageConfig.FIRE_SPEED;
 					break;
 				case (int)Property.FirePower:
                     var firePowerData = GameGlobalData.GetNextFirePowerData();
                     // Power is a fraction shown as a percentage. For example, 1.5 becomes "150%".
                     value = firePowerData.Power * 100d + "%";
                     cost = firePowerData.Cost;
-                    title = "Fire Power:";
+                    title = LanguageConfig.FIRE_POWER;
                     break;
 				case (int)Property.Heart:
                     var heartData = GameGlobalData.GetNextHeartData();
@@ -155,13 +155,13 @@ namespace jalvoLia
                     // next-level data.
                     value = GameGlobalData.CurHeart.ToString();
                     cost = heartData.Cost;
-                    title = "Extra Life:";
+                    title = LanguageConfig.HEART;
                     break;
 				case (int)Property.Offline:
                     var offlineData = GameGlobalData.GetNextOfflinePowerData();
                     value = offlineData.Power * 100d + "%";
                     cost = offlineData.Cost;
-                    title = "Offline Eranings:";
+                    title = LanguageConfig.OFFLINE;
                     break;
 			}
 			View.TxtPropertyTitle.text = title;
@@ -193,7 +193,7 @@ namespace jalvoLia
             bool isLoad = AdManager.Instance.IsLoad(GameGlobalData.AD_VEDIO);
 			if (!isLoad)
             {
-                AnalyzeSdk.Instance.OnEventByArgs("GetADSFailed", new string[] { "type@1" });
+                AnalyzeSdk.Instance.OnEventByArgs(UmConfig.GETADSFAILED, new string[] { UmConfig.GETADSFAILED_VIDEO });
             }
 			
             // The Offline tab has no case here, so state stays false. That tab never shows the
@@ -245,7 +245,7 @@ namespace jalvoLia
                         View.TranUpGradeTip.gameObject.SetActive(true);
                     }
                         
-                    SendNotification("MAIN_TUTORIAL_SET_ACTIVE", true);
+                    SendNotification(Mediators.MAIN_TUTORIAL_SET_ACTIVE, true);
 				}
             }
 			else
@@ -256,10 +256,9 @@ namespace jalvoLia
                 // 发射速度已经升级了
 				View.ImgGrays[(int)Property.FirePower].gameObject.SetActive(false);
 
-				// These names refer to the Fire Power data, not to hit points.
-				var hpData = GameGlobalData.GetNextFirePowerData();
-				var hpEnough = GameGlobalData.CurCoin >= hpData.Cost;
-                SetPointTipActive((int)Property.FirePower, hpEnough);
+				var firePowerData = GameGlobalData.GetNextFirePowerData();
+				var firePowerEnough = GameGlobalData.CurCoin >= firePowerData.Cost;
+                SetPointTipActive((int)Property.FirePower, firePowerEnough);
 			}
 
 			// 检查发射威力等级
@@ -276,9 +275,9 @@ namespace jalvoLia
                 SetPointTipActive((int)Property.Heart, enough);
 			}
 
-			var data1 = GameGlobalData.GetNextFireSpeedData();
-			var enough1 = GameGlobalData.CurCoin >= data1.Cost;
-            SetPointTipActive((int)Property.FireSpeed, enough1);
+			var fireSpeedData = GameGlobalData.GetNextFireSpeedData();
+			var fireSpeedEnough = GameGlobalData.CurCoin >= fireSpeedData.Cost;
+            SetPointTipActive((int)Property.FireSpeed, fireSpeedEnough);
 		}
 
         /// <summary>

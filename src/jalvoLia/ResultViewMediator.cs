@@ -117,12 +117,12 @@ namespace jalvoLia
         public override IList<string> ListNotificationInterests()
         {
             List<string> list = new List<string>();
-            list.Add("CONTINUE_INIT");
-            list.Add("RESULT_INIT");
-            list.Add("PASS_WOMMAN_INIT");
-            list.Add("SET_COIN");
-            list.Add("SET_HEART");
-            list.Add("SET_TEMPCOIN");
+            list.Add(Mediators.CONTINUE_INIT);
+            list.Add(Mediators.RESULT_INIT);
+            list.Add(Mediators.PASS_WOMMAN_INIT);
+            list.Add(Mediators.SET_COIN);
+            list.Add(Mediators.SET_HEART);
+            list.Add(Mediators.SET_TEMPCOIN);
             return list;
         }
 
@@ -131,7 +131,7 @@ namespace jalvoLia
         {
             switch (notification.Name)
             {
-                case "CONTINUE_INIT":
+                case Mediators.CONTINUE_INIT:
                     SetTranActive(Type.Continue);
                     _time = _timeContinue;
                     // Kills any fade left from an earlier countdown, so the Again button starts
@@ -142,19 +142,19 @@ namespace jalvoLia
                     SetTime();
                     CountDownNew();
                     break;
-                case "RESULT_INIT":
+                case Mediators.RESULT_INIT:
                     SetResultTran();
                     break;
-                case "SET_COIN":
+                case Mediators.SET_COIN:
                     SetCoin(GameGlobalData.CurCoin);
                     break;
-                case "SET_TEMPCOIN":
+                case Mediators.SET_TEMPCOIN:
                     SetCoin(GameGlobalData.TempCoin);
                     break;
-                case "SET_HEART":
+                case Mediators.SET_HEART:
                     SetHeart();
                     break;
-                case "PASS_WOMMAN_INIT":
+                case Mediators.PASS_WOMMAN_INIT:
                     this.View.TranContinue.gameObject.SetActive(false);
                     this.View.TranResult.gameObject.SetActive(false);
                     this.View.TranPass.gameObject.SetActive(false);
@@ -166,11 +166,11 @@ namespace jalvoLia
                     // Staggered by 0.25 s and then a further 0.2 s: fireworks and sound start
                     // first, then the panel appears. The panel's next-level button is hidden until
                     // the animation callback runs.
-                    Timer.Register(0.25f, () =>
+                    Timer.Register(GameGlobalData.PassDelayTime_1, () =>
                     {
                         SetFireWorks();
-                        Singleton<AudioManager>.Instance.PlaySound("win", true);
-                        Timer.Register(0.2f, () =>
+                        Singleton<AudioManager>.Instance.PlaySound(ResPath.SOUND_WIN, true);
+                        Timer.Register(GameGlobalData.PassDelayTime_2, () =>
                         {
                             SetTranActive(Type.Womman);
                             this.View.BtnWommanNextLevel.gameObject.SetActive(false);
@@ -222,22 +222,22 @@ namespace jalvoLia
 
         private void SetWommanTitle()
         {
-            this.View.TxtWommanTitle.text = "PASSING";
+            this.View.TxtWommanTitle.text = LanguageConfig.RESULT_PASS;
         }
 
 
         private void SetWommanLevel()
         {
             // CurLevel is stored zero-based, so a stored 0 is shown as "LEVEL  1".
-            this.View.TxtWommanLevel.text = string.Format("LEVEL  {0}", (GameGlobalData.CurLevel + 1));
+            this.View.TxtWommanLevel.text = string.Format(LanguageConfig.RESULT_LEVEL, (GameGlobalData.CurLevel + 1));
         }
 
 
         private void SetCoin(int value)
         {
-            string value1 = GameUtils.CoinParse(value);
-            this.View.TxtCoin.text = value1;
-            this.View.TxtWommanCoin.text = value1;
+            string coinText = GameUtils.CoinParse(value);
+            this.View.TxtCoin.text = coinText;
+            this.View.TxtWommanCoin.text = coinText;
         }
 
 
@@ -249,7 +249,7 @@ namespace jalvoLia
         private void SetScore()
         {
             this.View.TxtScore.text = GameGlobalData.CurScore.ToString();
-            this.View.TxtTopScore.text = string.Format("BEST: {0}", GameGlobalData.GetTopScore());
+            this.View.TxtTopScore.text = string.Format(LanguageConfig.TOP_SCORE, GameGlobalData.GetTopScore());
         }
 
 
@@ -307,12 +307,12 @@ namespace jalvoLia
             if (isLoad && GameGlobalData.CurGetCoin != 0)
             {
                 this.View.BtnAdReward.gameObject.SetActive(true);
-                this.View.TxtExit.text = "CONTINUE";
+                this.View.TxtExit.text = LanguageConfig.RESULT_EXIT_AD;
             }
             else
             {
                 this.View.BtnAdReward.gameObject.SetActive(false);
-                this.View.TxtExit.text = "CONTINUE";
+                this.View.TxtExit.text = LanguageConfig.RESULT_EXIT;
             }
 
             SetScore();
@@ -322,7 +322,7 @@ namespace jalvoLia
             // the result is Infinity or NaN, not an exception.
             SetProgress(((float) GameGlobalData.HitCount / GameGlobalData.NeedHitCount));
             SetLevel(GameGlobalData.CurLevel);
-            ApplicationFacade.Instance.SendNotification("GAME_RESULT");
+            ApplicationFacade.Instance.SendNotification(Commands.GAME_RESULT);
         }
 
 
@@ -337,7 +337,7 @@ namespace jalvoLia
                 for (int i = 1; i < View.RectTranCoins.Length; i++)
                 {
                     _sequence.Append(View.RectTranCoins[i].DOAnchorPos(new Vector2(356, 850), 0.1f)
-                        .OnComplete(() => { Singleton<AudioManager>.Instance.PlaySound("coin", false); }));
+                        .OnComplete(() => { Singleton<AudioManager>.Instance.PlaySound(ResPath.SOUND_COIN, false); }));
                 }
 
                 _sequence.OnComplete(() =>
@@ -346,7 +346,7 @@ namespace jalvoLia
                     // that the rewarded video pays out.
                     GameGlobalData.AddCurCoin(GameGlobalData.CurGetCoin);
                     View.BtnAdReward.gameObject.SetActive(false);
-                    View.TxtExit.text = "CONTINUE";
+                    View.TxtExit.text = LanguageConfig.RESULT_EXIT;
                     View.TranCoinAnim.gameObject.SetActive(false);
                     _isPlayCoin = false;
                 });
@@ -388,9 +388,9 @@ namespace jalvoLia
         private void OnClickNextLevel()
         {
             _fireWorksEffect.Clean();
-            Singleton<AudioManager>.Instance.PlaySound("btnClick", true);
-            Singleton<UIViewManager>.Instance.HideView("RESULT_VIEW", "PROPERTY_VIEW");
-            ApplicationFacade.Instance.SendNotification("GAME_NEXT");
+            Singleton<AudioManager>.Instance.PlaySound(ResPath.SOUND_BTNCLICK, true);
+            Singleton<UIViewManager>.Instance.HideView(Views.RESULT_VIEW, Views.PROPERTY_VIEW);
+            ApplicationFacade.Instance.SendNotification(Commands.GAME_NEXT);
         }
 
 
@@ -404,9 +404,9 @@ namespace jalvoLia
             }
 
             _isPlayCoin = false;
-            Singleton<AudioManager>.Instance.PlaySound("btnClick", true);
-            ApplicationFacade.Instance.SendNotification("GAME_MAIN");
-            Singleton<UIViewManager>.Instance.HideView("BATTLE_VIEW", "RESULT_VIEW");
+            Singleton<AudioManager>.Instance.PlaySound(ResPath.SOUND_BTNCLICK, true);
+            ApplicationFacade.Instance.SendNotification(Commands.GAME_MAIN);
+            Singleton<UIViewManager>.Instance.HideView(Views.BATTLE_VIEW, Views.RESULT_VIEW);
         }
 
 
@@ -446,14 +446,14 @@ namespace jalvoLia
             // Stops the countdown before the video opens, so the timer cannot move to the result
             // panel while the ad plays.
             _timer.Cancel();
-            Singleton<AudioManager>.Instance.PlaySound("btnClick", true);
+            Singleton<AudioManager>.Instance.PlaySound(ResPath.SOUND_BTNCLICK, true);
             Singleton<AdManager>.Instance.ShowVideo(GameGlobalData.AD_VEDIO, () =>
             {
                 List<string> comParam = UmConfig.SetCommonParam();
                 comParam.Add(UmConfig.ADSVIDEOREWARD_CONTINUE);
                 Singleton<AnalyzeSdk>.Instance.OnEventByArgs(UmConfig.ADSVIDEOREWARD, comParam.ToArray());
-                Singleton<UIViewManager>.Instance.HideView("RESULT_VIEW");
-                ApplicationFacade.Instance.SendNotification("GAME_CONTINUE", 0);
+                Singleton<UIViewManager>.Instance.HideView(Views.RESULT_VIEW);
+                ApplicationFacade.Instance.SendNotification(Commands.GAME_CONTINUE, 0);
                 GameGlobalData.UpdateADSTimestamp();
             });
         }
@@ -468,13 +468,13 @@ namespace jalvoLia
                 _timer.Cancel();
             }
 
-            Singleton<AudioManager>.Instance.PlaySound("btnClick", true);
+            Singleton<AudioManager>.Instance.PlaySound(ResPath.SOUND_BTNCLICK, true);
             SetResultTran();
             // The rating view opens only from the fourth level on (zero-based 3) and only while
             // not yet rated.
-            if (!GameGlobalData.IsGraded() && GameGlobalData.CurLevel >= 3)
+            if (!GameGlobalData.IsGraded() && GameGlobalData.CurLevel >= GameGlobalData.GRADE_LEVEL)
             {
-                Singleton<UIViewManager>.Instance.ShowView("GRADE_VIEW");
+                Singleton<UIViewManager>.Instance.ShowView(Views.GRADE_VIEW);
             }
         }
     }
