@@ -178,7 +178,7 @@ namespace jalvoLia
                     GameGlobalData.SetCurCoin(GameGlobalData.TempCoin);
                     // One heart is taken on fail. GAME_CONTINUE sets hearts back to 1.
                     GameGlobalData.SetCurHeartCount(GameGlobalData.CurHeart - 1);
-                    Singleton<UIViewManager>.Instance.LayerShake(1, 0.8f, Vector2.up * 10f, 15, 10f, false, false, () =>
+                    Singleton<UIViewManager>.Instance.LayerShake(UIViewManager.LAYER_LONG, 0.8f, Vector2.up * 10f, 15, 10f, false, false, () =>
                     {
                         // The ad and result flow waits until the shake has finished.
                         SetAdFailLevel();
